@@ -1,0 +1,8 @@
+namespace DallaZa.Models
+{
+    public class HomeMenuItem
+    {
+        public MenuItemType Id { get; set; }
+        public string? Title { get; set; }
+    }
+}

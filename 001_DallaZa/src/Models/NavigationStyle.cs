@@ -1,0 +1,8 @@
+namespace DallaZa.Models
+{
+    public enum NavigationStyle
+    {
+        Flyout,
+        Tabs
+    }
+}

@@ -1,0 +1,166 @@
+using Microsoft.Maui.ApplicationModel;
+using DallaZa.Data;
+using DallaZa.Models;
+using DallaZa.Models.Forms;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+
+namespace DallaZa.Services
+{
+    public class APIService
+    {
+        HttpClient client;
+
+        public enum URLType {Login = 1 ,UpdateSignature ,GetSites ,GetPreviousFixedReadings ,GetPreviousRandomReadings ,GetPreviousQuarterlyReadings ,GetPreviousTMVReadings ,GetTemperatureSystems ,GetRandomTemperatureLocations ,GetQuarterlyTemperatureLocations ,GetTMVTemperatureLocations ,GetFlushingOutlets ,UploadFixedReadings ,UploadRandomReadings ,UploadQuarterlyReadings ,UploadTMVReadings ,UploadFlushingLogs};
+
+        Dictionary<Int32, String> urls = new Dictionary<int, string>() 
+        {
+            {1, $"https://app.example/api/app/GetClientEngineerUser/" }, //Login
+            {2, $"https://app.example/api/app/UpdateUserSignature/" }, //UpdateUserSignature
+            {3, $"https://app.example/api/app/GetSites/" }, //GetSites
+            {4, $"https://app.example/api/app/GetPreviousFixedReadings/" }, //GetPreviousFixedReadings
+            {5, $"https://app.example/api/app/GetPreviousRandomReadings/" }, //GetPreviousRandomReadings
+            {6, $"https://app.example/api/app/GetPreviousQuarterlyReadings/" }, //GetPreviousQuarterlyReadings
+            {7, $"https://app.example/api/app/GetPreviousTMVReadings/" }, //GetPreviousTMVReadings
+            {8, $"https://app.example/api/app/GetTemperatureSystems/" }, //GetTemperatureSystems
+            {9, $"https://app.example/api/app/GetRandomTemperatureLocations/" }, //GetRandomTemperatureLocations
+            {10, $"https://app.example/api/app/GetQuarterlyTemperatureLocations/" }, //GetQuarterlyTemperatureLocations
+            {11, $"https://app.example/api/app/GetTMVTemperatureLocations/" }, //GetTMVTemperatureLocations
+            {12, $"https://app.example/api/app/GetFlushingOutlets/" }, //GetFlushingOutlets
+            {13, $"https://app.example/api/app/UploadFixedReadings/" }, //UploadFixedReadings
+            {14, $"https://app.example/api/app/UploadRandomReadings/" }, //UploadRandomReadings
+            {15, $"https://app.example/api/app/UploadQuarterlyReadings/" }, //UploadQuarterlyReadings
+            {16, $"https://app.example/api/app/UploadTMVReadings/" }, //UploadTMVReadings
+            {17, $"https://app.example/api/app/UploadFlushingLogs/" }, //UploadFlushingLogs
+        };
+
+        #region Headers
+        String ContentType_Value = "application/json";
+        readonly String APIkey = "HTTPS_AUTH";
+        readonly String APIvalue = "<API_KEY>";
+        #endregion
+
+        public APIService()
+        {
+            client = new HttpClient() { MaxResponseContentBufferSize = 60000000 };
+            client.DefaultRequestHeaders.Add(APIkey, APIvalue);
+            client.DefaultRequestHeaders.Add("AppVersion", Constants.AppVersion);
+        }
+
+        public async Task<AppUser?> LoginAsync(LoginCredentials credentials) 
+        {
+            String uri = urls[(Int32)URLType.Login] + Uri.EscapeDataString(credentials.Username) + "/" + Uri.EscapeDataString(credentials.Password);
+
+            try
+            {
+                client.CancelPendingRequests();
+                return await client.GetFromJsonAsync<AppUser>(uri);
+            }
+            catch (Exception) { return null; }
+        }
+
+        public async Task<Boolean> UpdateUserSignatureAsync(Object postContent)
+        {
+            String uri = urls[(Int32)URLType.UpdateSignature] ?? "";
+
+            try
+            {
+                client.CancelPendingRequests();
+                StringContent content = new StringContent(JsonSerializer.Serialize(postContent), Encoding.UTF8, ContentType_Value);
+                HttpResponseMessage responseMessage = await client.PostAsync(uri, content);
+                return responseMessage.IsSuccessStatusCode;
+            }
+            catch (Exception) { return false; }
+        }
+
+        public async Task<List<Site>?> GetSitesAsync(String id)
+        {
+            return await GetListAsync<Site>(URLType.GetSites, id);
+        }
+
+        public async Task<List<FixedReading>?> GetPreviousFixedReadingsAsync(String id)
+        {
+            return await GetListAsync<FixedReading>(URLType.GetPreviousFixedReadings, id);
+        }
+
+        public async Task<List<RandomReading>?> GetPreviousRandomReadingsAsync(String id)
+        {
+            return await GetListAsync<RandomReading>(URLType.GetPreviousRandomReadings, id);
+        }
+
+        public async Task<List<QuarterlyReading>?> GetPreviousQuarterlyReadingsAsync(String id)
+        {
+            return await GetListAsync<QuarterlyReading>(URLType.GetPreviousQuarterlyReadings, id);
+        }
+
+        public async Task<List<TMVReading>?> GetPreviousTMVReadingsAsync(String id)
+        {
+            return await GetListAsync<TMVReading>(URLType.GetPreviousTMVReadings, id);
+        }
+
+        public async Task<List<TemperatureSystem>?> GetTemperatureSystemsAsync(String id)
+        {
+            return await GetListAsync<TemperatureSystem>(URLType.GetTemperatureSystems, id);
+        }
+
+        public async Task<List<RandomTemperatureLocation>?> GetRandomTemperatureLocationsAsync(String id)
+        {
+            return await GetListAsync<RandomTemperatureLocation>(URLType.GetRandomTemperatureLocations, id);
+        }
+
+        public async Task<List<QuarterlyTemperatureLocation>?> GetQuarterlyTemperatureLocationsAsync(String id)
+        {
+            return await GetListAsync<QuarterlyTemperatureLocation>(URLType.GetQuarterlyTemperatureLocations, id);
+        }
+
+        public async Task<List<TMVTemperatureLocation>?> GetTMVTemperatureLocationsAsync(String id)
+        {
+            return await GetListAsync<TMVTemperatureLocation>(URLType.GetTMVTemperatureLocations, id);
+        }
+
+        public async Task<List<FlushingOutlet>?> GetFlushingOutletsAsync(String id)
+        {
+            return await GetListAsync<FlushingOutlet>(URLType.GetFlushingOutlets, id);
+        }
+
+        private async Task<List<T>> GetListAsync<T>(URLType type, String id)
+        {
+            String uri = urls[(Int32)type] + id;
+            try
+            {
+                client.CancelPendingRequests();
+                return await client.GetFromJsonAsync<List<T>>(uri) ?? new List<T>();
+            }
+            catch (Exception) { return new List<T>(); }
+        }
+
+        public async Task<Boolean> PostTemperatureReadingsAsync(Object postContent, URLType urlType)
+        {
+            Boolean resultValue = false;
+            String uri = urls[(Int32)urlType] ?? "";
+            JsonSerializerOptions jsonSerializerOptions = Constants.CreateOptions("TemperatureSystem", "SiteName", "TemperatureSystemLocationName", "CompletedFlag", "Saved", "StatusText");
+            try
+            {
+                client.CancelPendingRequests();
+                HttpResponseMessage responseMessage = await client.PostAsJsonAsync(uri, postContent, jsonSerializerOptions);
+                responseMessage.EnsureSuccessStatusCode();
+                resultValue = responseMessage.IsSuccessStatusCode;
+            }
+            catch (Exception) { resultValue = false; }
+            return resultValue;
+        }
+
+        public async Task<Boolean> PostFlushingLogsAsync(Object postContent)
+        {
+            try
+            {
+                client.CancelPendingRequests();
+                String uri = urls[(Int32)URLType.UploadFlushingLogs] ?? "";
+                HttpResponseMessage responseMessage = await client.PostAsJsonAsync(uri, postContent, Constants.CreateOptions());
+                return responseMessage.IsSuccessStatusCode;
+            }
+            catch (Exception) { return false; }
+        }
+    }
+}

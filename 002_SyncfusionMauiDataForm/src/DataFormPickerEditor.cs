@@ -1,0 +1,399 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Maui.Controls;
+using System.Globalization;
+
+namespace Syncfusion.Maui.DataForm
+{
+    internal class DataFormPickerEditor : DataFormEditor<Picker>
+    {
+        private DataFormItem? dataFormItem;
+
+        // Used to store display and value path data values
+        private Dictionary<string, object?>? displayValuePair;
+
+        /// <summary>
+        /// This class is used to add default implementation for picker item.
+        /// </summary>
+        /// <param name="c">DataFormItem</param>
+        internal DataFormPickerEditor(IDataFormItemInfo c) : base(c)
+        {
+        }
+
+        /// <summary>
+        /// This is method where implement to create DataFormView.
+        /// </summary>
+        /// <param name="c">DataFormItem</param>
+        /// <returns>DataFormView.</returns>
+        internal override Picker OnCreateEditorView(DataFormItem c)
+        {
+            this.dataFormItem = c;
+            return new Picker();
+        }
+
+        /// <summary>
+        /// This is method to Initialize the view.
+        /// </summary>
+        /// <param name="c">DataFormItem</param>
+        /// <param name="d">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem c, Picker d)
+        {
+            this.OnUpdateSettings(c, d);
+            this.OnUpdateEditorView(c, d);
+            this.OnWireEvents(d);
+            DataFormViewHelper.OnInitializeDataEditor(c, d);
+        }
+
+        /// <summary>
+        /// This method is used to commit the value to the underlyinig data model.
+        /// </summary>
+        /// <param name="c">DataFormItem.</param>
+        /// <param name="d">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem c, Picker d)
+        {
+            var dataFormPickerItem = c as DataFormPickerItem;
+            if (dataFormPickerItem == null)
+            {
+                return;
+            }
+
+            object? value = this.GetViewvalue(d, dataFormPickerItem);
+
+            if (c.Converter != null && c.PropertyInfo != null)
+            {
+                value = c.Converter.ConvertBack(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+            }
+
+            c.SetValue(value);
+        }
+
+        /// <summary>
+        /// This method is used to validate the current value of a view.
+        /// </summary>
+        /// <param name="c">DataFormItem</param>
+        /// <param name="d">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem c, Picker d)
+        {
+            var dataFormPickerItem = c as DataFormPickerItem;
+            if (dataFormPickerItem == null)
+            {
+                return false;
+            }
+
+            object? value = this.GetViewvalue(d, dataFormPickerItem);
+
+            return DataFormViewHelper.ValidateView(c, value, DataFormInfo);
+        }
+
+        /// <summary>
+        /// This method is used for to get the updated value from editor view.
+        /// </summary>
+        /// <param name="c">DataFormItem.</param>
+        /// <param name="d">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem c, Picker d)
+        {
+            if (c is DataFormPickerItem dataFormPicker)
+            {
+                var value = this.GetViewvalue(d, dataFormPicker);
+                return value;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// This method is used to update the view based on underlying data model.
+        /// </summary>
+        /// <param name="c">DataFormItem.</param>
+        /// <param name="d">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem c, Picker d)
+        {
+            if (c is not DataFormPickerItem dataFormPicker)
+            {
+                return;
+            }
+
+            var value = dataFormPicker.GetValue();
+            if (c.Converter != null && c.PropertyInfo != null)
+            {
+                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+            }
+
+            if (value != null)
+            {
+                if (string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
+                {
+                    if (d.SelectedItem == value)
+                    {
+                        return;
+                    }
+
+                    d.SelectedItem = value;
+                }
+                else
+                {
+                    KeyValuePair<string, object?>? pair = null;
+                    var cellValue = value.ToString();
+                    if (!string.IsNullOrEmpty(cellValue) && displayValuePair != null && displayValuePair.Any(v => v.Value != null && v.Value.ToString() == cellValue))
+                    {
+                        pair = displayValuePair.FirstOrDefault(v => v.Value?.ToString() == cellValue);
+                    }
+
+                    if (pair == null || d.SelectedItem == pair.Value.Key)
+                    {
+                        return;
+                    }
+
+                    d.SelectedItem = pair.Value.Key;
+                }
+            }
+        }
+
+        /// <summary>
+        /// This method is used to update the view based on underlying data model.
+        /// </summary>
+        /// <param name="c">DataFormItem.</param>
+        /// <param name="d">DataFormView</param>
+        /// <param name="e">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem c, Picker d, object e)
+        {
+            if (c is DataFormPickerItem dataFormPicker)
+            {
+                if (string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
+                {
+                    d.SelectedItem = e;
+                }
+                else
+                {
+                    KeyValuePair<string, object?>? pair = null;
+                    var cellValue = e != null ? e.ToString() : null;
+                    if (!string.IsNullOrEmpty(cellValue) && displayValuePair != null && displayValuePair.Any(v => v.Value != null && v.Value.ToString() == cellValue))
+                    {
+                        pair = displayValuePair.FirstOrDefault(v => v.Value?.ToString() == cellValue);
+                    }
+
+                    if (pair == null || d.SelectedItem == pair.Value.Key)
+                    {
+                        return;
+                    }
+
+                    d.SelectedItem = pair.Value.Key;
+                }
+            }
+        }
+
+        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        {
+            if (c.DataFormEditorView != null)
+            {
+                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+            }
+        }
+
+        internal override void OnUpdateEditorTextStyle(DataFormItem c, Picker d, string? e)
+        {
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
+            if (e == "TextColor")
+            {
+                d.TextColor = style.TextColor;
+            }
+            else if (e == "FontSize")
+            {
+                d.FontSize = style.FontSize;
+            }
+            else if (e == "FontFamily")
+            {
+                d.FontFamily = style.FontFamily;
+            }
+            else if (e == "FontAttributes")
+            {
+                d.FontAttributes = style.FontAttributes;
+            }
+            else if (e == "Empty")
+            {
+                d.TextColor = style.TextColor;
+                d.FontSize = style.FontSize;
+                d.FontFamily = style.FontFamily;
+                d.FontAttributes = style.FontAttributes;
+            }
+        }
+
+        /// <summary>
+        /// This method is used to Refresh the view based on underlying data model.
+        /// </summary>
+        /// <param name="c">Picker View.</param>
+        /// <param name="d">Items Source.</param>
+        /// <param name="e">DataFormItem.</param>
+        internal void RefreshItemSource(View c, IEnumerable? d, DataFormItem e)
+        {
+            if (c is Picker picker)
+            {
+                if (d != null)
+                {
+                    if (e is DataFormPickerItem dataFormPicker)
+                    {
+                        if (!string.IsNullOrEmpty(dataFormPicker.DisplayMemberPath) || !string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
+                        {
+                            displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataFormPicker, (IList)d);
+                            if (displayValuePair != null)
+                            {
+                                d = displayValuePair.Keys.ToList();
+                            }
+                        }
+                    }
+
+                    picker.ItemsSource = d.OfType<object>().ToList();
+                }
+                else
+                {
+                    picker.ItemsSource = null;
+                }
+
+                picker.SelectedItem = null;
+            }
+        }
+
+        /// <summary>
+        /// Here, the Settings API is to update the TextInput.
+        /// </summary>
+        /// <param name="c">DataFormItem.</param>
+        /// <param name="d">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem c, Picker d)
+        {
+            // Apply Theme for DataFormView.
+            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            {
+                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormPickerEditor));
+            }
+
+            this.OnUpdateEditorReadyOnly(c);
+
+            var style = DataFormViewHelper.GetEditorTextStyle(c);
+            d.TextColor = style.TextColor;
+            d.FontSize = style.FontSize;
+            d.FontFamily = style.FontFamily;
+            d.FontAttributes = style.FontAttributes;
+            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+
+            if (c is DataFormPickerItem dataPickerFormItem)
+            {
+                var itemsSource = dataPickerFormItem.ItemsSource as IList;
+                if (itemsSource == null)
+                {
+                    return;
+                }
+
+                if (string.IsNullOrEmpty(dataPickerFormItem.DisplayMemberPath) && string.IsNullOrEmpty(dataPickerFormItem.SelectedValuePath))
+                {
+                    d.ItemsSource = itemsSource;
+                }
+                else
+                {
+                    this.displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataPickerFormItem, itemsSource);
+                    if (this.displayValuePair == null)
+                    {
+                        return;
+                    }
+
+                    d.ItemsSource = this.displayValuePair.Keys.ToList();
+                }
+            }
+
+            DataFormViewHelper.SetSemanticProperties(d, c, "");
+        }
+
+        /// <summary>
+        /// Here, the events are wired for the DataFormEditorText View.
+        /// </summary>
+        /// <param name="c">DataFormView.</param>
+        private void OnWireEvents(Picker c)
+        {
+            c.SelectedIndexChanged += this.OnSelectedIndexChanged;
+            c.Focused += this.OnViewFocusChange;
+            c.Unfocused += this.OnViewUnFocused;
+        }
+
+        private object? GetViewvalue(Picker c, DataFormPickerItem d)
+        {
+            object? value = null;
+            if (!string.IsNullOrEmpty(d.SelectedValuePath) && displayValuePair != null && c.SelectedItem != null)
+            {
+                var displayText = c.SelectedItem.ToString();
+
+                if (!string.IsNullOrEmpty(displayText))
+                {
+                    displayValuePair.TryGetValue(displayText, out value);
+                }
+            }
+            else
+            {
+                value = c.SelectedItem;
+            }
+
+            return value;
+        }
+
+        /// <summary>
+        /// Here, the OnSelectedIndexChanged is used to call Validation and Commit, When the selectedIndex changed event triggered.
+        /// </summary>
+        /// <param name="sender">PickerView</param>
+        /// <param name="e">EventArgs.</param>
+        private void OnSelectedIndexChanged(object? sender, EventArgs e)
+        {
+            if (DataFormInfo.CommitMode == DataFormCommitMode.Manual && DataFormInfo.ValidationMode == DataFormValidationMode.Manual)
+            {
+                return;
+            }
+
+            if (sender is Picker dataFormEditorText)
+            {
+                if (dataFormItem != null)
+                {
+                    if (DataFormInfo.ValidationMode != DataFormValidationMode.Manual)
+                    {
+                        this.OnValidateValue(dataFormItem, dataFormEditorText);
+                    }
+
+                    if (DataFormInfo.CommitMode != DataFormCommitMode.Manual)
+                    {
+                        this.OnCommitValue(dataFormItem, dataFormEditorText);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Here, the the OnViewFocusChange is used to update the editor border color, When the View Focused event triggered.
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">FocusEventArgs</param>
+        private void OnViewFocusChange(object? sender, FocusEventArgs e)
+        {
+            if (dataFormItem != null)
+            {
+                if (dataFormItem.DataFormLayoutType == DataFormLayoutType.Default && sender is View view)
+                {
+                    DataFormViewHelper.UpdateEditorBorderColor(view, DataFormInfo, dataFormItem);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Here, the the OnViewUnFocused is used to update the editor border color, When the View UnFocused event triggered.
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">FocusEventArgs.</param>
+        private void OnViewUnFocused(object? sender, FocusEventArgs e)
+        {
+            if (dataFormItem != null)
+            {
+                if (dataFormItem.DataFormLayoutType == DataFormLayoutType.Default && sender is View view)
+                {
+                    DataFormViewHelper.UpdateEditorBorderColor(view, DataFormInfo, dataFormItem);
+                }
+            }
+        }
+    }
+}
