@@ -3,7 +3,7 @@ using Syncfusion.Licensing;
 using DallaZa.Models;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
-using Syncfusion.Maui.Toolkit.Themes;
+using Syncfusion.Maui.Themes;
 
 namespace DallaZa
 {

@@ -14,25 +14,28 @@ namespace DallaZa.Services
 
         public enum URLType {Login = 1 ,UpdateSignature ,GetSites ,GetPreviousFixedReadings ,GetPreviousRandomReadings ,GetPreviousQuarterlyReadings ,GetPreviousTMVReadings ,GetTemperatureSystems ,GetRandomTemperatureLocations ,GetQuarterlyTemperatureLocations ,GetTMVTemperatureLocations ,GetFlushingOutlets ,UploadFixedReadings ,UploadRandomReadings ,UploadQuarterlyReadings ,UploadTMVReadings ,UploadFlushingLogs};
 
+        // The API's base URL; the environment variable DALLAZA_API_URL replaces it when set.
+        static readonly String baseUrl = Environment.GetEnvironmentVariable("DALLAZA_API_URL") ?? "https://app.example/api/app/";
+
         Dictionary<Int32, String> urls = new Dictionary<int, string>() 
         {
-            {1, $"https://app.example/api/app/GetClientEngineerUser/" }, //Login
-            {2, $"https://app.example/api/app/UpdateUserSignature/" }, //UpdateUserSignature
-            {3, $"https://app.example/api/app/GetSites/" }, //GetSites
-            {4, $"https://app.example/api/app/GetPreviousFixedReadings/" }, //GetPreviousFixedReadings
-            {5, $"https://app.example/api/app/GetPreviousRandomReadings/" }, //GetPreviousRandomReadings
-            {6, $"https://app.example/api/app/GetPreviousQuarterlyReadings/" }, //GetPreviousQuarterlyReadings
-            {7, $"https://app.example/api/app/GetPreviousTMVReadings/" }, //GetPreviousTMVReadings
-            {8, $"https://app.example/api/app/GetTemperatureSystems/" }, //GetTemperatureSystems
-            {9, $"https://app.example/api/app/GetRandomTemperatureLocations/" }, //GetRandomTemperatureLocations
-            {10, $"https://app.example/api/app/GetQuarterlyTemperatureLocations/" }, //GetQuarterlyTemperatureLocations
-            {11, $"https://app.example/api/app/GetTMVTemperatureLocations/" }, //GetTMVTemperatureLocations
-            {12, $"https://app.example/api/app/GetFlushingOutlets/" }, //GetFlushingOutlets
-            {13, $"https://app.example/api/app/UploadFixedReadings/" }, //UploadFixedReadings
-            {14, $"https://app.example/api/app/UploadRandomReadings/" }, //UploadRandomReadings
-            {15, $"https://app.example/api/app/UploadQuarterlyReadings/" }, //UploadQuarterlyReadings
-            {16, $"https://app.example/api/app/UploadTMVReadings/" }, //UploadTMVReadings
-            {17, $"https://app.example/api/app/UploadFlushingLogs/" }, //UploadFlushingLogs
+            {1, $"{baseUrl}GetClientEngineerUser/" }, //Login
+            {2, $"{baseUrl}UpdateUserSignature/" }, //UpdateUserSignature
+            {3, $"{baseUrl}GetSites/" }, //GetSites
+            {4, $"{baseUrl}GetPreviousFixedReadings/" }, //GetPreviousFixedReadings
+            {5, $"{baseUrl}GetPreviousRandomReadings/" }, //GetPreviousRandomReadings
+            {6, $"{baseUrl}GetPreviousQuarterlyReadings/" }, //GetPreviousQuarterlyReadings
+            {7, $"{baseUrl}GetPreviousTMVReadings/" }, //GetPreviousTMVReadings
+            {8, $"{baseUrl}GetTemperatureSystems/" }, //GetTemperatureSystems
+            {9, $"{baseUrl}GetRandomTemperatureLocations/" }, //GetRandomTemperatureLocations
+            {10, $"{baseUrl}GetQuarterlyTemperatureLocations/" }, //GetQuarterlyTemperatureLocations
+            {11, $"{baseUrl}GetTMVTemperatureLocations/" }, //GetTMVTemperatureLocations
+            {12, $"{baseUrl}GetFlushingOutlets/" }, //GetFlushingOutlets
+            {13, $"{baseUrl}UploadFixedReadings/" }, //UploadFixedReadings
+            {14, $"{baseUrl}UploadRandomReadings/" }, //UploadRandomReadings
+            {15, $"{baseUrl}UploadQuarterlyReadings/" }, //UploadQuarterlyReadings
+            {16, $"{baseUrl}UploadTMVReadings/" }, //UploadTMVReadings
+            {17, $"{baseUrl}UploadFlushingLogs/" }, //UploadFlushingLogs
         };
 
         #region Headers

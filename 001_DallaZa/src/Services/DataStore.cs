@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DallaZa.Helpers;
 using DallaZa.Models;
 using DallaZa.Models.Forms;
 using Newtonsoft.Json;
@@ -244,6 +243,8 @@ namespace DallaZa.Services
                 if(success)
                 {
                     await UpdateLastSynced();
+                    // Take up the stamped user, so the save below keeps the new LastSynced.
+                    user = await GetUser();
                 }
             }
             user.SyncInterrupted = false;
@@ -376,7 +377,7 @@ namespace DallaZa.Services
         public async Task<List<FixedReading>> GetPreviousFixedReadings(int? siteid, bool forceRefresh = true)
         {
             IEnumerable<TemperatureSystem> temperaturesystems = await device.GetTemperatureSystemsAsync(FileAccess.FileType.temperaturesystemsFilename, forceRefresh);
-            List<int> temptemperaturesystems = temperaturesystems.Where(s => (s.SiteID == siteid?? s.SiteID)).Select(s => s.TemperatureSystemID).ToList();
+            List<int> temptemperaturesystems = temperaturesystems.Where(s => (s.SiteID == (siteid ?? s.SiteID))).Select(s => s.TemperatureSystemID).ToList();
 
             // This reads the downloaded history file, not the file of readings recorded on this
             // device.

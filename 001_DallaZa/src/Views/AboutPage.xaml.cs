@@ -17,11 +17,9 @@ using Microsoft.Maui.Authentication;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Graphics.Text;
 using DallaZa.Data;
-using DallaZa.Helpers;
 using DallaZa.Models;
 using DallaZa.Services;
 using DallaZa.ViewModels;
-using DallaZa.Components;
 
 public partial class AboutPage : ContentPage
 {

@@ -92,7 +92,7 @@ public partial class CaptureSignaturePage : ContentPage
                 {
                     await _appService.PerformSync(true);
 
-                    await Shell.Current.GoToAsync($"//MainPage");
+                    await Shell.Current.GoToAsync($"//Dashboard");
                 }
                 else
                 {

@@ -1,8 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Networking;
 using System.Net;
-using DallaZa.Common;
-using DallaZa.Models.Common;
 using DallaZa.ViewModels;
 using DallaZa.Services;
 

@@ -26,7 +26,7 @@ public partial class SyncPage : ContentPage
 
         _viewModel.IsBusy = true;
 
-        var syncRunOk = await _appService.PerformSync(isReset: false);
+        var syncRunOk = await _appService.PerformSync(skipPush: false);
         if (syncRunOk)
         {
             await DisplayAlertAsync("Sync", "Sync completed successfully.", "OK");

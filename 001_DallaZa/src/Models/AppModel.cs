@@ -1,0 +1,6 @@
+namespace DallaZa.Models
+{
+    public class AppModel
+    {
+    }
+}

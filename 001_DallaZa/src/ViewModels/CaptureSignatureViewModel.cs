@@ -1,0 +1,10 @@
+namespace DallaZa.ViewModels
+{
+    public partial class CaptureSignatureViewModel : BaseViewModel
+    {
+        public CaptureSignatureViewModel()
+            : base(null, null)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DallaZa.ViewModels
+{
+    public partial class SyncViewModel : BaseViewModel
+    {
+        public SyncViewModel()
+            : base(null, null)
+        {
+        }
+    }
+}
