@@ -1937,10 +1937,12 @@ namespace Syncfusion.Maui.DataForm
         {
             if (sender is InputView inputView)
             {
+#if ANDROID
                 if (inputView.Handler?.PlatformView is Android.Views.View androidView)
                 {
                     androidView.HideKeyboard();
                 }
+#endif
             }
         }
 
@@ -1953,6 +1955,7 @@ namespace Syncfusion.Maui.DataForm
         {
             if (sender is Entry entryControl && entryControl.Handler != null)
             {
+#if ANDROID
                 if (entryControl.Handler.PlatformView is Android.Widget.EditText editText)
                 {
                     editText.EditorAction += OnAndroidEntryEditorAction;
@@ -1965,6 +1968,7 @@ namespace Syncfusion.Maui.DataForm
                         editText.ImeOptions = Android.Views.InputMethods.ImeAction.Next;
                     }
                 }
+#endif
             }
 
             if (sender is InputView or DatePicker or TimePicker or Picker)
@@ -1979,6 +1983,7 @@ namespace Syncfusion.Maui.DataForm
             }
         }
 
+#if ANDROID
         /// <summary>
         /// Android entry editor action.
         /// </summary>
@@ -2030,6 +2035,7 @@ namespace Syncfusion.Maui.DataForm
                 }
             }
         }
+#endif
         #endregion
         #endregion
     }

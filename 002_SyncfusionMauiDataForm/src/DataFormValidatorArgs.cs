@@ -12,28 +12,28 @@ namespace Syncfusion.Maui.DataForm
     public class DataFormValidateFormEventArgs : EventArgs
     {
         /// <summary>
-        /// Sets the error message dictionary. The key represents the field name, and the value is the error message.
+        /// Gets the error message dictionary. The key represents the field name, and the value is the error message.
         /// </summary>
         /// <value>
         /// A read-only dictionary containing field names as keys and their corresponding error messages as values.
         /// </value>
-        internal ReadOnlyDictionary<string, string>? ErrorMessage { set; private get; }
+        public ReadOnlyDictionary<string, string>? ErrorMessage { get; internal set; }
 
         /// <summary>
-        /// Sets the new values dictionary. The key represents the property name, and the value is the committed input value.
+        /// Gets the new values dictionary. The key represents the property name, and the value is the committed input value.
         /// </summary>
         /// <value>
         /// A read-only dictionary containing property names as keys and their corresponding new values as values.
         /// </value>
-        internal ReadOnlyDictionary<string, object?>? NewValues { set; private get; }
+        public ReadOnlyDictionary<string, object?>? NewValues { get; internal set; }
 
         /// <summary>
-        /// Sets the data object.
+        /// Gets the data object.
         /// </summary>
         /// <value>
         /// The updated data object.
         /// </value>
-        internal object? DataObject { set; private get; }
+        public object? DataObject { get; internal set; }
     }
 
     /// <summary>
@@ -81,27 +81,27 @@ namespace Syncfusion.Maui.DataForm
         public bool IsValid { get; set; }
 
         /// <summary>
-        /// Sets the name of the property being validated.
+        /// Gets the name of the property being validated.
         /// </summary>
         /// <value>
         /// The name of the property being validated.
         /// </value>
-        internal string PropertyName { set; private get; }
+        public string PropertyName { get; internal set; }
 
         /// <summary>
-        /// Sets the current value of the property being validated.
+        /// Gets the current value of the property being validated.
         /// </summary>
         /// <value>
         /// The current value of the property being validated.
         /// </value>
-        internal object? CurrentValue { set; private get; }
+        public object? CurrentValue { get; internal set; }
 
         /// <summary>
-        /// Sets the new value of the property being validated.
+        /// Gets the new value of the property being validated.
         /// </summary>
         /// <value>
         /// The new value of the property being validated.
         /// </value>
-        internal object? NewValue { set; private get; }
+        public object? NewValue { get; internal set; }
     }
 }

@@ -24,12 +24,12 @@ namespace Syncfusion.Maui.DataForm
         public DataFormGroupItem? DataFormGroupItem { get; internal set; }
 
         /// <summary>
-        /// Sets the data form item.
+        /// Gets the data form item.
         /// </summary>
         /// <value>
         /// The data form item.
         /// </value>
-        internal DataFormItem? DataFormItem { set; private get; }
+        public DataFormItem? DataFormItem { get; internal set; }
 
     }
 }
