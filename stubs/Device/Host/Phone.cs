@@ -412,6 +412,17 @@ namespace DeviceHost
                     ((IView)input).IsFocused = false;
                     return;
                 }
+                var text = string.Join(' ', words[n..]);
+                if (PhoneScreen.FindField<DatePicker>(page, string.Join(' ', words[..n])) is DatePicker date && DateTime.TryParse(text, out var day))
+                {
+                    date.Date = day;
+                    return;
+                }
+                if (PhoneScreen.FindField<TimePicker>(page, string.Join(' ', words[..n])) is TimePicker time && TimeSpan.TryParse(text, out var clock))
+                {
+                    time.Time = clock;
+                    return;
+                }
             }
             Output.WriteLine($"no field to type into in '{rest}'");
         }
