@@ -216,6 +216,43 @@ namespace DataForm.Tests
             Assert.Equal(7, order.Count);
         }
 
+        [Fact]
+        public void ItemManagerSuppliesAndTakesTheValuesWithoutADataObject()
+        {
+            var manager = new DictionaryItemManager();
+            var form = new SfDataForm
+            {
+                AutoGenerateItems = false,
+                CommitMode = DataFormCommitMode.PropertyChanged,
+                ItemManager = manager,
+                Items = new ObservableCollection<DataFormViewItem> { new DataFormTextItem { FieldName = "City" } },
+            };
+            Show(form);
+
+            var city = Editor<Entry>(form, "City");
+            Assert.Equal("Paris", city.Text);
+            Assert.Same(city, manager.InitializedEditor);
+
+            Type(city, "Rome");
+            Assert.Equal("Rome", manager.Values["City"]);
+        }
+
+        [Fact]
+        public void ScrollToBringsAFieldBelowTheViewIntoView()
+        {
+            var form = Show(new SfDataForm { DataObject = new Employee() }, 400, 120);
+            var scrollView = Descendants(form).OfType<ScrollView>().First();
+            double? requested = null;
+            scrollView.ScrollToRequested += (_, e) => requested = e.ScrollY;
+
+            form.ScrollTo("Full name");
+            Assert.Null(requested);
+
+            form.ScrollTo("Born");
+            var born = ((View)Field(form, "Born")).Bounds;
+            Assert.Equal(born.Bottom - 120, requested);
+        }
+
         private static void TapHeader(SfDataForm form, string name)
         {
             var header = (View)Field(form, name);
@@ -225,6 +262,19 @@ namespace DataForm.Tests
 
         [UnsafeAccessor(UnsafeAccessorKind.Method, Name = "SendTapped")]
         private static extern void SendTapped(TapGestureRecognizer recognizer, View sender, Func<IElement?, Point?>? getPosition);
+
+        public class DictionaryItemManager : DataFormItemManager
+        {
+            public Dictionary<string, object> Values { get; } = new() { ["City"] = "Paris" };
+
+            public View? InitializedEditor { get; private set; }
+
+            public override object GetValue(DataFormItem dataFormItem) => this.Values[dataFormItem.FieldName];
+
+            public override void SetValue(DataFormItem dataFormItem, object value) => this.Values[dataFormItem.FieldName] = value;
+
+            public override void InitializeDataEditor(DataFormItem dataFormItem, View edit) => this.InitializedEditor = edit;
+        }
 
         public class Employee
         {
