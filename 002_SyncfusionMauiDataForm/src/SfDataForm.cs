@@ -932,8 +932,7 @@ namespace Syncfusion.Maui.DataForm
 
         private static void OnIsReadOnlyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is not SfDataForm dataForm || dataForm.itemManager == null ||
-              dataForm.itemManager.DataFormItemsView == null || dataForm.itemManager.DataFormItemsView?.Count == 0 || !dataForm.IsLoaded)
+            if (bindable is not SfDataForm dataForm || dataForm.itemManager == null || !dataForm.IsLoaded)
             {
                 return;
             }

@@ -157,14 +157,16 @@ namespace DataForm.Tests
             Assert.Equal(new[] { "Main", "Customer", "Code" }, Labels(form));
         }
 
-        [Fact]
-        public void IsReadOnlyMakesEveryEditorReadOnly()
+        [Theory]
+        [InlineData(DataFormLayoutType.Default)]
+        [InlineData(DataFormLayoutType.TextInputLayout)]
+        public void IsReadOnlyMakesEveryEditorReadOnly(DataFormLayoutType layoutType)
         {
-            var form = Show(new SfDataForm { DataObject = new Order() });
+            var form = Show(new SfDataForm { LayoutType = layoutType, DataObject = new Shipment() });
 
             form.IsReadOnly = true;
 
-            Assert.True(Editor<Entry>(form, "Name").IsReadOnly);
+            Assert.True(Editor<Entry>(form, "CountryCode").IsReadOnly);
             Assert.False(Editor<SfNumericEntry>(form, "Count").IsEditable);
         }
 
