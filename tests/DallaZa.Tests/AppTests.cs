@@ -99,7 +99,7 @@ namespace DallaZa.Tests
             app.LoginAnna();
             var about = app.Do("go //About", "show");
             Assert.Contains("Version: 1.0.0", about);
-            Assert.Contains("Anna Baker", about);
+            Assert.Contains("User: Anna Baker", about);
             Assert.Contains($"Last Synced: {DateTime.Now:d}", about);
         }
 

@@ -35,8 +35,8 @@ public partial class AboutPage : ContentPage
 
         var temp = _appService.GetUser().Result;
 
-        _viewModel.AppUserName = "Logged in as: " + temp.FirstName + " " + temp.LastName;
-        _viewModel.LastSynced = "Last Synced: " + temp.LastSynced.ToString();
+        _viewModel.AppUserName = temp.FirstName + " " + temp.LastName;
+        _viewModel.LastSynced = temp.LastSynced.ToString();
 
     }
 }
