@@ -1,6 +1,9 @@
 // Stands in for the company's API server: the 17 actions under /api/app/ that the DallaZa app's APIService
 // calls, served from a JSON data file; uploads and signatures are kept in memory until the server stops.
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+using DallaZa.Models;
+using DallaZa.Models.Forms;
 
 namespace ApiServer
 {
@@ -38,8 +41,23 @@ namespace ApiServer
 
     public static class ApiApp
     {
-        /// <summary>The JSON the API reads and writes: property names as declared (the app's PascalCase), read in any case.</summary>
-        public static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { PropertyNamingPolicy = null };
+        /// <summary>The JSON the API reads and writes: property names as declared (the app's PascalCase), read in any case.
+        /// A record must hold its kind's ID (FixedReadingID for a FixedReading…): one that does not is of another kind.</summary>
+        public static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web)
+        {
+            PropertyNamingPolicy = null,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver
+            {
+                Modifiers =
+                {
+                    type =>
+                    {
+                        foreach (JsonPropertyInfo property in type.Properties)
+                            property.IsRequired |= property.Name == type.Type.Name + "ID";
+                    },
+                },
+            },
+        };
 
         public static WebApplication Create(string[] args)
         {
@@ -66,7 +84,7 @@ namespace ApiServer
 
             api.MapPost("UpdateUserSignature", async (HttpRequest request) =>
             {
-                User? posted = await ReadAsync<User>(request);
+                AppUser? posted = await ReadAsync<AppUser>(request);
                 if (posted?.Id == null)
                     return Results.BadRequest();
                 lock (data)
