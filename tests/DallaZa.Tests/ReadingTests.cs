@@ -53,5 +53,18 @@ namespace DallaZa.Tests
             app.Do("swipe 1 Delete", "answer Yes");
             Assert.Contains("(no rows)", app.Do("show"));
         }
+
+        [Fact]
+        public void A_stored_file_that_cannot_be_read_is_kept_when_a_reading_is_saved()
+        {
+            using var app = new AppRun();
+            app.LoginAnna();
+            var documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            File.WriteAllText(Path.Combine(documents, "randomreadings.json"), "[{\"RandomReadingID\": 1,");
+            app.Do("tap Temperature Monitoring - Random", "tap Create New Random Reading", "pick pkrSites 1", "tap Go",
+                "pick pkrTemperatureLocation 1", "tap Save & Exit", "answer Yes");
+            Assert.Contains("row 1:", app.Do("show"));
+            Assert.Contains(Directory.GetFiles(documents), f => File.ReadAllText(f) == "[{\"RandomReadingID\": 1,");
+        }
     }
 }

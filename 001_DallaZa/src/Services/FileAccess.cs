@@ -59,6 +59,8 @@ public class FileAccess
         }
         catch
         {
+            // The unreadable file is kept aside, so that a later save cannot overwrite its records.
+            File.Move(path, path + ".unreadable", true);
             return new T();
         }
     }

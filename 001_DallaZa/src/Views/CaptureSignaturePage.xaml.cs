@@ -27,7 +27,7 @@ public partial class CaptureSignaturePage : ContentPage
         this.BindingContext = _viewModel = new();
     }
 
-    async Task<AppUser> SaveSignature(AppUser appUser)
+    async Task<AppUser?> SaveSignature(AppUser appUser)
     {
         try
         {
@@ -57,6 +57,8 @@ public partial class CaptureSignaturePage : ContentPage
             var err = ex.Message;
             if (ex.InnerException != null)
                 err = err + Environment.NewLine + ex.InnerException.Message;
+            await DisplayAlert("Capture Signature", err, "OK");
+            return null;
         }
 
         return appUser;
@@ -76,9 +78,11 @@ public partial class CaptureSignaturePage : ContentPage
             }
             else
             {
-                AppUser appUser = await _appService.GetUser();
+                AppUser? appUser = await _appService.GetUser();
 
                 appUser = await SaveSignature(appUser);
+                if (appUser == null)
+                    return;
 
                 _appService.SaveUser(appUser);
 

@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using DallaZa.Data;
 using DallaZa.Models.Forms;
 using DallaZa.Services;
 using DallaZa.Views.Forms;
@@ -84,8 +85,9 @@ namespace DallaZa.ViewModels.Forms
                     FixedReadings.Add(reading);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await HandleException.HandleExceptionAsync(ex);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using DallaZa.Data;
 using DallaZa.Models.Forms;
 using DallaZa.Services;
 using DallaZa.Views.Forms;
@@ -96,12 +97,13 @@ namespace DallaZa.ViewModels.Forms
                     QuarterlyReadings.Add(reading);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await HandleException.HandleExceptionAsync(ex);
             }
             finally
             {
-                // Always clears the flag, even when the load failed and the error was swallowed.
+                // Always clears the flag, even when the load failed.
                 IsRefreshing = false;
             }
         }

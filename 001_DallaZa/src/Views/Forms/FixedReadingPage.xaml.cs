@@ -16,12 +16,12 @@ namespace DallaZa.Views.Forms
         {
             this.InitializeComponent();
             BindingContext = viewModel = _viewModel;
-            LoadSites();
+            LoadSites().Wait();
 
             if (viewModel.FixedReading.FixedReadingID > 0)
             {
                 // pre-populated from editing an existing reading
-                LoadTemperatureSystems(viewModel.FixedReading.SiteID);
+                LoadTemperatureSystems(viewModel.FixedReading.SiteID).Wait();
                 viewModel.SelectedSite = viewModel.Sites.FirstOrDefault(s => s.SiteID == viewModel.FixedReading.SiteID);
                 viewModel.SelectedTemperatureSystem = viewModel.TemperatureSystems.FirstOrDefault(t => t.TemperatureSystemID == viewModel.FixedReading.TemperatureSystemID);
 
@@ -50,7 +50,7 @@ namespace DallaZa.Views.Forms
             viewModel.FixedReading.EngineerName = $"{user.FirstName} {user.LastName}";
         }
 
-        private async void LoadSites()
+        private async Task LoadSites()
         {
             List<Site> sites = await store.GetSites(true);
             viewModel!.Sites.Clear();

@@ -16,13 +16,13 @@ public partial class RandomReadingPage : ContentPage
             InitializeComponent();
             BindingContext = viewModel = _viewModel;
 
-            LoadSites();
+            LoadSites().Wait();
 
             // A positive ID means an existing reading is being opened; anything else is treated as
             // new.
             if (viewModel.RandomReading.RandomReadingID > 0) // Viewing existing reading
             {
-                LoadTemperatureLocations(viewModel.RandomReading.SiteID);
+                LoadTemperatureLocations(viewModel.RandomReading.SiteID).Wait();
                 viewModel.SelectedSite = viewModel.Sites.FirstOrDefault(s => s.SiteID == viewModel.RandomReading.SiteID);
                 // Matched by location text, so the picker stays empty when no location of the site
                 // has that exact text.
@@ -41,7 +41,7 @@ public partial class RandomReadingPage : ContentPage
         }
     }
 
-    private async void LoadSites()
+    private async Task LoadSites()
     {  
         var sites = await store.GetSites(true);
 
