@@ -697,7 +697,7 @@ namespace Syncfusion.Maui.DataForm
 
             if (itemOrderInColumn.Any())
             {
-                foreach (var item in itemOrderInColumn.OrderBy(i => i.RowOrder))
+                foreach (var item in itemOrderInColumn.OrderBy(i => i.ItemsOrderInRow))
                 {
                     item.RowIndex = newIndex;
                     item.ColumnIndex = index;

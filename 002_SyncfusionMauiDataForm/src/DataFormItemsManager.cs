@@ -33,6 +33,8 @@ namespace Syncfusion.Maui.DataForm
 
         private Dictionary<string, IDataFormEditor> customEditoreRegistry;
 
+        private Dictionary<string, string> renamedGroupNames = new Dictionary<string, string>();
+
         #endregion
 
         #region Constructor
@@ -90,6 +92,7 @@ namespace Syncfusion.Maui.DataForm
                 if (dataFormItemInfo.AutoGenerateItems)
                 {
                     items = new ObservableCollection<DataFormViewItem>();
+                    renamedGroupNames.Clear();
                     // Create the view of the DataFormItems for the each property information available.
                     GenerateDataFormItems(propertyInfoCollection, string.Empty, ref items);
                 }
@@ -660,6 +663,7 @@ namespace Syncfusion.Maui.DataForm
                     else
                     {
                         DataFormGroupItem fromItem;
+                        dataFormItem.GroupName = renamedGroupNames.GetValueOrDefault(dataFormItem.GroupName, dataFormItem.GroupName);
                         if (generatedDataForm.Any(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName))
                         {
                             fromItem = (DataFormGroupItem)generatedDataForm.First(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName);
@@ -677,10 +681,8 @@ namespace Syncfusion.Maui.DataForm
 
                             if (args.DataFormGroupItem != null && args.DataFormGroupItem.Name != dataFormItem.GroupName)
                             {
-                                foreach (DataFormItem item in fromItem.Items)
-                                {
-                                    item.GroupName = args.DataFormGroupItem.Name;
-                                }
+                                renamedGroupNames[dataFormItem.GroupName] = args.DataFormGroupItem.Name;
+                                dataFormItem.GroupName = args.DataFormGroupItem.Name;
                             }
 
                             generatedDataForm.Add(fromItem);
@@ -794,7 +796,7 @@ namespace Syncfusion.Maui.DataForm
                     {
                         for (int index = columnSpan; index < columnCount;)
                         {
-                            int availableColumn = columnCount - columnSpan;
+                            int availableColumn = columnCount - index;
 
                             if (index != 0 && itemsBasedOnDefaultOrder.FirstOrDefault() is DataFormGroupItem)
                             {
@@ -1387,11 +1389,11 @@ namespace Syncfusion.Maui.DataForm
 
                     if (view is DataFormItemView dataFormItemView)
                     {
-                        DataFormItemsView?.Insert(elementIndex, dataFormItemView);
+                        DataFormItemsView?.Insert(Math.Min(elementIndex, DataFormItemsView.Count), dataFormItemView);
                     }
                     else if (view is DataFormItemTextInputLayout dataFormItemTextInputLayout)
                     {
-                        TextInputLayoutsView?.Insert(elementIndex, dataFormItemTextInputLayout);
+                        TextInputLayoutsView?.Insert(Math.Min(elementIndex, TextInputLayoutsView.Count), dataFormItemTextInputLayout);
                     }
                 }
             }
@@ -1442,7 +1444,7 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            DataFormItemsView?.Insert(startIndex, item);
+            DataFormItemsView?.Insert(Math.Min(startIndex, DataFormItemsView.Count), item);
 
             foreach (DataFormItem dataFormItem in dataFormGroupItem.Items)
             {
@@ -1455,11 +1457,11 @@ namespace Syncfusion.Maui.DataForm
 
                 if (view is DataFormItemView dataFormItemView)
                 {
-                    DataFormItemsView?.Insert(startIndex, dataFormItemView);
+                    DataFormItemsView?.Insert(Math.Min(startIndex, DataFormItemsView.Count), dataFormItemView);
                 }
                 else if (view is DataFormItemTextInputLayout dataFormItemTextInputLayout)
                 {
-                    TextInputLayoutsView?.Insert(startIndex, dataFormItemTextInputLayout);
+                    TextInputLayoutsView?.Insert(Math.Min(startIndex, TextInputLayoutsView.Count), dataFormItemTextInputLayout);
                 }
             }
         }

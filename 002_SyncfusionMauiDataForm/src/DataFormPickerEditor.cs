@@ -236,7 +236,7 @@ namespace Syncfusion.Maui.DataForm
                     {
                         if (!string.IsNullOrEmpty(dataFormPicker.DisplayMemberPath) || !string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
                         {
-                            displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataFormPicker, (IList)d);
+                            displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataFormPicker, d.OfType<object>().ToList());
                             if (displayValuePair != null)
                             {
                                 d = displayValuePair.Keys.ToList();

@@ -765,7 +765,7 @@ namespace Syncfusion.Maui.DataForm
             {
                 if (!dataFormInstance.AutoGenerateItems && dataFormInstance.itemManager != null)
                 {
-                    var propertyInfos = DataFormItemHelper.GetPropertyInfoCollection(dataFormInstance.DataObject.GetType());
+                    var propertyInfos = DataFormItemHelper.GetPropertyInfoCollection(dataFormInstance.DataObject?.GetType());
 
                     if (propertyInfos != null)
                     {

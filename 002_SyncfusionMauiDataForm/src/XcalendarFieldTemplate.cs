@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
@@ -98,7 +99,7 @@ namespace Syncfusion.Maui.DataForm
 
     internal abstract class FastReflectionCache<TKey, TValue> : IFastReflectionCache<TKey, TValue> where TKey : class
     {
-        readonly Dictionary<TKey, TValue> cache = new Dictionary<TKey, TValue>();
+        readonly ConcurrentDictionary<TKey, TValue> cache = new ConcurrentDictionary<TKey, TValue>();
 
         protected FastReflectionCache()
         {
@@ -411,6 +412,12 @@ namespace Syncfusion.Maui.DataForm
                     {
                         int arrayIndex = Convert.ToInt32(indexValue);
                         Array array = (Array)currentObject;
+                        if (index == propertyNames.Length - 1)
+                        {
+                            array.SetValue(value, arrayIndex);
+                            return;
+                        }
+
                         currentObject = array.GetValue(arrayIndex);
                     }
                     else
@@ -677,7 +684,7 @@ namespace Syncfusion.Maui.DataForm
         {
             // Two lengths compare equal when both or neither are star and their values are the
             // same.
-            return IsStar == other.IsStar && Math.Abs(Value - other.Value) < double.Epsilon;
+            return IsStar == other.IsStar && Value.Equals(other.Value);
         }
     }
 }

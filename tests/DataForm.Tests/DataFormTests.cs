@@ -157,6 +157,73 @@ namespace DataForm.Tests
             Assert.Equal(new[] { "Main", "Customer", "Code" }, Labels(form));
         }
 
+        [Fact]
+        public void GenerateDataFormItemRenamesAGroupOfSeveralItems()
+        {
+            var form = new SfDataForm();
+            form.GenerateDataFormItem += (sender, e) =>
+            {
+                if (e.DataFormGroupItem != null)
+                {
+                    e.DataFormGroupItem.Name = "Details";
+                }
+            };
+            form.DataObject = new Order();
+            Show(form);
+
+            Assert.Equal(new[] { "Details", "Name", "Code", "Count" }, Labels(form));
+        }
+
+        [Fact]
+        public void ReplacingAnItemWithOneOfTheOtherLayoutShowsIt()
+        {
+            var form = new SfDataForm
+            {
+                AutoGenerateItems = false,
+                Items = new ObservableCollection<DataFormViewItem> { new DataFormTextItem { FieldName = "Username" }, new DataFormTextItem { FieldName = "Password" } },
+            };
+            form.DataObject = new Credentials();
+            Show(form);
+
+            form.Items[1] = new DataFormTextItem { FieldName = "Password", LayoutType = DataFormLayoutType.TextInputLayout };
+            Layout(form);
+
+            Assert.Equal(new[] { "Username", "Password" }, Labels(form));
+        }
+
+        [Fact]
+        public void ClearingTheDataObjectOfExplicitItemsKeepsTheForm()
+        {
+            var form = new SfDataForm
+            {
+                AutoGenerateItems = false,
+                Items = new ObservableCollection<DataFormViewItem> { new DataFormTextItem { FieldName = "Username" } },
+            };
+            form.DataObject = new Credentials();
+            Show(form);
+
+            form.DataObject = null;
+
+            Assert.Equal(new[] { "Username" }, Labels(form));
+        }
+
+        [Fact]
+        public void AnArrayElementFieldCommitsIntoTheArray()
+        {
+            var tags = new Tagged();
+            var form = new SfDataForm
+            {
+                AutoGenerateItems = false,
+                CommitMode = DataFormCommitMode.PropertyChanged,
+                Items = new ObservableCollection<DataFormViewItem> { new DataFormTextItem { FieldName = "Tags[1]" } },
+            };
+            form.DataObject = tags;
+            Show(form);
+
+            Type(Editor<Entry>(form, "Tags[1]"), "c");
+            Assert.Equal(new[] { "a", "c" }, tags.Tags);
+        }
+
         [Theory]
         [InlineData(DataFormLayoutType.Default)]
         [InlineData(DataFormLayoutType.TextInputLayout)]
@@ -180,6 +247,21 @@ namespace DataForm.Tests
 
             Assert.Equal(username.Y, password.Y);
             Assert.Equal(200, password.X - username.X);
+        }
+
+        [Fact]
+        public void ColumnCountMovesAnItemWiderThanTheColumnsLeftToTheNextRow()
+        {
+            var form = new SfDataForm
+            {
+                ColumnCount = 2,
+                AutoGenerateItems = false,
+                Items = new ObservableCollection<DataFormViewItem> { new DataFormTextItem { FieldName = "Username" }, new DataFormTextItem { FieldName = "Password", ColumnSpan = 2 } },
+            };
+            form.DataObject = new Credentials();
+            Show(form);
+
+            Assert.True(((View)Field(form, "Password")).Bounds.Y > ((View)Field(form, "Username")).Bounds.Y);
         }
 
         [Fact]
@@ -308,6 +390,11 @@ namespace DataForm.Tests
         }
 
         public record Country(string Name, string Code);
+
+        public class Tagged
+        {
+            public string[] Tags { get; set; } = { "a", "b" };
+        }
 
         public class Shipment
         {
