@@ -1265,29 +1265,27 @@ namespace Syncfusion.Maui.DataForm
         /// <param name="newDataFormItem">Instance of the new DataFormViewItem.</param>
         private void UpdateDataFormItemView(string type, DataFormViewItem oldDataFormItem = null, DataFormViewItem newDataFormItem = null)
         {
-            var item = newDataFormItem;
-            var item1 = oldDataFormItem;
             if (DataFormItemsView == null && TextInputLayoutsView == null)
             {
                 return;
             }
 
-            if (type.Equals("Add", StringComparison.Ordinal) && item != null)
+            if (type.Equals("Add", StringComparison.Ordinal) && newDataFormItem != null)
             {
                 // The DataFormView instance for item used to update the properties from DataFormView when editor value changed.
-                item.DataFormInfo = dataFormItemInfo;
+                newDataFormItem.DataFormInfo = dataFormItemInfo;
 
                 // Wire the property changed for future update when the property changes.
-                WireDataFormItemPropertyChanged(item);
+                WireDataFormItemPropertyChanged(newDataFormItem);
 
-                if (item is DataFormGroupItem dataFormGroupItem)
+                if (newDataFormItem is DataFormGroupItem dataFormGroupItem)
                 {
                     // Generate the view when items contains group items.
                     GenerateGroupItemsEditorView(dataFormGroupItem);
                 }
                 else
                 {
-                    var view = CreateDataFormItemView((DataFormItem)item);
+                    var view = CreateDataFormItemView((DataFormItem)newDataFormItem);
 
                     if (view is DataFormItemView dataFormItemView)
                     {
@@ -1299,12 +1297,12 @@ namespace Syncfusion.Maui.DataForm
                     }
                 }
             }
-            else if (type.Equals("Remove", StringComparison.Ordinal) && item1 != null)
+            else if (type.Equals("Remove", StringComparison.Ordinal) && oldDataFormItem != null)
             {
                 // UnWire the property changed events for DataForm items.
-                UnWireDataFormItemPropertyChanged(item1);
+                UnWireDataFormItemPropertyChanged(oldDataFormItem);
 
-                if (item1 is DataFormGroupItem dataFormGroupItem)
+                if (oldDataFormItem is DataFormGroupItem dataFormGroupItem)
                 {
                     // UnWire the collection changed event for group items
                     UnWireDateFormGroupItemsCollectionChanged(dataFormGroupItem);
@@ -1318,18 +1316,18 @@ namespace Syncfusion.Maui.DataForm
                         }
                     }
 
-                    RemoveGroupItemsView(item1);
+                    RemoveGroupItemsView(oldDataFormItem);
                 }
                 else
                 {
-                    RemoveDataFormItemView(item1);
+                    RemoveDataFormItemView(oldDataFormItem);
                 }
             }
-            else if (type.Equals("Replace", StringComparison.Ordinal) && item1 != null && item != null)
+            else if (type.Equals("Replace", StringComparison.Ordinal) && oldDataFormItem != null && newDataFormItem != null)
             {
                 // Find specific item and add in the same position
-                var element = DataFormItemsView?.FirstOrDefault(i => i.DataFormItemBase == item1) as View;
-                element ??= TextInputLayoutsView?.FirstOrDefault(i => i.DataFormItemBase == item1);
+                var element = DataFormItemsView?.FirstOrDefault(i => i.DataFormItemBase == oldDataFormItem) as View;
+                element ??= TextInputLayoutsView?.FirstOrDefault(i => i.DataFormItemBase == oldDataFormItem);
 
                 if (element == null)
                 {
@@ -1348,9 +1346,9 @@ namespace Syncfusion.Maui.DataForm
                 }
 
                 // UnWire the property changed events for DataForm items.
-                UnWireDataFormItemPropertyChanged(item1);
+                UnWireDataFormItemPropertyChanged(oldDataFormItem);
 
-                if (item1 is DataFormGroupItem dataFormGroupItem)
+                if (oldDataFormItem is DataFormGroupItem dataFormGroupItem)
                 {
                     // UnWire the collection changed event for group items
                     UnWireDateFormGroupItemsCollectionChanged(dataFormGroupItem);
@@ -1364,28 +1362,28 @@ namespace Syncfusion.Maui.DataForm
                         }
                     }
 
-                    RemoveGroupItemsView(item1);
+                    RemoveGroupItemsView(oldDataFormItem);
                 }
                 else
                 {
-                    RemoveDataFormItemView(item1);
+                    RemoveDataFormItemView(oldDataFormItem);
                 }
 
                 // The DataFormView instance for item used to update the properties from DataFormView when editor value changed.
-                item.DataFormInfo = dataFormItemInfo;
+                newDataFormItem.DataFormInfo = dataFormItemInfo;
 
                 // Wire the property changed for future update when the property changes.
-                WireDataFormItemPropertyChanged(item);
+                WireDataFormItemPropertyChanged(newDataFormItem);
 
-                if (item is DataFormGroupItem dataFormGroupItem1)
+                if (newDataFormItem is DataFormGroupItem newDataFormGroupItem)
                 {
                     // Wire the collection changed event for group items
-                    WireDateFormGroupItemsCollectionChanged(dataFormGroupItem1);
-                    InsertDataFormGroupItemsView(dataFormGroupItem1, elementIndex);
+                    WireDateFormGroupItemsCollectionChanged(newDataFormGroupItem);
+                    InsertDataFormGroupItemsView(newDataFormGroupItem, elementIndex);
                 }
                 else
                 {
-                    View view = CreateDataFormItemView((DataFormItem)item);
+                    View view = CreateDataFormItemView((DataFormItem)newDataFormItem);
 
                     if (view is DataFormItemView dataFormItemView)
                     {
