@@ -1817,14 +1817,14 @@ namespace Syncfusion.Maui.DataForm
         private void OnGroupItemsCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             // New Items, Old Items
-            var item1 = e.NewItems?[0] as DataFormItem;
+            var newDataFormItem = e.NewItems?[0] as DataFormItem;
             var oldDataFormItem = e.OldItems?[0] as DataFormItem;
 
             // Sender of group items collection changed
-            var item = sender as ObservableCollection<DataFormItem>;
+            var groupItems = sender as ObservableCollection<DataFormItem>;
 
             // Get the Key of the Group item collection changed from the dataFormGroupItems
-            DataFormGroupItem dataFormGroup = (DataFormGroupItem)dataFormGroupItems.FirstOrDefault(x => x.Value == item).Key;
+            DataFormGroupItem dataFormGroup = (DataFormGroupItem)dataFormGroupItems.FirstOrDefault(x => x.Value == groupItems).Key;
 
             if (DataFormItemsView == null || dataFormGroup == null || e.Action == NotifyCollectionChangedAction.Move || dataFormItemInfo.AutoGenerateItems)
             {
@@ -1832,10 +1832,10 @@ namespace Syncfusion.Maui.DataForm
             }
 
             // Handle the group items collection changed
-            if (e.Action.ToString().Equals("Add", StringComparison.Ordinal) && item1 != null)
+            if (e.Action.ToString().Equals("Add", StringComparison.Ordinal) && newDataFormItem != null)
             {
-                SetGroupName(item1, dataFormGroup);
-                UpdateDataFormItemView("Add", null, item1);
+                SetGroupName(newDataFormItem, dataFormGroup);
+                UpdateDataFormItemView("Add", null, newDataFormItem);
             }
             else if (e.Action.ToString().Equals("Remove", StringComparison.Ordinal) && oldDataFormItem != null)
             {
@@ -1849,18 +1849,18 @@ namespace Syncfusion.Maui.DataForm
                     RemoveGroupInnerItemsView(dataFormGroup);
                 }
             }
-            else if (e.Action.ToString().Equals("Replace", StringComparison.Ordinal) && item1 != null && oldDataFormItem != null)
+            else if (e.Action.ToString().Equals("Replace", StringComparison.Ordinal) && newDataFormItem != null && oldDataFormItem != null)
             {
-                var item2 = DataFormItemsView?.FirstOrDefault(i =>
+                var oldItemView = DataFormItemsView?.FirstOrDefault(i =>
                 i.DataFormItemBase.RowIndex == oldDataFormItem.RowIndex && i.DataFormItemBase.ColumnIndex == oldDataFormItem.ColumnIndex);
 
-                if (item2 == null)
+                if (oldItemView == null)
                 {
                     return;
                 }
 
-                SetGroupName(item1, dataFormGroup);
-                UpdateDataFormItemView("Replace", oldDataFormItem, item1);
+                SetGroupName(newDataFormItem, dataFormGroup);
+                UpdateDataFormItemView("Replace", oldDataFormItem, newDataFormItem);
             }
             else
             {
