@@ -31,7 +31,7 @@ namespace Syncfusion.Maui.DataForm
 
         private Dictionary<Type, DataFormEditorType> editorTypeRegistry;
 
-        private Dictionary<string, IDataFormEditor> customEditoreRegistry;
+        private Dictionary<string, IDataFormEditor> customEditorRegistry;
 
         private Dictionary<string, string> renamedGroupNames = new Dictionary<string, string>();
 
@@ -44,7 +44,7 @@ namespace Syncfusion.Maui.DataForm
             dataFormItemInfo = dataFormInfo;
             editorPropertyRegistry = new Dictionary<string, DataFormEditorType>();
             editorTypeRegistry = new Dictionary<Type, DataFormEditorType>();
-            customEditoreRegistry = new Dictionary<string, IDataFormEditor>();
+            customEditorRegistry = new Dictionary<string, IDataFormEditor>();
         }
 
         #endregion
@@ -244,15 +244,15 @@ namespace Syncfusion.Maui.DataForm
         /// Used to register custom editor for the specific property
         /// </summary>
         /// <param name="propertyName">Item field name</param>
-        /// <param name="dataFormCustomeEditor">Defines editor</param>
-        internal void RegisterCustomEditor(string propertyName, IDataFormEditor dataFormCustomeEditor)
+        /// <param name="dataFormCustomEditor">Defines editor</param>
+        internal void RegisterCustomEditor(string propertyName, IDataFormEditor dataFormCustomEditor)
         {
-            if (customEditoreRegistry.ContainsKey(propertyName))
+            if (customEditorRegistry.ContainsKey(propertyName))
             {
-                customEditoreRegistry.Remove(propertyName);
+                customEditorRegistry.Remove(propertyName);
             }
 
-            customEditoreRegistry.Add(propertyName, dataFormCustomeEditor);
+            customEditorRegistry.Add(propertyName, dataFormCustomEditor);
         }
 
         /// <summary>
@@ -972,7 +972,7 @@ namespace Syncfusion.Maui.DataForm
             // Assign the registered delegate editor to the DataFormEditorView if available.
             if (dataFormItem.EditorType == DataFormEditorType.Custom)
             {
-                if (customEditoreRegistry.TryGetValue(dataFormItem.FieldName, out IDataFormEditor customEditor))
+                if (customEditorRegistry.TryGetValue(dataFormItem.FieldName, out IDataFormEditor customEditor))
                 {
                     dataFormItem.DataFormEditorBase = customEditor;
                     viewEditor = customEditor.CreateEditorView(dataFormItem);
@@ -1200,7 +1200,7 @@ namespace Syncfusion.Maui.DataForm
         private DataFormEditorType GetEditor(PropertyInfo propertyInfo)
         {
             DataFormEditorType editorType;
-            if (customEditoreRegistry.ContainsKey(propertyInfo.Name))
+            if (customEditorRegistry.ContainsKey(propertyInfo.Name))
             {
                 editorType = DataFormEditorType.Custom;
             }
