@@ -168,7 +168,7 @@ namespace Syncfusion.Maui.DataForm
                     GenerateGroupItemsEditorView(dataFormGroupItem);
 
                     // Wire the collection changed event of the group items.
-                    WireDateFormGroupItemsCollectionChanged(dataFormGroupItem);
+                    WireDataFormGroupItemsCollectionChanged(dataFormGroupItem);
 
                     if (dataFormGroupItem.Items != null)
                     {
@@ -1305,7 +1305,7 @@ namespace Syncfusion.Maui.DataForm
                 if (oldDataFormItem is DataFormGroupItem dataFormGroupItem)
                 {
                     // UnWire the collection changed event for group items
-                    UnWireDateFormGroupItemsCollectionChanged(dataFormGroupItem);
+                    UnWireDataFormGroupItemsCollectionChanged(dataFormGroupItem);
 
                     // UnWire the property changed event for group items
                     if (dataFormGroupItem.Items != null)
@@ -1351,7 +1351,7 @@ namespace Syncfusion.Maui.DataForm
                 if (oldDataFormItem is DataFormGroupItem dataFormGroupItem)
                 {
                     // UnWire the collection changed event for group items
-                    UnWireDateFormGroupItemsCollectionChanged(dataFormGroupItem);
+                    UnWireDataFormGroupItemsCollectionChanged(dataFormGroupItem);
 
                     // UnWire the property changed event for group items
                     if (dataFormGroupItem.Items != null)
@@ -1378,7 +1378,7 @@ namespace Syncfusion.Maui.DataForm
                 if (newDataFormItem is DataFormGroupItem newDataFormGroupItem)
                 {
                     // Wire the collection changed event for group items
-                    WireDateFormGroupItemsCollectionChanged(newDataFormGroupItem);
+                    WireDataFormGroupItemsCollectionChanged(newDataFormGroupItem);
                     InsertDataFormGroupItemsView(newDataFormGroupItem, elementIndex);
                 }
                 else
@@ -1486,7 +1486,7 @@ namespace Syncfusion.Maui.DataForm
         /// UnWire CollectionChanged event for group items.
         /// </summary>
         /// <param name="dataFormGroupItem">DataFormGroupItem.</param>
-        private void UnWireDateFormGroupItemsCollectionChanged(DataFormGroupItem dataFormGroupItem)
+        private void UnWireDataFormGroupItemsCollectionChanged(DataFormGroupItem dataFormGroupItem)
         {
             dataFormGroupItems?.Remove(dataFormGroupItem);
             dataFormGroupItem.Items.CollectionChanged -= OnGroupItemsCollectionChanged;
@@ -1496,7 +1496,7 @@ namespace Syncfusion.Maui.DataForm
         /// Wire CollectionChanged event for group items.
         /// </summary>
         /// <param name="dataFormGroupItem">DataFormGroupItem.</param>
-        private void WireDateFormGroupItemsCollectionChanged(DataFormGroupItem dataFormGroupItem)
+        private void WireDataFormGroupItemsCollectionChanged(DataFormGroupItem dataFormGroupItem)
         {
             if (dataFormItemInfo.AutoGenerateItems)
             {
