@@ -318,19 +318,19 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// UnWire CollectionChanged event for DataForm Items.
         /// </summary>
-        /// <param name="itemView">DataForm item collection.</param>
-        internal void UnWireDateFormItemsCollectionChanged(INotifyCollectionChanged itemView)
+        /// <param name="items">DataForm item collection.</param>
+        internal void UnWireDateFormItemsCollectionChanged(INotifyCollectionChanged items)
         {
-            itemView.CollectionChanged -= OnDataFormItemsCollectionChanged;
+            items.CollectionChanged -= OnDataFormItemsCollectionChanged;
         }
 
         /// <summary>
         /// Wire CollectionChanged event for DataForm Items.
         /// </summary>
-        /// <param name="itemView">DataForm item collection.</param>
-        internal void WireDateFormItemsCollectionChanged(INotifyCollectionChanged itemView)
+        /// <param name="items">DataForm item collection.</param>
+        internal void WireDateFormItemsCollectionChanged(INotifyCollectionChanged items)
         {
-            itemView.CollectionChanged += OnDataFormItemsCollectionChanged;
+            items.CollectionChanged += OnDataFormItemsCollectionChanged;
         }
 
         internal void UpdateDataFormColumnCount()
