@@ -630,18 +630,18 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="propertyInfoCollection">PropertyInfo collection.</param>
         /// <param name="typeString">Property name format.</param>
-        /// <param name="generatedDataForm">Generated dataform items.</param>
-        private void GenerateDataFormItems(List<PropertyInfo> propertyInfoCollection, string typeString, ref ObservableCollection<DataFormViewItem> generatedDataForm)
+        /// <param name="generatedItems">Generated dataform items.</param>
+        private void GenerateDataFormItems(List<PropertyInfo> propertyInfoCollection, string typeString, ref ObservableCollection<DataFormViewItem> generatedItems)
         {
             foreach (PropertyInfo info in propertyInfoCollection)
             {
                 if (info.PropertyType.GetTypeInfo().IsClass && DataFormItemHelper.IsComplexType(info.PropertyType))
                 {
-                    var dataFormItemCollection = DataFormItemHelper.GetPropertyInfoCollection(info.PropertyType);
+                    var complexPropertyInfoCollection = DataFormItemHelper.GetPropertyInfoCollection(info.PropertyType);
 
-                    if (dataFormItemCollection != null)
+                    if (complexPropertyInfoCollection != null)
                     {
-                        GenerateDataFormItems(dataFormItemCollection, info.Name, ref generatedDataForm);
+                        GenerateDataFormItems(complexPropertyInfoCollection, info.Name, ref generatedItems);
                     }
                 }
                 else
@@ -658,20 +658,20 @@ namespace Syncfusion.Maui.DataForm
 
                     if (string.IsNullOrEmpty(dataFormItem.GroupName))
                     {
-                        generatedDataForm.Add(dataFormItem);
+                        generatedItems.Add(dataFormItem);
                     }
                     else
                     {
-                        DataFormGroupItem fromItem;
+                        DataFormGroupItem dataFormGroupItem;
                         dataFormItem.GroupName = renamedGroupNames.GetValueOrDefault(dataFormItem.GroupName, dataFormItem.GroupName);
-                        if (generatedDataForm.Any(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName))
+                        if (generatedItems.Any(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName))
                         {
-                            fromItem = (DataFormGroupItem)generatedDataForm.First(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName);
+                            dataFormGroupItem = (DataFormGroupItem)generatedItems.First(viewItem => viewItem is DataFormGroupItem groupItem && groupItem.Name == dataFormItem.GroupName);
                         }
                         else
                         {
-                            fromItem = DataFormItemHelper.CreateDataFormGroupItem(dataFormItem.GroupName);
-                            var args = new GenerateDataFormItemEventArgs() { DataFormGroupItem = fromItem };
+                            dataFormGroupItem = DataFormItemHelper.CreateDataFormGroupItem(dataFormItem.GroupName);
+                            var args = new GenerateDataFormItemEventArgs() { DataFormGroupItem = dataFormGroupItem };
                             args = dataFormItemInfo.RaiseGenerateDataFormItemEvent(args);
 
                             if (args.Cancel)
@@ -685,10 +685,10 @@ namespace Syncfusion.Maui.DataForm
                                 dataFormItem.GroupName = args.DataFormGroupItem.Name;
                             }
 
-                            generatedDataForm.Add(fromItem);
+                            generatedItems.Add(dataFormGroupItem);
                         }
 
-                        fromItem.Items.Add(dataFormItem);
+                        dataFormGroupItem.Items.Add(dataFormItem);
                     }
                 }
             }
