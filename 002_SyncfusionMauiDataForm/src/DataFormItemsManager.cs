@@ -854,29 +854,29 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Generate the views of the group inner items.
         /// </summary>
-        /// <param name="dataFormItem">Group items instance.</param>
-        private void GenerateGroupItemsEditorView(DataFormGroupItem dataFormItem)
+        /// <param name="dataFormGroupItem">Group items instance.</param>
+        private void GenerateGroupItemsEditorView(DataFormGroupItem dataFormGroupItem)
         {
-            if (dataFormItem.Items == null || dataFormItem.Items.Count == 0 || DataFormItemsView == null || TextInputLayoutsView == null)
+            if (dataFormGroupItem.Items == null || dataFormGroupItem.Items.Count == 0 || DataFormItemsView == null || TextInputLayoutsView == null)
             {
                 return;
             }
 
             // Insert the group header view
-            DataFormItemsView.Add(CreateDataFormGroupItemView(dataFormItem));
+            DataFormItemsView.Add(CreateDataFormGroupItemView(dataFormGroupItem));
 
             // Add the views of the group items.
-            foreach (DataFormItem item in dataFormItem.Items)
+            foreach (DataFormItem item in dataFormGroupItem.Items)
             {
                 // The DataFormView instance for item used to update the properties from DataFormView when editor value changed.
                 item.DataFormInfo = dataFormItemInfo;
                 item.Parent = (Element)dataFormItemInfo;
 
                 // Set the group name to the added group items.
-                SetGroupName(item, dataFormItem);
+                SetGroupName(item, dataFormGroupItem);
 
                 View view = CreateDataFormItemView(item);
-                view.IsVisible = item.IsVisible ? dataFormItem.IsVisible : item.IsVisible;
+                view.IsVisible = item.IsVisible ? dataFormGroupItem.IsVisible : item.IsVisible;
 
                 if (view is DataFormItemView dataFormItemView)
                 {
@@ -1101,11 +1101,11 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Creates the group header view.
         /// </summary>
-        /// <param name="dataFormItem">Data form item.</param>
-        private DataFormItemView CreateDataFormGroupItemView(DataFormGroupItem dataFormItem)
+        /// <param name="dataFormGroupItem">Data form item.</param>
+        private DataFormItemView CreateDataFormGroupItemView(DataFormGroupItem dataFormGroupItem)
         {
             // Create new instance of DataFormItemView for the group header
-            DataFormItemView dataFormItemView = new DataFormItemView(dataFormItem, dataFormItemInfo);
+            DataFormItemView dataFormItemView = new DataFormItemView(dataFormGroupItem, dataFormItemInfo);
             return dataFormItemView;
         }
 
