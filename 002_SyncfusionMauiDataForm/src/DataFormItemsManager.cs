@@ -499,19 +499,19 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         internal void UpdateGroupHeaderChanged(DataFormGroupItem dataFormGroupItem, string propertyName)
         {
-            var item = DataFormItemsView?.FirstOrDefault(i =>
+            var groupHeaderView = DataFormItemsView?.FirstOrDefault(i =>
                 i.DataFormItemBase.RowIndex == dataFormGroupItem.RowIndex
                 && i.DataFormItemBase.ColumnIndex == dataFormGroupItem.ColumnIndex);
 
-            if (item != null)
+            if (groupHeaderView != null)
             {
                 if (propertyName == "HeaderBackground")
                 {
-                    item.Background = dataFormGroupItem.HeaderBackground;
+                    groupHeaderView.Background = dataFormGroupItem.HeaderBackground;
                 }
                 else if (propertyName == "HeaderTextStyle")
                 {
-                    item.InvalidateDrawable();
+                    groupHeaderView.InvalidateDrawable();
                 }
             }
         }
@@ -572,19 +572,19 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            foreach (var item in TextInputLayoutsView)
+            foreach (var textInputLayout in TextInputLayoutsView)
             {
                 if (textInputLayoutContainerType == TextInputLayoutContainerType.None)
                 {
-                    item.ContainerType = Core.ContainerType.None;
+                    textInputLayout.ContainerType = Core.ContainerType.None;
                 }
                 else if (textInputLayoutContainerType == TextInputLayoutContainerType.Filled)
                 {
-                    item.ContainerType = Core.ContainerType.Filled;
+                    textInputLayout.ContainerType = Core.ContainerType.Filled;
                 }
                 else if (textInputLayoutContainerType == TextInputLayoutContainerType.Outlined)
                 {
-                    item.ContainerType = Core.ContainerType.Outlined;
+                    textInputLayout.ContainerType = Core.ContainerType.Outlined;
                 }
             }
         }
@@ -1435,14 +1435,14 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            var item = CreateDataFormGroupItemView(dataFormGroupItem);
+            var groupHeaderView = CreateDataFormGroupItemView(dataFormGroupItem);
 
-            if (item == null)
+            if (groupHeaderView == null)
             {
                 return;
             }
 
-            DataFormItemsView?.Insert(Math.Min(startIndex, DataFormItemsView.Count), item);
+            DataFormItemsView?.Insert(Math.Min(startIndex, DataFormItemsView.Count), groupHeaderView);
 
             foreach (DataFormItem dataFormItem in dataFormGroupItem.Items)
             {
