@@ -750,9 +750,9 @@ namespace Syncfusion.Maui.DataForm
                 List<DataFormItem> itemsBasedOnRowOrder = new List<DataFormItem>();
                 List<DataFormItem> itemsBasedOnColumnOrder = new List<DataFormItem>();
                 List<DataFormViewItem> itemsBasedOnDefaultOrder = new List<DataFormViewItem>();
-                List<DataFormGroupItem> isGroups = new List<DataFormGroupItem>();
+                List<DataFormGroupItem> groupItems = new List<DataFormGroupItem>();
 
-                DataFormItemHelper.SplitItemsBasedOnRowColumnOrder(dataFormItems, itemsBasedOnRowOrder, itemsBasedOnColumnOrder, itemsBasedOnDefaultOrder, isGroups);
+                DataFormItemHelper.SplitItemsBasedOnRowColumnOrder(dataFormItems, itemsBasedOnRowOrder, itemsBasedOnColumnOrder, itemsBasedOnDefaultOrder, groupItems);
 
                 int maxRowsCount = dataFormItems.Max(o => o != null ? o.RowOrder : 0);
                 maxRowsCount = maxRowsCount < dataFormItems.Count ? dataFormItems.Count : maxRowsCount;
@@ -763,9 +763,9 @@ namespace Syncfusion.Maui.DataForm
                     List<DataFormItem> itemsBasedOnColumnPosition = new List<DataFormItem>();
 
                     bool isGroupAvailable = false;
-                    if (isGroups.Any(r => r.RowOrder == rowIndex))
+                    if (groupItems.Any(r => r.RowOrder == rowIndex))
                     {
-                        foreach (var item in isGroups.Where(item => item.RowOrder == rowIndex))
+                        foreach (var item in groupItems.Where(item => item.RowOrder == rowIndex))
                         {
                             OrderGroupItems(item, rowIndex);
                         }
