@@ -285,15 +285,15 @@ namespace Syncfusion.Maui.DataForm
             int groupRowIndex = dataFormGroupItem.RowIndex;
             int groupRowSpan = dataFormGroupItem.ColumnCount > 1 ? dataFormGroupItem.Items.Max(o => o.RowIndex) - groupRowIndex : dataFormGroupItem.Items.Count;
 
-            foreach (DataFormViewItem dataitem in dataFormGroupItem.Items)
+            foreach (DataFormViewItem dataItem in dataFormGroupItem.Items)
             {
-                if (dataitem == null)
+                if (dataItem == null)
                 {
                     continue;
                 }
 
-                dataitem.RowIndex = -1;
-                dataitem.ColumnIndex = -1;
+                dataItem.RowIndex = -1;
+                dataItem.ColumnIndex = -1;
             }
 
             foreach (DataFormViewItem dataFormItem in dataFormItemInfo.Items.Where(o => o != null && o.RowIndex > groupRowIndex))
