@@ -977,10 +977,10 @@ namespace Syncfusion.Maui.DataForm
                 oldInputLayout!.PropertyChanged -= dataForm!.OnTextInputLayoutSettingsPropertyChanged;
             }
 
-            if (newValue is TextInputLayoutSettings newInputlayout)
+            if (newValue is TextInputLayoutSettings newInputLayout)
             {
-                BindableObject.SetInheritedBindingContext(newInputlayout, dataForm.BindingContext);
-                newInputlayout!.PropertyChanged += dataForm!.OnTextInputLayoutSettingsPropertyChanged;
+                BindableObject.SetInheritedBindingContext(newInputLayout, dataForm.BindingContext);
+                newInputLayout!.PropertyChanged += dataForm!.OnTextInputLayoutSettingsPropertyChanged;
             }
         }
 
@@ -1023,7 +1023,7 @@ namespace Syncfusion.Maui.DataForm
             scrollView = new ScrollViewExt();
             scrollView.SafeAreaEdges = SafeAreaEdges.None;
             scrollView.VerticalOptions = LayoutOptions.Start;
-            InitiaizeDataForm();
+            InitializeDataForm();
             MinimumHeightRequest = 300;
             MinimumWidthRequest = 300;
         }
@@ -1206,7 +1206,7 @@ namespace Syncfusion.Maui.DataForm
             return new Size(viewPortWidth, viewPortHeight);
         }
 
-        private void InitiaizeDataForm()
+        private void InitializeDataForm()
         {
             itemManager = new DataFormItemsManager(this);
             dataFormLayout = new DataFormLayout(this);
