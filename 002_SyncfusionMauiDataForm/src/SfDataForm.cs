@@ -608,12 +608,12 @@ namespace Syncfusion.Maui.DataForm
         {
             var isItemsValid = true;
 
-            DataFormGroupItem? dataFormGroupItemView = null;
+            DataFormGroupItem? groupItem = null;
             foreach (DataFormViewItem item in Items)
             {
-                if (item.IsGroup && (dataFormGroupItemView = (item as DataFormGroupItem)) != null)
+                if (item.IsGroup && (groupItem = (item as DataFormGroupItem)) != null)
                 {
-                    isItemsValid = DataFormItemHelper.ValidateDataFormGroupItem(dataFormGroupItemView!.Items!, this) ? isItemsValid : false;
+                    isItemsValid = DataFormItemHelper.ValidateDataFormGroupItem(groupItem!.Items!, this) ? isItemsValid : false;
                     continue;
                 }
 
@@ -902,14 +902,14 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            if (oldValue is INotifyCollectionChanged notifyChanged)
+            if (oldValue is INotifyCollectionChanged oldItems)
             {
-                dataForm.itemManager.UnWireDateFormItemsCollectionChanged(notifyChanged);
+                dataForm.itemManager.UnWireDateFormItemsCollectionChanged(oldItems);
             }
 
-            if (newValue is INotifyCollectionChanged newnotifyChanged)
+            if (newValue is INotifyCollectionChanged newItems)
             {
-                dataForm.itemManager.WireDateFormItemsCollectionChanged(newnotifyChanged);
+                dataForm.itemManager.WireDateFormItemsCollectionChanged(newItems);
             }
 
             if (oldValue != newValue && dataForm.IsLoaded && !dataForm.AutoGenerateItems)
@@ -1073,9 +1073,9 @@ namespace Syncfusion.Maui.DataForm
             dataFormLayout?.UpdateLayout();
         }
 
-        void IDataFormInfo.UpdateGroupHeaderChanged(DataFormGroupItem item, string e)
+        void IDataFormInfo.UpdateGroupHeaderChanged(DataFormGroupItem item, string propertyName)
         {
-            itemManager?.UpdateGroupHeaderChanged(item, e);
+            itemManager?.UpdateGroupHeaderChanged(item, propertyName);
         }
 
         void IDataFormItemInfo.RemoveLayoutChildren(View view)
