@@ -385,13 +385,12 @@ namespace Syncfusion.Maui.DataForm
         /// <returns>Retruns the DataFormItem.</returns>
         internal static DataFormItem? GetDataFormItem(IDataFormInfo dataFormInfo, string fieldName)
         {
-            string propertyName = fieldName;
-            DataFormItem? dataFormItem = dataFormInfo.Items.OfType<DataFormItem>().FirstOrDefault(i => i.FieldName == propertyName);
+            DataFormItem? dataFormItem = dataFormInfo.Items.OfType<DataFormItem>().FirstOrDefault(i => i.FieldName == fieldName);
             if (dataFormItem is null && dataFormInfo.Items.Any(i => i.IsGroup))
             {
                 foreach (var dataFormGroupItem in dataFormInfo.Items.OfType<DataFormGroupItem>())
                 {
-                    dataFormItem = dataFormGroupItem.Items.FirstOrDefault(i => i.FieldName == propertyName);
+                    dataFormItem = dataFormGroupItem.Items.FirstOrDefault(i => i.FieldName == fieldName);
                     if (dataFormItem is not null)
                     {
                         return dataFormItem;
