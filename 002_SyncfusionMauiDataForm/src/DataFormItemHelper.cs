@@ -914,8 +914,8 @@ namespace Syncfusion.Maui.DataForm
             {
                 var constructor = DataFormItemViewHelper.GetConstructor(converter.ConverterType, Type.EmptyTypes);
 
-                object? intance = constructor?.Invoke(new object[] { });
-                if (intance is IValueConverter valueConverter)
+                object? instance = constructor?.Invoke(new object[] { });
+                if (instance is IValueConverter valueConverter)
                 {
                     property.Converter = valueConverter;
                 }
