@@ -1043,15 +1043,15 @@ namespace Syncfusion.Maui.DataForm
         /// Get the item index from list.
         /// </summary>
         /// <param name="fieldName">The value of fieldName.</param>
-        /// <param name="dataForm1">The value of dataForm1.</param>
-        /// <param name="dataForm2">The value of dataForm2.</param>
+        /// <param name="textInputLayouts">The value of textInputLayouts.</param>
+        /// <param name="itemViews">The value of itemViews.</param>
         /// <returns>Returns the item index.</returns>
-        internal static int GetItemIndex(string fieldName, List<DataFormItemTextInputLayout>? dataForm1, List<DataFormItemView>? dataForm2)
+        internal static int GetItemIndex(string fieldName, List<DataFormItemTextInputLayout>? textInputLayouts, List<DataFormItemView>? itemViews)
         {
             var index = 0;
-            if (dataForm1 != null && dataForm1.Count > 0)
+            if (textInputLayouts != null && textInputLayouts.Count > 0)
             {
-                DataFormItemTextInputLayout? view = dataForm1.FirstOrDefault(i =>
+                DataFormItemTextInputLayout? view = textInputLayouts.FirstOrDefault(i =>
                 {
                     if (i.DataFormItemBase is DataFormItem item)
                     {
@@ -1066,9 +1066,9 @@ namespace Syncfusion.Maui.DataForm
                     index = view.DataFormItemBase.RowIndex;
                 }
             }
-            else if (dataForm2 != null && dataForm2.Count > 0)
+            else if (itemViews != null && itemViews.Count > 0)
             {
-                DataFormItemView? view = dataForm2.FirstOrDefault(v =>
+                DataFormItemView? view = itemViews.FirstOrDefault(v =>
                 {
                     if (v.DataFormItemBase is DataFormItem item)
                     {
@@ -1092,15 +1092,15 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="errorMessage">The value of errorMessage.</param>
         /// <param name="newValues">The value of newValues.</param>
-        /// <param name="di">The value of di.</param>
-        private static void GetValidateFormItemDetails(Dictionary<string, string> errorMessage, Dictionary<string, object?> newValues, DataFormItem di)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        private static void GetValidateFormItemDetails(Dictionary<string, string> errorMessage, Dictionary<string, object?> newValues, DataFormItem dataFormItem)
         {
-            if (!di.IsValid)
+            if (!dataFormItem.IsValid)
             {
-                errorMessage.Add(di.FieldName, di.ErrorMessage);
+                errorMessage.Add(dataFormItem.FieldName, dataFormItem.ErrorMessage);
             }
 
-            newValues.Add(di.FieldName, di.DataFormEditorValue);
+            newValues.Add(dataFormItem.FieldName, dataFormItem.DataFormEditorValue);
         }
         #endregion
 
