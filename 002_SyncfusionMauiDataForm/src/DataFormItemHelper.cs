@@ -925,118 +925,118 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Returns the textinputlayout floating operation.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void UpdateTextInputLayoutHintStyle(DataFormItem property, DataFormItemTextInputLayout dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="textInputLayout">The value of textInputLayout.</param>
+        internal static void UpdateTextInputLayoutHintStyle(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayout)
         {
-            dataForm.HintLabelStyle = DataFormViewHelper.GetLableStyle(property);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
         }
 
         /// <summary>
         /// Returns the dataform default layout textstyle such as bold, italic, fontfamily, fontsize.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void UpdateDefaultLayoutLabelStyle(DataFormItem property, Label dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="label">The value of label.</param>
+        internal static void UpdateDefaultLayoutLabelStyle(DataFormItem dataFormItem, Label label)
         {
-            DataFormLabelPosition position = DataFormViewHelper.GetLabelPosition(property);
-            DataFormTextStyle style = DataFormViewHelper.GetLabelTextStyle(property, position);
-            dataForm.TextColor = style.TextColor;
-            dataForm.FontSize = style.FontSize;
-            dataForm.FontFamily = style.FontFamily;
-            dataForm.FontAttributes = style.FontAttributes;
+            DataFormLabelPosition position = DataFormViewHelper.GetLabelPosition(dataFormItem);
+            DataFormTextStyle style = DataFormViewHelper.GetLabelTextStyle(dataFormItem, position);
+            label.TextColor = style.TextColor;
+            label.FontSize = style.FontSize;
+            label.FontFamily = style.FontFamily;
+            label.FontAttributes = style.FontAttributes;
         }
 
         /// <summary>
         /// Returns the dataform item values to textinputlayout.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void SetTextInputLayoutProperties(DataFormItem property, DataFormItemTextInputLayout dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="textInputLayout">The value of textInputLayout.</param>
+        internal static void SetTextInputLayoutProperties(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayout)
         {
-            if (property.DataFormLayoutType == DataFormLayoutType.Default)
+            if (dataFormItem.DataFormLayoutType == DataFormLayoutType.Default)
             {
                 return;
             }
 
-            dataForm.ShowHint = property.ShowLabel;
-            dataForm.Hint = property.LabelText;
-            dataForm.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(property);
-            dataForm.HintLabelStyle = DataFormViewHelper.GetLableStyle(property);
+            textInputLayout.ShowHint = dataFormItem.ShowLabel;
+            textInputLayout.Hint = dataFormItem.LabelText;
+            textInputLayout.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(dataFormItem);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
 
-            if (property.TextInputLayoutSettings == null && property.DataFormInfo?.TextInputLayoutSettings == null)
+            if (dataFormItem.TextInputLayoutSettings == null && dataFormItem.DataFormInfo?.TextInputLayoutSettings == null)
             {
                 return;
             }
 
-            TextInputLayoutContainerType containerType = DataFormViewHelper.GetContainerType(property);
-            dataForm.ShowHelperText = DataFormViewHelper.GetShowHelperText(property);
-            if (property.PlaceholderText != null && dataForm.ShowHelperText)
+            TextInputLayoutContainerType containerType = DataFormViewHelper.GetContainerType(dataFormItem);
+            textInputLayout.ShowHelperText = DataFormViewHelper.GetShowHelperText(dataFormItem);
+            if (dataFormItem.PlaceholderText != null && textInputLayout.ShowHelperText)
             {
-                dataForm.HelperText = property.PlaceholderText;
+                textInputLayout.HelperText = dataFormItem.PlaceholderText;
             }
 
-            if (dataForm.ShowHelperText)
+            if (textInputLayout.ShowHelperText)
             {
-                if ((property.TextInputLayoutSettings?.HelperTextStyle != null) || (property.DataFormInfo?.TextInputLayoutSettings?.HelperTextStyle != null))
+                if ((dataFormItem.TextInputLayoutSettings?.HelperTextStyle != null) || (dataFormItem.DataFormInfo?.TextInputLayoutSettings?.HelperTextStyle != null))
                 {
-                    dataForm.HelperLabelStyle = DataFormViewHelper.GetHelperTextStyle(property);
+                    textInputLayout.HelperLabelStyle = DataFormViewHelper.GetHelperTextStyle(dataFormItem);
                 }
             }
 
             if (containerType == TextInputLayoutContainerType.None)
             {
-                dataForm.ContainerType = ContainerType.None;
+                textInputLayout.ContainerType = ContainerType.None;
             }
             else if (containerType == TextInputLayoutContainerType.Filled)
             {
-                dataForm.ContainerType = ContainerType.Filled;
+                textInputLayout.ContainerType = ContainerType.Filled;
             }
             else if (containerType == TextInputLayoutContainerType.Outlined)
             {
-                dataForm.ContainerType = ContainerType.Outlined;
+                textInputLayout.ContainerType = ContainerType.Outlined;
             }
 
-            if (property.LeadingView != null)
+            if (dataFormItem.LeadingView != null)
             {
-                dataForm.LeadingViewPosition = property.LeadingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
+                textInputLayout.LeadingViewPosition = dataFormItem.LeadingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
             }
 
-            if (property.TrailingView != null)
+            if (dataFormItem.TrailingView != null)
             {
-                dataForm.TrailingViewPosition = property.TrailingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
+                textInputLayout.TrailingViewPosition = dataFormItem.TrailingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
             }
 
-            if (property.Background != null && property.Background != Brush.Default)
+            if (dataFormItem.Background != null && dataFormItem.Background != Brush.Default)
             {
-                dataForm.ContainerBackground = property.Background;
+                textInputLayout.ContainerBackground = dataFormItem.Background;
             }
 
-            if (string.IsNullOrEmpty(property.PlaceholderText) || !dataForm.ShowHelperText)
+            if (string.IsNullOrEmpty(dataFormItem.PlaceholderText) || !textInputLayout.ShowHelperText)
             {
-                dataForm.ReserveSpaceForAssistiveLabels = false;
+                textInputLayout.ReserveSpaceForAssistiveLabels = false;
             }
 
-            if (property is DataFormPasswordItem password)
+            if (dataFormItem is DataFormPasswordItem password)
             {
-                dataForm.EnablePasswordVisibilityToggle = password.EnablePasswordVisibilityToggle;
+                textInputLayout.EnablePasswordVisibilityToggle = password.EnablePasswordVisibilityToggle;
             }
 
-            dataForm.InputViewPadding = DataFormViewHelper.GetFloatingLayoutInputViewPadding(property, dataForm);
-            dataForm.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFousedStrokeThickness(property);
-            dataForm.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfousedStrokeThickness(property);
-            dataForm.Stroke = DataFormViewHelper.GetStrokeColor(property);
-            dataForm.OutlineCornerRadius = DataFormViewHelper.GetTextInputOutlineCornerRadius(property);
-            if (property.EditorType == DataFormEditorType.Date || property.EditorType == DataFormEditorType.Time)
+            textInputLayout.InputViewPadding = DataFormViewHelper.GetFloatingLayoutInputViewPadding(dataFormItem, textInputLayout);
+            textInputLayout.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFousedStrokeThickness(dataFormItem);
+            textInputLayout.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfousedStrokeThickness(dataFormItem);
+            textInputLayout.Stroke = DataFormViewHelper.GetStrokeColor(dataFormItem);
+            textInputLayout.OutlineCornerRadius = DataFormViewHelper.GetTextInputOutlineCornerRadius(dataFormItem);
+            if (dataFormItem.EditorType == DataFormEditorType.Date || dataFormItem.EditorType == DataFormEditorType.Time)
             {
-                dataForm.IsHintAlwaysFloated = true;
+                textInputLayout.IsHintAlwaysFloated = true;
             }
             else
             {
-                dataForm.IsHintAlwaysFloated = DataFormViewHelper.GetIsHintAlwaysFloated(property);
+                textInputLayout.IsHintAlwaysFloated = DataFormViewHelper.GetIsHintAlwaysFloated(dataFormItem);
             }
 
-            dataForm.EnableHintAnimation = DataFormViewHelper.GetEnableHintAnimation(property);
+            textInputLayout.EnableHintAnimation = DataFormViewHelper.GetEnableHintAnimation(dataFormItem);
         }
 
         /// <summary>
