@@ -758,25 +758,25 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Get the actual dataform items.
         /// </summary>
-        /// <param name="property">The value of property.</param>
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
         /// <param name="itemInfo">The value of itemInfo.</param>
-        internal static void SetDataFormItemAttributeValues(DataFormItem property, IDataFormItemInfo itemInfo)
+        internal static void SetDataFormItemAttributeValues(DataFormItem dataFormItem, IDataFormItemInfo itemInfo)
         {
-            if (property.PropertyInfo == null)
+            if (dataFormItem.PropertyInfo == null)
             {
                 return;
             }
 
-            if (property is DataFormListItem listItem && listItem.ItemsSource == null)
+            if (dataFormItem is DataFormListItem listItem && listItem.ItemsSource == null)
             {
-                object? pickerSource = GetPickerSource(property.PropertyInfo, itemInfo, property.FieldName);
+                object? pickerSource = GetPickerSource(dataFormItem.PropertyInfo, itemInfo, dataFormItem.FieldName);
                 if (pickerSource != null)
                 {
                     listItem.ItemsSource = pickerSource;
                 }
             }
 
-            DisplayAttribute? displayAttribute = property.PropertyInfo
+            DisplayAttribute? displayAttribute = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DisplayAttribute>()
                .FirstOrDefault();
@@ -787,25 +787,25 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (!string.IsNullOrEmpty(displayAttribute.Name))
                     {
-                        property.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Name);
+                        dataFormItem.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Name);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.ShortName))
                     {
-                        property.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.ShortName);
+                        dataFormItem.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.ShortName);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.GroupName))
                     {
-                        property.GroupName = GetDisplayAttributeValue(displayAttribute, displayAttribute.GroupName);
+                        dataFormItem.GroupName = GetDisplayAttributeValue(displayAttribute, displayAttribute.GroupName);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.Prompt))
                     {
-                        property.PlaceholderText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Prompt);
+                        dataFormItem.PlaceholderText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Prompt);
                     }
 
-                    if (property is DataFormListItem l)
+                    if (dataFormItem is DataFormListItem l)
                     {
                         l.ItemsSource = GetItemsSourceLocalizedText(l.ItemsSource, displayAttribute);
                     }
@@ -814,33 +814,33 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (!string.IsNullOrEmpty(displayAttribute.Name))
                     {
-                        property.LabelText = displayAttribute.Name;
+                        dataFormItem.LabelText = displayAttribute.Name;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.ShortName))
                     {
-                        property.LabelText = displayAttribute.ShortName;
+                        dataFormItem.LabelText = displayAttribute.ShortName;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.GroupName))
                     {
-                        property.GroupName = displayAttribute.GroupName;
+                        dataFormItem.GroupName = displayAttribute.GroupName;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.Prompt))
                     {
-                        property.PlaceholderText = displayAttribute.Prompt;
+                        dataFormItem.PlaceholderText = displayAttribute.Prompt;
                     }
                 }
 
                 // We cannot set the rowposition as -1 because no one can set that value in odereder.
                 if (displayAttribute.GetOrder().HasValue)
                 {
-                    property.RowOrder = displayAttribute.Order;
+                    dataFormItem.RowOrder = displayAttribute.Order;
                 }
             }
 
-            var displayOptions = property.PropertyInfo
+            var displayOptions = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DataFormDisplayOptionsAttribute>()
                .FirstOrDefault();
@@ -849,35 +849,35 @@ namespace Syncfusion.Maui.DataForm
             {
                 if (displayOptions.RowSpan > 1)
                 {
-                    property.RowSpan = displayOptions.RowSpan;
+                    dataFormItem.RowSpan = displayOptions.RowSpan;
                 }
 
                 if (displayOptions.ColumnSpan > 1)
                 {
-                    property.ColumnSpan = displayOptions.ColumnSpan;
+                    dataFormItem.ColumnSpan = displayOptions.ColumnSpan;
                 }
 
                 if (displayOptions.RowOrder >= 0)
                 {
-                    property.RowOrder = displayOptions.RowOrder;
+                    dataFormItem.RowOrder = displayOptions.RowOrder;
                 }
 
                 if (displayOptions.ItemsOrderInRow >= 0)
                 {
-                    property.ItemsOrderInRow = displayOptions.ItemsOrderInRow;
+                    dataFormItem.ItemsOrderInRow = displayOptions.ItemsOrderInRow;
                 }
 
-                property.ShowLabel = displayOptions.ShowLabel;
+                dataFormItem.ShowLabel = displayOptions.ShowLabel;
             }
 
-            var dateRange = property.PropertyInfo
+            var dateRange = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DataFormDateRangeAttribute>()
                .FirstOrDefault();
 
             if (dateRange is not null)
             {
-                if (property is DataFormDateItem dataFormDateItem)
+                if (dataFormItem is DataFormDateItem dataFormDateItem)
                 {
                     dataFormDateItem.Format = dateRange.DisplayFormat;
                     dataFormDateItem.MaximumDisplayDate = DateTime.Parse(dateRange.MaximumDate);
@@ -885,27 +885,27 @@ namespace Syncfusion.Maui.DataForm
                 }
             }
 
-            var editable = property.PropertyInfo
+            var editable = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<EditableAttribute>()
                .FirstOrDefault();
 
             if (editable is not null)
             {
-                property.IsReadOnly = !editable.AllowEdit;
+                dataFormItem.IsReadOnly = !editable.AllowEdit;
             }
 
-            var readOnly = property.PropertyInfo
+            var readOnly = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<ReadOnlyAttribute>()
                .FirstOrDefault();
 
             if (readOnly is not null)
             {
-                property.IsReadOnly = readOnly.IsReadOnly;
+                dataFormItem.IsReadOnly = readOnly.IsReadOnly;
             }
 
-            var converter = property.PropertyInfo
+            var converter = dataFormItem.PropertyInfo
               .GetCustomAttributes()
               .OfType<DataFormValueConverterAttribute>()
               .FirstOrDefault();
@@ -917,7 +917,7 @@ namespace Syncfusion.Maui.DataForm
                 object? instance = constructor?.Invoke(new object[] { });
                 if (instance is IValueConverter valueConverter)
                 {
-                    property.Converter = valueConverter;
+                    dataFormItem.Converter = valueConverter;
                 }
             }
         }
