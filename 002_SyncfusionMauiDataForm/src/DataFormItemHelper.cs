@@ -514,10 +514,10 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="allItems">The value of allItems.</param>
         /// <param name="rowOrder">The value of rowOrder.</param>
-        /// <param name="itemOrderInGroup">The value of itemOrderInGroup.</param>
+        /// <param name="itemOrderInRow">The value of itemOrderInRow.</param>
         /// <param name="normalOrder">The value of normalOrder.</param>
-        /// <param name="dataFormGroupItem">The value of dataFormGroupItem.</param>
-        internal static void SplitItemsBasedOnRowColumnOrder(List<DataFormViewItem> allItems, List<DataFormItem> rowOrder, List<DataFormItem> itemOrderInGroup, List<DataFormViewItem> normalOrder, List<DataFormGroupItem> dataFormGroupItem)
+        /// <param name="groupItems">The value of groupItems.</param>
+        internal static void SplitItemsBasedOnRowColumnOrder(List<DataFormViewItem> allItems, List<DataFormItem> rowOrder, List<DataFormItem> itemOrderInRow, List<DataFormViewItem> normalOrder, List<DataFormGroupItem> groupItems)
         {
             DataFormGroupItem? subGroupItem;
             foreach (DataFormViewItem item in allItems)
@@ -531,7 +531,7 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (item.IsGroup && (subGroupItem = item as DataFormGroupItem) != null)
                     {
-                        dataFormGroupItem.Add(subGroupItem);
+                        groupItems.Add(subGroupItem);
                     }
                     else
                     {
@@ -540,7 +540,7 @@ namespace Syncfusion.Maui.DataForm
                 }
                 else if (!item.IsGroup && item is DataFormItem dataFormItem && dataFormItem.ItemsOrderInRow > -1)
                 {
-                    itemOrderInGroup.Add(dataFormItem);
+                    itemOrderInRow.Add(dataFormItem);
                 }
                 else
                 {
