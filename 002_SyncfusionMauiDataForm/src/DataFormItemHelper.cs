@@ -735,18 +735,18 @@ namespace Syncfusion.Maui.DataForm
                     currentGroupRowIndex = groupItem.RowIndex;
                     int rowIndex = groupItem.RowIndex + 1;
                     int maxIndex = 0;
-                    foreach (DataFormViewItem gitem in groupItem.Items)
+                    foreach (DataFormViewItem groupChildItem in groupItem.Items)
                     {
-                        if (gitem is null)
+                        if (groupChildItem is null)
                         {
                             continue;
                         }
 
-                        gitem.RowIndex += rowIndex;
+                        groupChildItem.RowIndex += rowIndex;
 
-                        if (maxIndex < gitem.RowIndex)
+                        if (maxIndex < groupChildItem.RowIndex)
                         {
-                            maxIndex = gitem.RowIndex;
+                            maxIndex = groupChildItem.RowIndex;
                         }
                     }
 
