@@ -385,13 +385,12 @@ namespace Syncfusion.Maui.DataForm
         /// <returns>Retruns the DataFormItem.</returns>
         internal static DataFormItem? GetDataFormItem(IDataFormInfo dataFormInfo, string fieldName)
         {
-            string propertyName = fieldName;
-            DataFormItem? dataFormItem = dataFormInfo.Items.OfType<DataFormItem>().FirstOrDefault(i => i.FieldName == propertyName);
+            DataFormItem? dataFormItem = dataFormInfo.Items.OfType<DataFormItem>().FirstOrDefault(i => i.FieldName == fieldName);
             if (dataFormItem is null && dataFormInfo.Items.Any(i => i.IsGroup))
             {
                 foreach (var dataFormGroupItem in dataFormInfo.Items.OfType<DataFormGroupItem>())
                 {
-                    dataFormItem = dataFormGroupItem.Items.FirstOrDefault(i => i.FieldName == propertyName);
+                    dataFormItem = dataFormGroupItem.Items.FirstOrDefault(i => i.FieldName == fieldName);
                     if (dataFormItem is not null)
                     {
                         return dataFormItem;
@@ -515,10 +514,10 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="allItems">The value of allItems.</param>
         /// <param name="rowOrder">The value of rowOrder.</param>
-        /// <param name="itemOrderInGroup">The value of itemOrderInGroup.</param>
+        /// <param name="itemOrderInRow">The value of itemOrderInRow.</param>
         /// <param name="normalOrder">The value of normalOrder.</param>
-        /// <param name="dataFormGroupItem">The value of dataFormGroupItem.</param>
-        internal static void SplitItemsBasedOnRowColumnOrder(List<DataFormViewItem> allItems, List<DataFormItem> rowOrder, List<DataFormItem> itemOrderInGroup, List<DataFormViewItem> normalOrder, List<DataFormGroupItem> dataFormGroupItem)
+        /// <param name="groupItems">The value of groupItems.</param>
+        internal static void SplitItemsBasedOnRowColumnOrder(List<DataFormViewItem> allItems, List<DataFormItem> rowOrder, List<DataFormItem> itemOrderInRow, List<DataFormViewItem> normalOrder, List<DataFormGroupItem> groupItems)
         {
             DataFormGroupItem? subGroupItem;
             foreach (DataFormViewItem item in allItems)
@@ -532,7 +531,7 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (item.IsGroup && (subGroupItem = item as DataFormGroupItem) != null)
                     {
-                        dataFormGroupItem.Add(subGroupItem);
+                        groupItems.Add(subGroupItem);
                     }
                     else
                     {
@@ -541,7 +540,7 @@ namespace Syncfusion.Maui.DataForm
                 }
                 else if (!item.IsGroup && item is DataFormItem dataFormItem && dataFormItem.ItemsOrderInRow > -1)
                 {
-                    itemOrderInGroup.Add(dataFormItem);
+                    itemOrderInRow.Add(dataFormItem);
                 }
                 else
                 {
@@ -736,18 +735,18 @@ namespace Syncfusion.Maui.DataForm
                     currentGroupRowIndex = groupItem.RowIndex;
                     int rowIndex = groupItem.RowIndex + 1;
                     int maxIndex = 0;
-                    foreach (DataFormViewItem gitem in groupItem.Items)
+                    foreach (DataFormViewItem groupChildItem in groupItem.Items)
                     {
-                        if (gitem is null)
+                        if (groupChildItem is null)
                         {
                             continue;
                         }
 
-                        gitem.RowIndex += rowIndex;
+                        groupChildItem.RowIndex += rowIndex;
 
-                        if (maxIndex < gitem.RowIndex)
+                        if (maxIndex < groupChildItem.RowIndex)
                         {
-                            maxIndex = gitem.RowIndex;
+                            maxIndex = groupChildItem.RowIndex;
                         }
                     }
 
@@ -759,25 +758,25 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Get the actual dataform items.
         /// </summary>
-        /// <param name="property">The value of property.</param>
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
         /// <param name="itemInfo">The value of itemInfo.</param>
-        internal static void SetDataFormItemAttributeValues(DataFormItem property, IDataFormItemInfo itemInfo)
+        internal static void SetDataFormItemAttributeValues(DataFormItem dataFormItem, IDataFormItemInfo itemInfo)
         {
-            if (property.PropertyInfo == null)
+            if (dataFormItem.PropertyInfo == null)
             {
                 return;
             }
 
-            if (property is DataFormListItem listItem && listItem.ItemsSource == null)
+            if (dataFormItem is DataFormListItem listItem && listItem.ItemsSource == null)
             {
-                object? pickerSource = GetPickerSource(property.PropertyInfo, itemInfo, property.FieldName);
+                object? pickerSource = GetPickerSource(dataFormItem.PropertyInfo, itemInfo, dataFormItem.FieldName);
                 if (pickerSource != null)
                 {
                     listItem.ItemsSource = pickerSource;
                 }
             }
 
-            DisplayAttribute? displayAttribute = property.PropertyInfo
+            DisplayAttribute? displayAttribute = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DisplayAttribute>()
                .FirstOrDefault();
@@ -788,25 +787,25 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (!string.IsNullOrEmpty(displayAttribute.Name))
                     {
-                        property.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Name);
+                        dataFormItem.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Name);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.ShortName))
                     {
-                        property.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.ShortName);
+                        dataFormItem.LabelText = GetDisplayAttributeValue(displayAttribute, displayAttribute.ShortName);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.GroupName))
                     {
-                        property.GroupName = GetDisplayAttributeValue(displayAttribute, displayAttribute.GroupName);
+                        dataFormItem.GroupName = GetDisplayAttributeValue(displayAttribute, displayAttribute.GroupName);
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.Prompt))
                     {
-                        property.PlaceholderText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Prompt);
+                        dataFormItem.PlaceholderText = GetDisplayAttributeValue(displayAttribute, displayAttribute.Prompt);
                     }
 
-                    if (property is DataFormListItem l)
+                    if (dataFormItem is DataFormListItem l)
                     {
                         l.ItemsSource = GetItemsSourceLocalizedText(l.ItemsSource, displayAttribute);
                     }
@@ -815,33 +814,33 @@ namespace Syncfusion.Maui.DataForm
                 {
                     if (!string.IsNullOrEmpty(displayAttribute.Name))
                     {
-                        property.LabelText = displayAttribute.Name;
+                        dataFormItem.LabelText = displayAttribute.Name;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.ShortName))
                     {
-                        property.LabelText = displayAttribute.ShortName;
+                        dataFormItem.LabelText = displayAttribute.ShortName;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.GroupName))
                     {
-                        property.GroupName = displayAttribute.GroupName;
+                        dataFormItem.GroupName = displayAttribute.GroupName;
                     }
 
                     if (!string.IsNullOrEmpty(displayAttribute.Prompt))
                     {
-                        property.PlaceholderText = displayAttribute.Prompt;
+                        dataFormItem.PlaceholderText = displayAttribute.Prompt;
                     }
                 }
 
                 // We cannot set the rowposition as -1 because no one can set that value in odereder.
                 if (displayAttribute.GetOrder().HasValue)
                 {
-                    property.RowOrder = displayAttribute.Order;
+                    dataFormItem.RowOrder = displayAttribute.Order;
                 }
             }
 
-            var displayOptions = property.PropertyInfo
+            var displayOptions = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DataFormDisplayOptionsAttribute>()
                .FirstOrDefault();
@@ -850,35 +849,35 @@ namespace Syncfusion.Maui.DataForm
             {
                 if (displayOptions.RowSpan > 1)
                 {
-                    property.RowSpan = displayOptions.RowSpan;
+                    dataFormItem.RowSpan = displayOptions.RowSpan;
                 }
 
                 if (displayOptions.ColumnSpan > 1)
                 {
-                    property.ColumnSpan = displayOptions.ColumnSpan;
+                    dataFormItem.ColumnSpan = displayOptions.ColumnSpan;
                 }
 
                 if (displayOptions.RowOrder >= 0)
                 {
-                    property.RowOrder = displayOptions.RowOrder;
+                    dataFormItem.RowOrder = displayOptions.RowOrder;
                 }
 
                 if (displayOptions.ItemsOrderInRow >= 0)
                 {
-                    property.ItemsOrderInRow = displayOptions.ItemsOrderInRow;
+                    dataFormItem.ItemsOrderInRow = displayOptions.ItemsOrderInRow;
                 }
 
-                property.ShowLabel = displayOptions.ShowLabel;
+                dataFormItem.ShowLabel = displayOptions.ShowLabel;
             }
 
-            var dateRange = property.PropertyInfo
+            var dateRange = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<DataFormDateRangeAttribute>()
                .FirstOrDefault();
 
             if (dateRange is not null)
             {
-                if (property is DataFormDateItem dataFormDateItem)
+                if (dataFormItem is DataFormDateItem dataFormDateItem)
                 {
                     dataFormDateItem.Format = dateRange.DisplayFormat;
                     dataFormDateItem.MaximumDisplayDate = DateTime.Parse(dateRange.MaximumDate);
@@ -886,27 +885,27 @@ namespace Syncfusion.Maui.DataForm
                 }
             }
 
-            var editable = property.PropertyInfo
+            var editable = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<EditableAttribute>()
                .FirstOrDefault();
 
             if (editable is not null)
             {
-                property.IsReadOnly = !editable.AllowEdit;
+                dataFormItem.IsReadOnly = !editable.AllowEdit;
             }
 
-            var readOnly = property.PropertyInfo
+            var readOnly = dataFormItem.PropertyInfo
                .GetCustomAttributes()
                .OfType<ReadOnlyAttribute>()
                .FirstOrDefault();
 
             if (readOnly is not null)
             {
-                property.IsReadOnly = readOnly.IsReadOnly;
+                dataFormItem.IsReadOnly = readOnly.IsReadOnly;
             }
 
-            var converter = property.PropertyInfo
+            var converter = dataFormItem.PropertyInfo
               .GetCustomAttributes()
               .OfType<DataFormValueConverterAttribute>()
               .FirstOrDefault();
@@ -915,10 +914,10 @@ namespace Syncfusion.Maui.DataForm
             {
                 var constructor = DataFormItemViewHelper.GetConstructor(converter.ConverterType, Type.EmptyTypes);
 
-                object? intance = constructor?.Invoke(new object[] { });
-                if (intance is IValueConverter valueConverter)
+                object? instance = constructor?.Invoke(new object[] { });
+                if (instance is IValueConverter valueConverter)
                 {
-                    property.Converter = valueConverter;
+                    dataFormItem.Converter = valueConverter;
                 }
             }
         }
@@ -926,133 +925,133 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Returns the textinputlayout floating operation.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void UpdateTextInputLayoutHintStyle(DataFormItem property, DataFormItemTextInputLayout dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="textInputLayout">The value of textInputLayout.</param>
+        internal static void UpdateTextInputLayoutHintStyle(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayout)
         {
-            dataForm.HintLabelStyle = DataFormViewHelper.GetLableStyle(property);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
         }
 
         /// <summary>
         /// Returns the dataform default layout textstyle such as bold, italic, fontfamily, fontsize.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void UpdateDefaultLayoutLabelStyle(DataFormItem property, Label dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="label">The value of label.</param>
+        internal static void UpdateDefaultLayoutLabelStyle(DataFormItem dataFormItem, Label label)
         {
-            DataFormLabelPosition position = DataFormViewHelper.GetLabelPosition(property);
-            DataFormTextStyle style = DataFormViewHelper.GetLabelTextStyle(property, position);
-            dataForm.TextColor = style.TextColor;
-            dataForm.FontSize = style.FontSize;
-            dataForm.FontFamily = style.FontFamily;
-            dataForm.FontAttributes = style.FontAttributes;
+            DataFormLabelPosition position = DataFormViewHelper.GetLabelPosition(dataFormItem);
+            DataFormTextStyle style = DataFormViewHelper.GetLabelTextStyle(dataFormItem, position);
+            label.TextColor = style.TextColor;
+            label.FontSize = style.FontSize;
+            label.FontFamily = style.FontFamily;
+            label.FontAttributes = style.FontAttributes;
         }
 
         /// <summary>
         /// Returns the dataform item values to textinputlayout.
         /// </summary>
-        /// <param name="property">The value of property.</param>
-        /// <param name="dataForm">The value of dataForm.</param>
-        internal static void SetTextInputLayoutProperties(DataFormItem property, DataFormItemTextInputLayout dataForm)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        /// <param name="textInputLayout">The value of textInputLayout.</param>
+        internal static void SetTextInputLayoutProperties(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayout)
         {
-            if (property.DataFormLayoutType == DataFormLayoutType.Default)
+            if (dataFormItem.DataFormLayoutType == DataFormLayoutType.Default)
             {
                 return;
             }
 
-            dataForm.ShowHint = property.ShowLabel;
-            dataForm.Hint = property.LabelText;
-            dataForm.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(property);
-            dataForm.HintLabelStyle = DataFormViewHelper.GetLableStyle(property);
+            textInputLayout.ShowHint = dataFormItem.ShowLabel;
+            textInputLayout.Hint = dataFormItem.LabelText;
+            textInputLayout.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(dataFormItem);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
 
-            if (property.TextInputLayoutSettings == null && property.DataFormInfo?.TextInputLayoutSettings == null)
+            if (dataFormItem.TextInputLayoutSettings == null && dataFormItem.DataFormInfo?.TextInputLayoutSettings == null)
             {
                 return;
             }
 
-            TextInputLayoutContainerType containerType = DataFormViewHelper.GetContainerType(property);
-            dataForm.ShowHelperText = DataFormViewHelper.GetShowHelperText(property);
-            if (property.PlaceholderText != null && dataForm.ShowHelperText)
+            TextInputLayoutContainerType containerType = DataFormViewHelper.GetContainerType(dataFormItem);
+            textInputLayout.ShowHelperText = DataFormViewHelper.GetShowHelperText(dataFormItem);
+            if (dataFormItem.PlaceholderText != null && textInputLayout.ShowHelperText)
             {
-                dataForm.HelperText = property.PlaceholderText;
+                textInputLayout.HelperText = dataFormItem.PlaceholderText;
             }
 
-            if (dataForm.ShowHelperText)
+            if (textInputLayout.ShowHelperText)
             {
-                if ((property.TextInputLayoutSettings?.HelperTextStyle != null) || (property.DataFormInfo?.TextInputLayoutSettings?.HelperTextStyle != null))
+                if ((dataFormItem.TextInputLayoutSettings?.HelperTextStyle != null) || (dataFormItem.DataFormInfo?.TextInputLayoutSettings?.HelperTextStyle != null))
                 {
-                    dataForm.HelperLabelStyle = DataFormViewHelper.GetHelperTextStyle(property);
+                    textInputLayout.HelperLabelStyle = DataFormViewHelper.GetHelperTextStyle(dataFormItem);
                 }
             }
 
             if (containerType == TextInputLayoutContainerType.None)
             {
-                dataForm.ContainerType = ContainerType.None;
+                textInputLayout.ContainerType = ContainerType.None;
             }
             else if (containerType == TextInputLayoutContainerType.Filled)
             {
-                dataForm.ContainerType = ContainerType.Filled;
+                textInputLayout.ContainerType = ContainerType.Filled;
             }
             else if (containerType == TextInputLayoutContainerType.Outlined)
             {
-                dataForm.ContainerType = ContainerType.Outlined;
+                textInputLayout.ContainerType = ContainerType.Outlined;
             }
 
-            if (property.LeadingView != null)
+            if (dataFormItem.LeadingView != null)
             {
-                dataForm.LeadingViewPosition = property.LeadingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
+                textInputLayout.LeadingViewPosition = dataFormItem.LeadingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
             }
 
-            if (property.TrailingView != null)
+            if (dataFormItem.TrailingView != null)
             {
-                dataForm.TrailingViewPosition = property.TrailingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
+                textInputLayout.TrailingViewPosition = dataFormItem.TrailingViewPosition == TextInputLayoutViewPosition.Inside ? ViewPosition.Inside : ViewPosition.Outside;
             }
 
-            if (property.Background != null && property.Background != Brush.Default)
+            if (dataFormItem.Background != null && dataFormItem.Background != Brush.Default)
             {
-                dataForm.ContainerBackground = property.Background;
+                textInputLayout.ContainerBackground = dataFormItem.Background;
             }
 
-            if (string.IsNullOrEmpty(property.PlaceholderText) || !dataForm.ShowHelperText)
+            if (string.IsNullOrEmpty(dataFormItem.PlaceholderText) || !textInputLayout.ShowHelperText)
             {
-                dataForm.ReserveSpaceForAssistiveLabels = false;
+                textInputLayout.ReserveSpaceForAssistiveLabels = false;
             }
 
-            if (property is DataFormPasswordItem password)
+            if (dataFormItem is DataFormPasswordItem password)
             {
-                dataForm.EnablePasswordVisibilityToggle = password.EnablePasswordVisibilityToggle;
+                textInputLayout.EnablePasswordVisibilityToggle = password.EnablePasswordVisibilityToggle;
             }
 
-            dataForm.InputViewPadding = DataFormViewHelper.GetFloatingLayoutInputViewPadding(property, dataForm);
-            dataForm.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFousedStrokeThickness(property);
-            dataForm.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfousedStrokeThickness(property);
-            dataForm.Stroke = DataFormViewHelper.GetStrokeColor(property);
-            dataForm.OutlineCornerRadius = DataFormViewHelper.GetTextInputOutlineCornerRadius(property);
-            if (property.EditorType == DataFormEditorType.Date || property.EditorType == DataFormEditorType.Time)
+            textInputLayout.InputViewPadding = DataFormViewHelper.GetFloatingLayoutInputViewPadding(dataFormItem, textInputLayout);
+            textInputLayout.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFousedStrokeThickness(dataFormItem);
+            textInputLayout.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfousedStrokeThickness(dataFormItem);
+            textInputLayout.Stroke = DataFormViewHelper.GetStrokeColor(dataFormItem);
+            textInputLayout.OutlineCornerRadius = DataFormViewHelper.GetTextInputOutlineCornerRadius(dataFormItem);
+            if (dataFormItem.EditorType == DataFormEditorType.Date || dataFormItem.EditorType == DataFormEditorType.Time)
             {
-                dataForm.IsHintAlwaysFloated = true;
+                textInputLayout.IsHintAlwaysFloated = true;
             }
             else
             {
-                dataForm.IsHintAlwaysFloated = DataFormViewHelper.GetIsHintAlwaysFloated(property);
+                textInputLayout.IsHintAlwaysFloated = DataFormViewHelper.GetIsHintAlwaysFloated(dataFormItem);
             }
 
-            dataForm.EnableHintAnimation = DataFormViewHelper.GetEnableHintAnimation(property);
+            textInputLayout.EnableHintAnimation = DataFormViewHelper.GetEnableHintAnimation(dataFormItem);
         }
 
         /// <summary>
         /// Get the item index from list.
         /// </summary>
         /// <param name="fieldName">The value of fieldName.</param>
-        /// <param name="dataForm1">The value of dataForm1.</param>
-        /// <param name="dataForm2">The value of dataForm2.</param>
+        /// <param name="textInputLayouts">The value of textInputLayouts.</param>
+        /// <param name="itemViews">The value of itemViews.</param>
         /// <returns>Returns the item index.</returns>
-        internal static int GetItemIndex(string fieldName, List<DataFormItemTextInputLayout>? dataForm1, List<DataFormItemView>? dataForm2)
+        internal static int GetItemIndex(string fieldName, List<DataFormItemTextInputLayout>? textInputLayouts, List<DataFormItemView>? itemViews)
         {
             var index = 0;
-            if (dataForm1 != null && dataForm1.Count > 0)
+            if (textInputLayouts != null && textInputLayouts.Count > 0)
             {
-                DataFormItemTextInputLayout? view = dataForm1.FirstOrDefault(i =>
+                DataFormItemTextInputLayout? view = textInputLayouts.FirstOrDefault(i =>
                 {
                     if (i.DataFormItemBase is DataFormItem item)
                     {
@@ -1067,9 +1066,9 @@ namespace Syncfusion.Maui.DataForm
                     index = view.DataFormItemBase.RowIndex;
                 }
             }
-            else if (dataForm2 != null && dataForm2.Count > 0)
+            else if (itemViews != null && itemViews.Count > 0)
             {
-                DataFormItemView? view = dataForm2.FirstOrDefault(v =>
+                DataFormItemView? view = itemViews.FirstOrDefault(v =>
                 {
                     if (v.DataFormItemBase is DataFormItem item)
                     {
@@ -1093,15 +1092,15 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="errorMessage">The value of errorMessage.</param>
         /// <param name="newValues">The value of newValues.</param>
-        /// <param name="di">The value of di.</param>
-        private static void GetValidateFormItemDetails(Dictionary<string, string> errorMessage, Dictionary<string, object?> newValues, DataFormItem di)
+        /// <param name="dataFormItem">The value of dataFormItem.</param>
+        private static void GetValidateFormItemDetails(Dictionary<string, string> errorMessage, Dictionary<string, object?> newValues, DataFormItem dataFormItem)
         {
-            if (!di.IsValid)
+            if (!dataFormItem.IsValid)
             {
-                errorMessage.Add(di.FieldName, di.ErrorMessage);
+                errorMessage.Add(dataFormItem.FieldName, dataFormItem.ErrorMessage);
             }
 
-            newValues.Add(di.FieldName, di.DataFormEditorValue);
+            newValues.Add(dataFormItem.FieldName, dataFormItem.DataFormEditorValue);
         }
         #endregion
 
