@@ -319,7 +319,7 @@ namespace Syncfusion.Maui.DataForm
         /// UnWire CollectionChanged event for DataForm Items.
         /// </summary>
         /// <param name="items">DataForm item collection.</param>
-        internal void UnWireDateFormItemsCollectionChanged(INotifyCollectionChanged items)
+        internal void UnWireDataFormItemsCollectionChanged(INotifyCollectionChanged items)
         {
             items.CollectionChanged -= OnDataFormItemsCollectionChanged;
         }
@@ -328,7 +328,7 @@ namespace Syncfusion.Maui.DataForm
         /// Wire CollectionChanged event for DataForm Items.
         /// </summary>
         /// <param name="items">DataForm item collection.</param>
-        internal void WireDateFormItemsCollectionChanged(INotifyCollectionChanged items)
+        internal void WireDataFormItemsCollectionChanged(INotifyCollectionChanged items)
         {
             items.CollectionChanged += OnDataFormItemsCollectionChanged;
         }

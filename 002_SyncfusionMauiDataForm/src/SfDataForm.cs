@@ -904,12 +904,12 @@ namespace Syncfusion.Maui.DataForm
 
             if (oldValue is INotifyCollectionChanged oldItems)
             {
-                dataForm.itemManager.UnWireDateFormItemsCollectionChanged(oldItems);
+                dataForm.itemManager.UnWireDataFormItemsCollectionChanged(oldItems);
             }
 
             if (newValue is INotifyCollectionChanged newItems)
             {
-                dataForm.itemManager.WireDateFormItemsCollectionChanged(newItems);
+                dataForm.itemManager.WireDataFormItemsCollectionChanged(newItems);
             }
 
             if (oldValue != newValue && dataForm.IsLoaded && !dataForm.AutoGenerateItems)
