@@ -19,23 +19,23 @@ namespace DallaZa.Services
 
         Dictionary<Int32, String> urls = new Dictionary<int, string>() 
         {
-            {1, $"{baseUrl}GetClientEngineerUser/" }, //Login
-            {2, $"{baseUrl}UpdateUserSignature/" }, //UpdateUserSignature
-            {3, $"{baseUrl}GetSites/" }, //GetSites
-            {4, $"{baseUrl}GetPreviousFixedReadings/" }, //GetPreviousFixedReadings
-            {5, $"{baseUrl}GetPreviousRandomReadings/" }, //GetPreviousRandomReadings
-            {6, $"{baseUrl}GetPreviousQuarterlyReadings/" }, //GetPreviousQuarterlyReadings
-            {7, $"{baseUrl}GetPreviousTMVReadings/" }, //GetPreviousTMVReadings
-            {8, $"{baseUrl}GetTemperatureSystems/" }, //GetTemperatureSystems
-            {9, $"{baseUrl}GetRandomTemperatureLocations/" }, //GetRandomTemperatureLocations
-            {10, $"{baseUrl}GetQuarterlyTemperatureLocations/" }, //GetQuarterlyTemperatureLocations
-            {11, $"{baseUrl}GetTMVTemperatureLocations/" }, //GetTMVTemperatureLocations
-            {12, $"{baseUrl}GetFlushingOutlets/" }, //GetFlushingOutlets
-            {13, $"{baseUrl}UploadFixedReadings/" }, //UploadFixedReadings
-            {14, $"{baseUrl}UploadRandomReadings/" }, //UploadRandomReadings
-            {15, $"{baseUrl}UploadQuarterlyReadings/" }, //UploadQuarterlyReadings
-            {16, $"{baseUrl}UploadTMVReadings/" }, //UploadTMVReadings
-            {17, $"{baseUrl}UploadFlushingLogs/" }, //UploadFlushingLogs
+            {(Int32)URLType.Login, $"{baseUrl}GetClientEngineerUser/" }, //Login
+            {(Int32)URLType.UpdateSignature, $"{baseUrl}UpdateUserSignature/" }, //UpdateUserSignature
+            {(Int32)URLType.GetSites, $"{baseUrl}GetSites/" }, //GetSites
+            {(Int32)URLType.GetPreviousFixedReadings, $"{baseUrl}GetPreviousFixedReadings/" }, //GetPreviousFixedReadings
+            {(Int32)URLType.GetPreviousRandomReadings, $"{baseUrl}GetPreviousRandomReadings/" }, //GetPreviousRandomReadings
+            {(Int32)URLType.GetPreviousQuarterlyReadings, $"{baseUrl}GetPreviousQuarterlyReadings/" }, //GetPreviousQuarterlyReadings
+            {(Int32)URLType.GetPreviousTMVReadings, $"{baseUrl}GetPreviousTMVReadings/" }, //GetPreviousTMVReadings
+            {(Int32)URLType.GetTemperatureSystems, $"{baseUrl}GetTemperatureSystems/" }, //GetTemperatureSystems
+            {(Int32)URLType.GetRandomTemperatureLocations, $"{baseUrl}GetRandomTemperatureLocations/" }, //GetRandomTemperatureLocations
+            {(Int32)URLType.GetQuarterlyTemperatureLocations, $"{baseUrl}GetQuarterlyTemperatureLocations/" }, //GetQuarterlyTemperatureLocations
+            {(Int32)URLType.GetTMVTemperatureLocations, $"{baseUrl}GetTMVTemperatureLocations/" }, //GetTMVTemperatureLocations
+            {(Int32)URLType.GetFlushingOutlets, $"{baseUrl}GetFlushingOutlets/" }, //GetFlushingOutlets
+            {(Int32)URLType.UploadFixedReadings, $"{baseUrl}UploadFixedReadings/" }, //UploadFixedReadings
+            {(Int32)URLType.UploadRandomReadings, $"{baseUrl}UploadRandomReadings/" }, //UploadRandomReadings
+            {(Int32)URLType.UploadQuarterlyReadings, $"{baseUrl}UploadQuarterlyReadings/" }, //UploadQuarterlyReadings
+            {(Int32)URLType.UploadTMVReadings, $"{baseUrl}UploadTMVReadings/" }, //UploadTMVReadings
+            {(Int32)URLType.UploadFlushingLogs, $"{baseUrl}UploadFlushingLogs/" }, //UploadFlushingLogs
         };
 
         #region Headers
