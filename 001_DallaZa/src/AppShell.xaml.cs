@@ -1,5 +1,6 @@
 using CommunityToolkit.Mvvm.Messaging;
 using DallaZa.Data;
+using DallaZa.Models;
 using DallaZa.Services;
 using DallaZa.Views;
 using DallaZa.Views.Forms;
@@ -21,11 +22,11 @@ namespace DallaZa
                 {
                     var route = message.Value switch
                     {
-                        1 => nameof(FixedReadingsPage),
-                        2 => nameof(RandomReadingsPage),
-                        3 => nameof(QuarterlyReadingsPage),
-                        4 => nameof(TMVReadingsPage),
-                        5 => nameof(FlushingLogsPage),
+                        (int)MenuItemType.FixedReadings => nameof(FixedReadingsPage),
+                        (int)MenuItemType.RandomReadings => nameof(RandomReadingsPage),
+                        (int)MenuItemType.QuarterlyReadings => nameof(QuarterlyReadingsPage),
+                        (int)MenuItemType.TMVReadings => nameof(TMVReadingsPage),
+                        (int)MenuItemType.FlushingLogs => nameof(FlushingLogsPage),
                         _ => null
                     };
 

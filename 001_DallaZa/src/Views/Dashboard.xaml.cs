@@ -15,8 +15,8 @@ namespace DallaZa.Views
         {
             InitializeComponent();
             this._appService = appService;
-            AppUser User = _appService.GetUser().Result;
-            lblLoggedInUerName.Text = User.FirstName + " " + User.LastName;
+            AppUser user = _appService.GetUser().Result;
+            lblLoggedInUerName.Text = user.FirstName + " " + user.LastName;
 
             // ✅ SET FOOTER YEAR
             int year = DateTime.Now.Year;
@@ -32,11 +32,11 @@ namespace DallaZa.Views
             }
             WeakReferenceMessenger.Default.Send(new NavigateMenuMessage(menuId));
         }
-        private async void FixedReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync(1, "Fixed Temperature Readings");
-        private async void RandomReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync(2, "Random Temperature Readings");
-        private async void QuarterlyReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync(3, "Quarterly Temperature Readings");
-        private async void TMVReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync(4, "TMV Temperature Readings");
-        private async void FlushingLogs_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync(5, "Flushing Logs");
+        private async void FixedReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync((int)MenuItemType.FixedReadings, "Fixed Temperature Readings");
+        private async void RandomReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync((int)MenuItemType.RandomReadings, "Random Temperature Readings");
+        private async void QuarterlyReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync((int)MenuItemType.QuarterlyReadings, "Quarterly Temperature Readings");
+        private async void TMVReadings_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync((int)MenuItemType.TMVReadings, "TMV Temperature Readings");
+        private async void FlushingLogs_Clicked(object sender, EventArgs e) => await CheckSitesAndNavigateAsync((int)MenuItemType.FlushingLogs, "Flushing Logs");
 
         private async void Exit_Clicked(object sender, EventArgs e)
         {
