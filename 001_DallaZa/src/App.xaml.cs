@@ -35,13 +35,13 @@ namespace DallaZa
         protected override async void OnStart()
         {
             base.OnStart();
-            IAppService _appService = new AppService();
+            IAppService appService = new AppService();
             string foldername = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
             Directory.CreateDirectory(foldername);
-            if (await _appService.CheckUserLoggedIn())
+            if (await appService.CheckUserLoggedIn())
             {
-                if(_appService.CheckSignatureCaptured())
+                if(appService.CheckSignatureCaptured())
                    await Shell.Current.GoToAsync("//Dashboard");
                 else
                     await Shell.Current.GoToAsync("//CaptureSignaturePage");
