@@ -33,10 +33,10 @@ public partial class AboutPage : ContentPage
         this.BindingContext = _viewModel = new AboutViewModel();
         _viewModel.AppVersion = "Version: " + Constants.AppVersion;
 
-        var temp = _appService.GetUser().Result;
+        var user = _appService.GetUser().Result;
 
-        _viewModel.AppUserName = temp.FirstName + " " + temp.LastName;
-        _viewModel.LastSynced = temp.LastSynced.ToString();
+        _viewModel.AppUserName = user.FirstName + " " + user.LastName;
+        _viewModel.LastSynced = user.LastSynced.ToString();
 
     }
 }
