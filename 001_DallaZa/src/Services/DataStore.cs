@@ -377,12 +377,12 @@ namespace DallaZa.Services
         public async Task<List<FixedReading>> GetPreviousFixedReadings(int? siteid, bool forceRefresh = true)
         {
             IEnumerable<TemperatureSystem> temperaturesystems = await device.GetTemperatureSystemsAsync(FileAccess.FileType.temperaturesystemsFilename, forceRefresh);
-            List<int> temptemperaturesystems = temperaturesystems.Where(s => (s.SiteID == (siteid ?? s.SiteID))).Select(s => s.TemperatureSystemID).ToList();
+            List<int> temperaturesystemids = temperaturesystems.Where(s => (s.SiteID == (siteid ?? s.SiteID))).Select(s => s.TemperatureSystemID).ToList();
 
             // This reads the downloaded history file, not the file of readings recorded on this
             // device.
             return (from item in await device.GetFixedReadingsAsync(FileAccess.FileType.previousfixedreadingsFilename, forceRefresh)
-                    where (temptemperaturesystems.Contains(item.TemperatureSystemID))
+                    where (temperaturesystemids.Contains(item.TemperatureSystemID))
                     select item).ToList() ?? new List<FixedReading>();
         }
 
