@@ -69,14 +69,14 @@ namespace DallaZa.Data
             }
         }
 
-        public static StringContent SerializeForApi(object obj, string[] ignoreProps)
+        public static StringContent SerializeForApi(object data, string[] ignoreProps)
         {
             var settings = new JsonSerializerSettings
             {
                 ContractResolver = new ApiIgnorePropertiesResolver(ignoreProps)
             };
             return new StringContent(
-                JsonConvert.SerializeObject(obj, settings),
+                JsonConvert.SerializeObject(data, settings),
                 System.Text.Encoding.UTF8,
                 "application/json"
             );
