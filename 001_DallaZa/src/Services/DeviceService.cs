@@ -7,7 +7,7 @@ namespace DallaZa.Services
 {
     public class DeviceService
     {
-        private FileAccess fa = new FileAccess();
+        private FileAccess fileAccess = new FileAccess();
 
         public DeviceService()
         {
@@ -23,128 +23,128 @@ namespace DallaZa.Services
         public async Task<List<Site>> GetSites()
         {
             var sites = new List<Site>();
-            sites = fa.ReadFile<List<Site>>(FileAccess.FileType.sitesFilename);
+            sites = fileAccess.ReadFile<List<Site>>(FileAccess.FileType.sitesFilename);
             return sites;
         }
 
-        public async Task<IEnumerable<FixedReading>> GetFixedReadingsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<FixedReading>> GetFixedReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<FixedReading>();
-            datas = fa.ReadFile<List<FixedReading>>(ft);
+            datas = fileAccess.ReadFile<List<FixedReading>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<RandomReading>> GetRandomReadingsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<RandomReading>> GetRandomReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<RandomReading>();
-            datas = fa.ReadFile<List<RandomReading>>(ft);
+            datas = fileAccess.ReadFile<List<RandomReading>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<QuarterlyReading>> GetQuarterlyReadingsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<QuarterlyReading>> GetQuarterlyReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<QuarterlyReading>();
-            datas = fa.ReadFile<List<QuarterlyReading>>(ft);
+            datas = fileAccess.ReadFile<List<QuarterlyReading>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<TMVReading>> GetTMVReadingsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<TMVReading>> GetTMVReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<TMVReading>();
-            datas = fa.ReadFile<List<TMVReading>>(ft);
+            datas = fileAccess.ReadFile<List<TMVReading>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<FlushingLog>> GetFlushingLogsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<FlushingLog>> GetFlushingLogsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<FlushingLog>();
-            datas = fa.ReadFile<List<FlushingLog>>(ft);
+            datas = fileAccess.ReadFile<List<FlushingLog>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<TemperatureSystem>> GetTemperatureSystemsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<TemperatureSystem>> GetTemperatureSystemsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<TemperatureSystem>();
-            datas = fa.ReadFile<List<TemperatureSystem>>(ft);
+            datas = fileAccess.ReadFile<List<TemperatureSystem>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<RandomTemperatureLocation>> GetRandomTemperatureLocationsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<RandomTemperatureLocation>> GetRandomTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<RandomTemperatureLocation>();
-            datas = fa.ReadFile<List<RandomTemperatureLocation>>(ft);
+            datas = fileAccess.ReadFile<List<RandomTemperatureLocation>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<QuarterlyTemperatureLocation>> GetQuarterlyTemperatureLocationsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<QuarterlyTemperatureLocation>> GetQuarterlyTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<QuarterlyTemperatureLocation>();
-            datas = fa.ReadFile<List<QuarterlyTemperatureLocation>>(ft);
+            datas = fileAccess.ReadFile<List<QuarterlyTemperatureLocation>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<TMVTemperatureLocation>> GetTMVTemperatureLocationsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<TMVTemperatureLocation>> GetTMVTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<TMVTemperatureLocation>();
-            datas = fa.ReadFile<List<TMVTemperatureLocation>>(ft);
+            datas = fileAccess.ReadFile<List<TMVTemperatureLocation>>(fileType);
             return datas;
         }
 
-        public async Task<IEnumerable<FlushingOutlet>> GetFlushingOutletsAsync(FileAccess.FileType ft, bool forceRefresh = false)
+        public async Task<IEnumerable<FlushingOutlet>> GetFlushingOutletsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
             var datas = new List<FlushingOutlet>();
-            datas = fa.ReadFile<List<FlushingOutlet>>(ft);
+            datas = fileAccess.ReadFile<List<FlushingOutlet>>(fileType);
             return datas;
         }
 
-        public async Task<bool> SaveSites(List<Site> sites, FileAccess.FileType ft = FileAccess.FileType.sitesFilename)
+        public async Task<bool> SaveSites(List<Site> sites, FileAccess.FileType fileType = FileAccess.FileType.sitesFilename)
         {
-            return fa.SaveFile<List<Site>>(sites, ft);
+            return fileAccess.SaveFile<List<Site>>(sites, fileType);
         }
 
-        public async Task<bool> SaveTemperatureSystems(List<TemperatureSystem> temperaturesystems, FileAccess.FileType ft = FileAccess.FileType.temperaturesystemsFilename)
+        public async Task<bool> SaveTemperatureSystems(List<TemperatureSystem> temperaturesystems, FileAccess.FileType fileType = FileAccess.FileType.temperaturesystemsFilename)
         {
-            return fa.SaveFile<List<TemperatureSystem>>(temperaturesystems, ft);
+            return fileAccess.SaveFile<List<TemperatureSystem>>(temperaturesystems, fileType);
         }
 
-        public async Task<bool> SaveRandomTemperatureLocations(List<RandomTemperatureLocation> temperaturelocations, FileAccess.FileType ft = FileAccess.FileType.randomtemperaturelocationsFilename)
+        public async Task<bool> SaveRandomTemperatureLocations(List<RandomTemperatureLocation> temperaturelocations, FileAccess.FileType fileType = FileAccess.FileType.randomtemperaturelocationsFilename)
         {
-            return fa.SaveFile<List<RandomTemperatureLocation>>(temperaturelocations, ft);
+            return fileAccess.SaveFile<List<RandomTemperatureLocation>>(temperaturelocations, fileType);
         }
 
-        public async Task<bool> SaveQuarterlyTemperatureLocations(List<QuarterlyTemperatureLocation> temperaturelocations, FileAccess.FileType ft = FileAccess.FileType.quarterlytemperaturelocationsFilename)
+        public async Task<bool> SaveQuarterlyTemperatureLocations(List<QuarterlyTemperatureLocation> temperaturelocations, FileAccess.FileType fileType = FileAccess.FileType.quarterlytemperaturelocationsFilename)
         {
-            return fa.SaveFile<List<QuarterlyTemperatureLocation>>(temperaturelocations, ft);
+            return fileAccess.SaveFile<List<QuarterlyTemperatureLocation>>(temperaturelocations, fileType);
         }
 
-        public async Task<bool> SaveTMVTemperatureLocations(List<TMVTemperatureLocation> temperaturelocations, FileAccess.FileType ft = FileAccess.FileType.tmvtemperaturelocationsFilename)
+        public async Task<bool> SaveTMVTemperatureLocations(List<TMVTemperatureLocation> temperaturelocations, FileAccess.FileType fileType = FileAccess.FileType.tmvtemperaturelocationsFilename)
         {
-            return fa.SaveFile<List<TMVTemperatureLocation>>(temperaturelocations, ft);
+            return fileAccess.SaveFile<List<TMVTemperatureLocation>>(temperaturelocations, fileType);
         }
 
-        public async Task<bool> SaveFlushingOutlets(List<FlushingOutlet> flushingoutlets, FileAccess.FileType ft = FileAccess.FileType.flushingoutletsFilename)
+        public async Task<bool> SaveFlushingOutlets(List<FlushingOutlet> flushingoutlets, FileAccess.FileType fileType = FileAccess.FileType.flushingoutletsFilename)
         {
-            return fa.SaveFile<List<FlushingOutlet>>(flushingoutlets, ft);
+            return fileAccess.SaveFile<List<FlushingOutlet>>(flushingoutlets, fileType);
         }
 
-        public async Task<bool> SavePreviousFixedReadings(List<FixedReading> fixedreadings, FileAccess.FileType ft = FileAccess.FileType.previousfixedreadingsFilename)
+        public async Task<bool> SavePreviousFixedReadings(List<FixedReading> fixedreadings, FileAccess.FileType fileType = FileAccess.FileType.previousfixedreadingsFilename)
         {
-            return fa.SaveFile<List<FixedReading>>(fixedreadings, ft);
+            return fileAccess.SaveFile<List<FixedReading>>(fixedreadings, fileType);
         }
 
-        public async Task<bool> SavePreviousRandomReadings(List<RandomReading> randomreadings, FileAccess.FileType ft = FileAccess.FileType.previousrandomreadingsFilename)
+        public async Task<bool> SavePreviousRandomReadings(List<RandomReading> randomreadings, FileAccess.FileType fileType = FileAccess.FileType.previousrandomreadingsFilename)
         {
-            return fa.SaveFile<List<RandomReading>>(randomreadings, ft);
+            return fileAccess.SaveFile<List<RandomReading>>(randomreadings, fileType);
         }
 
-        public async Task<bool> SavePreviousQuarterlyReadings(List<QuarterlyReading> quarterlyreadings, FileAccess.FileType ft = FileAccess.FileType.previousquarterlyreadingsFilename)
+        public async Task<bool> SavePreviousQuarterlyReadings(List<QuarterlyReading> quarterlyreadings, FileAccess.FileType fileType = FileAccess.FileType.previousquarterlyreadingsFilename)
         {
-            return fa.SaveFile<List<QuarterlyReading>>(quarterlyreadings, ft);
+            return fileAccess.SaveFile<List<QuarterlyReading>>(quarterlyreadings, fileType);
         }
 
-        public async Task<bool> SavePreviousTMVReadings(List<TMVReading> tmvreadings, FileAccess.FileType ft = FileAccess.FileType.previoustmvreadingsFilename)
+        public async Task<bool> SavePreviousTMVReadings(List<TMVReading> tmvreadings, FileAccess.FileType fileType = FileAccess.FileType.previoustmvreadingsFilename)
         {
-            return fa.SaveFile<List<TMVReading>>(tmvreadings, ft);
+            return fileAccess.SaveFile<List<TMVReading>>(tmvreadings, fileType);
         }
 
         public async Task<bool> SaveFixedReading(FixedReading fixedreading)
@@ -222,88 +222,88 @@ namespace DallaZa.Services
             return await SaveFlushingLogs(items, FileAccess.FileType.flushinglogsFilename);
         }
 
-        public async Task<bool> SaveFixedReadings(List<FixedReading> fixedreadings, FileAccess.FileType ft = FileAccess.FileType.fixedreadingsFilename)
+        public async Task<bool> SaveFixedReadings(List<FixedReading> fixedreadings, FileAccess.FileType fileType = FileAccess.FileType.fixedreadingsFilename)
         {
-            return fa.SaveFile<List<FixedReading>>(fixedreadings, ft);
+            return fileAccess.SaveFile<List<FixedReading>>(fixedreadings, fileType);
         }
 
-        public async Task<bool> SaveRandomReadings(List<RandomReading> randomreadings, FileAccess.FileType ft = FileAccess.FileType.randomreadingsFilename)
+        public async Task<bool> SaveRandomReadings(List<RandomReading> randomreadings, FileAccess.FileType fileType = FileAccess.FileType.randomreadingsFilename)
         {
-            return fa.SaveFile<List<RandomReading>>(randomreadings, ft);
+            return fileAccess.SaveFile<List<RandomReading>>(randomreadings, fileType);
         }
 
-        public async Task<bool> SaveQuarterlyReadings(List<QuarterlyReading> quarterlyreadings, FileAccess.FileType ft = FileAccess.FileType.quarterlyreadingsFilename)
+        public async Task<bool> SaveQuarterlyReadings(List<QuarterlyReading> quarterlyreadings, FileAccess.FileType fileType = FileAccess.FileType.quarterlyreadingsFilename)
         {
-            return fa.SaveFile<List<QuarterlyReading>>(quarterlyreadings, ft);
+            return fileAccess.SaveFile<List<QuarterlyReading>>(quarterlyreadings, fileType);
         }
 
-        public async Task<bool> SaveTMVReadings(List<TMVReading> tmvreadings, FileAccess.FileType ft = FileAccess.FileType.tmvreadingsFilename)
+        public async Task<bool> SaveTMVReadings(List<TMVReading> tmvreadings, FileAccess.FileType fileType = FileAccess.FileType.tmvreadingsFilename)
         {
-            return fa.SaveFile<List<TMVReading>>(tmvreadings, ft);
+            return fileAccess.SaveFile<List<TMVReading>>(tmvreadings, fileType);
         }
 
-        public async Task<bool> SaveFlushingLogs(List<FlushingLog> flushinglogs, FileAccess.FileType ft = FileAccess.FileType.flushinglogsFilename)
+        public async Task<bool> SaveFlushingLogs(List<FlushingLog> flushinglogs, FileAccess.FileType fileType = FileAccess.FileType.flushinglogsFilename)
         {
-            return fa.SaveFile<List<FlushingLog>>(flushinglogs, ft);
+            return fileAccess.SaveFile<List<FlushingLog>>(flushinglogs, fileType);
         }
 
         public async Task<bool> DeleteAllFixedReadingsAsync()
         {
-            return fa.DeleteFile(FileAccess.FileType.fixedreadingsFilename);
+            return fileAccess.DeleteFile(FileAccess.FileType.fixedreadingsFilename);
         }
 
         public async Task<bool> DeleteAllRandomReadingsAsync()
         {
-            return fa.DeleteFile(FileAccess.FileType.randomreadingsFilename);
+            return fileAccess.DeleteFile(FileAccess.FileType.randomreadingsFilename);
         }
 
         public async Task<bool> DeleteAllQuarterlyReadingsAsync()
         {
-            return fa.DeleteFile(FileAccess.FileType.quarterlyreadingsFilename);
+            return fileAccess.DeleteFile(FileAccess.FileType.quarterlyreadingsFilename);
         }
 
         public async Task<bool> DeleteAllTMVReadingsAsync()
         {
-            return fa.DeleteFile(FileAccess.FileType.tmvreadingsFilename);
+            return fileAccess.DeleteFile(FileAccess.FileType.tmvreadingsFilename);
         }
 
         public async Task<bool> DeleteAllFlushingLogsAsync()
         {
-            return fa.DeleteFile(FileAccess.FileType.flushinglogsFilename);
+            return fileAccess.DeleteFile(FileAccess.FileType.flushinglogsFilename);
         }
 
         public async Task<bool> DeleteAllFiles(bool logout = false)
         {
-            fa.DeleteFile(FileAccess.FileType.sitesFilename);
-            fa.DeleteFile(FileAccess.FileType.temperaturesystemsFilename);
-            fa.DeleteFile(FileAccess.FileType.randomtemperaturelocationsFilename);
-            fa.DeleteFile(FileAccess.FileType.quarterlytemperaturelocationsFilename);
-            fa.DeleteFile(FileAccess.FileType.tmvtemperaturelocationsFilename);
-            fa.DeleteFile(FileAccess.FileType.flushingoutletsFilename);
-            fa.DeleteFile(FileAccess.FileType.fixedreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.randomreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.quarterlyreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.tmvreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.flushinglogsFilename);
-            fa.DeleteFile(FileAccess.FileType.previousfixedreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.previousrandomreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.previousquarterlyreadingsFilename);
-            fa.DeleteFile(FileAccess.FileType.previoustmvreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.sitesFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.temperaturesystemsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.randomtemperaturelocationsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.quarterlytemperaturelocationsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.tmvtemperaturelocationsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.flushingoutletsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.fixedreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.randomreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.quarterlyreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.tmvreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.flushinglogsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.previousfixedreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.previousrandomreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.previousquarterlyreadingsFilename);
+            fileAccess.DeleteFile(FileAccess.FileType.previoustmvreadingsFilename);
             if (logout == true)
             {
-                fa.DeleteFile(FileAccess.FileType.accountFilename);
+                fileAccess.DeleteFile(FileAccess.FileType.accountFilename);
             }
             return true;
         }
 
         public async Task<AppUser?> GetUser()
         {
-            return fa.ReadFile<AppUser>(FileAccess.FileType.accountFilename);
+            return fileAccess.ReadFile<AppUser>(FileAccess.FileType.accountFilename);
         }
 
         public async Task<bool> SaveUser(AppUser user)
         {
-            return fa.SaveFile<AppUser>(user, FileAccess.FileType.accountFilename);
+            return fileAccess.SaveFile<AppUser>(user, FileAccess.FileType.accountFilename);
         }
     }
 }
