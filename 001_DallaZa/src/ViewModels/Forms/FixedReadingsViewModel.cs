@@ -67,8 +67,8 @@ namespace DallaZa.ViewModels.Forms
                 return;
             }
 
-            DataStore w = new DataStore();
-            await w.DeleteFixedReading(reading);
+            DataStore store = new DataStore();
+            await store.DeleteFixedReading(reading);
             FixedReadings.Remove(reading);
         }
 

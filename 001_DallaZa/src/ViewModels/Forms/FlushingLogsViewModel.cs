@@ -71,10 +71,10 @@ namespace DallaZa.ViewModels.Forms
                 return;
             }
 
-            DataStore w = new DataStore();
+            DataStore store = new DataStore();
             // The store delete runs before the list removal, so if it throws the entry stays
             // listed.
-            await w.DeleteFlushingLog(reading);
+            await store.DeleteFlushingLog(reading);
             FlushingLogs.Remove(reading);
         }
 

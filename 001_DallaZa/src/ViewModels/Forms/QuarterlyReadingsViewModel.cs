@@ -75,10 +75,10 @@ namespace DallaZa.ViewModels.Forms
                 return;
             }
 
-            DataStore w = new DataStore();
+            DataStore store = new DataStore();
             // The reading leaves the list only after the store delete completes. If that call
             // throws, it stays on screen.
-            await w.DeleteQuarterlyReading(reading);
+            await store.DeleteQuarterlyReading(reading);
             QuarterlyReadings.Remove(reading);
         }
 

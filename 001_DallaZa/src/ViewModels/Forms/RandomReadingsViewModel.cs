@@ -67,8 +67,8 @@ namespace DallaZa.ViewModels.Forms
                 return;
             }
 
-            DataStore w = new DataStore();
-            await w.DeleteRandomReading(reading);
+            DataStore store = new DataStore();
+            await store.DeleteRandomReading(reading);
             RandomReadings.Remove(reading);
         }
 
