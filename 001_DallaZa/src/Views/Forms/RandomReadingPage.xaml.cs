@@ -55,11 +55,11 @@ public partial class RandomReadingPage : ContentPage
 
     private void GetNewIdAndUserDetails()
     {
-        var rr = store.GetRandomReadings(true).Result;
+        var readings = store.GetRandomReadings(true).Result;
 
         // Next ID is one above the highest stored ID, or 1 when none exist; stored IDs 3, 7 and 5
         // give 8.
-        viewModel.RandomReading.RandomReadingID = rr.Count() > 0 ? rr.OrderByDescending(r => r.RandomReadingID).First().RandomReadingID + 1 : 1;
+        viewModel.RandomReading.RandomReadingID = readings.Count() > 0 ? readings.OrderByDescending(r => r.RandomReadingID).First().RandomReadingID + 1 : 1;
 
         var user = store.GetUser().Result;
         viewModel.RandomReading.UserID = user.Id;
@@ -70,8 +70,8 @@ public partial class RandomReadingPage : ContentPage
     private async Task LoadTemperatureLocations(int selectedSiteId)
     {
         viewModel.RandomTemperatureLocation.Clear();
-        var random_locations = await store.GetRandomTemperatureLocations(selectedSiteId,true);
-        foreach (var location in random_locations)
+        var locations = await store.GetRandomTemperatureLocations(selectedSiteId,true);
+        foreach (var location in locations)
         {
             viewModel.RandomTemperatureLocation.Add(location);
         }
@@ -99,13 +99,13 @@ public partial class RandomReadingPage : ContentPage
 
     public void OnRandomTemperatureSelectedIndexChanged(object sender, EventArgs e)
     {
-        var temp = sender as Picker; 
+        var picker = sender as Picker; 
 
-        if(temp?.SelectedItem != null) 
+        if(picker?.SelectedItem != null) 
         {
-            Models.Forms.RandomTemperatureLocation rtl = (Models.Forms.RandomTemperatureLocation)temp.SelectedItem;
+            Models.Forms.RandomTemperatureLocation location = (Models.Forms.RandomTemperatureLocation)picker.SelectedItem;
 
-            viewModel.RandomReading.TemperatureLocation = rtl.Location;
+            viewModel.RandomReading.TemperatureLocation = location.Location;
             txtTemperatureLocation.Text = viewModel.RandomReading.TemperatureLocation;
             // A picked location overwrites the typed value and locks the entry, so typed text only
             // stands when nothing is picked.
