@@ -15,7 +15,7 @@ namespace DallaZa.ViewModels.Forms
         public Site? selectedSite;
 
         [ObservableProperty]
-        public FlushingOutlet? selectedFlushingOutlets;
+        public FlushingOutlet? selectedFlushingOutlet;
 
         public ObservableCollection<Site> Sites { get; set; }
 
@@ -37,7 +37,7 @@ namespace DallaZa.ViewModels.Forms
         {
             FlushingLog = new FlushingLog();
             SelectedSite = null;
-            SelectedFlushingOutlets = null;
+            SelectedFlushingOutlet = null;
             FlushingOutlets.Clear();
         }
     }

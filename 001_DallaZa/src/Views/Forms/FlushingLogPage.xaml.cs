@@ -39,7 +39,7 @@ public partial class FlushingLogPage : ContentPage
                 // nothing matches.
                 await LoadFlushingOutlets(viewModel.FlushingLog.SiteID);
                 viewModel!.SelectedSite = viewModel.Sites.FirstOrDefault(s => s.SiteID == viewModel.FlushingLog.SiteID);
-                viewModel!.SelectedFlushingOutlets = viewModel.FlushingOutlets.FirstOrDefault(t => t.Location == viewModel.FlushingLog.OutletLocation);
+                viewModel!.SelectedFlushingOutlet = viewModel.FlushingOutlets.FirstOrDefault(t => t.Location == viewModel.FlushingLog.OutletLocation);
                 pkrOutletLocationAndType.IsEnabled = true;
                 btnDelete.IsVisible = true;
             }
