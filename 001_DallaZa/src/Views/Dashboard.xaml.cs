@@ -16,7 +16,7 @@ namespace DallaZa.Views
             InitializeComponent();
             this._appService = appService;
             AppUser user = _appService.GetUser().Result;
-            lblLoggedInUerName.Text = user.FirstName + " " + user.LastName;
+            lblLoggedInUserName.Text = user.FirstName + " " + user.LastName;
 
             // ✅ SET FOOTER YEAR
             int year = DateTime.Now.Year;
