@@ -2,7 +2,7 @@ using System;
 using Microsoft.Maui.Controls;
 using DallaZa.ViewModels.Forms;
 namespace DallaZa.Views.Forms;
-public partial class RandomReadingsPage : global::Microsoft.Maui.Controls.ContentPage
+public partial class RandomReadingsPage : ContentPage
 {
 public RandomReadingsPage()
 	{
