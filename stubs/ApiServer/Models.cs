@@ -1,5 +1,5 @@
 // Stands in for the company's API server: the records it keeps are the DallaZa app's own Models (compiled in from
-// 001_DallaZa/src/Models), so the JSON it reads and writes has the app's shapes; a user adds what only the server knows.
+// DallaZa/Models), so the JSON it reads and writes has the app's shapes; a user adds what only the server knows.
 using DallaZa.Models;
 
 namespace ApiServer
