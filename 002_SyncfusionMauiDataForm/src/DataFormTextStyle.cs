@@ -81,31 +81,31 @@ namespace Syncfusion.Maui.DataForm
         }
 
         /// <inheritdoc />
-        void ITextElement.OnFontAttributesChanged(FontAttributes c, FontAttributes d)
+        void ITextElement.OnFontAttributesChanged(FontAttributes oldValue, FontAttributes newValue)
         {
 
         }
 
         /// <inheritdoc />
-        void ITextElement.OnFontChanged(Font c, Font d)
+        void ITextElement.OnFontChanged(Font oldValue, Font newValue)
         {
 
         }
 
         /// <inheritdoc />
-        void ITextElement.OnFontFamilyChanged(string? c, string? d)
+        void ITextElement.OnFontFamilyChanged(string? oldValue, string? newValue)
         {
 
         }
 
         /// <inheritdoc />
-        void ITextElement.OnFontSizeChanged(double c, double d)
+        void ITextElement.OnFontSizeChanged(double oldValue, double newValue)
         {
 
         }
 
         /// <inheritdoc />
-        void ITextElement.OnFontAutoScalingEnabledChanged(bool c, bool d)
+        void ITextElement.OnFontAutoScalingEnabledChanged(bool oldValue, bool newValue)
         {
 
         }
