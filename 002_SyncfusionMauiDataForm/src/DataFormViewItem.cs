@@ -130,9 +130,9 @@ namespace Syncfusion.Maui.DataForm
         internal double Height { get; set; }
 
         /// <inheritdoc/>
-        protected override void OnPropertyChanged([CallerMemberName] string? c = null)
+        protected override void OnPropertyChanged([CallerMemberName] string? propertyName = null)
         {
-            base.OnPropertyChanged(c);
+            base.OnPropertyChanged(propertyName);
         }
     }
 }
