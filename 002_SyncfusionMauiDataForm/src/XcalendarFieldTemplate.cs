@@ -260,7 +260,7 @@ namespace Syncfusion.Maui.DataForm
                         if (displayAttribute != null && displayAttribute.ResourceType != null)
                         {
                             string displayValue = DataFormItemHelper.GetDisplayAttributeValue(displayAttribute, enumValue.ToString() ?? string.Empty);
-                            if (enumValue != null && ((object)displayValue).Equals(value))
+                            if (enumValue != null && displayValue.Equals(value))
                             {
                                 value = Enum.Parse(dataFormItem.PropertyInfo.PropertyType, enumValue.ToString() ?? string.Empty);
                                 break;
@@ -579,12 +579,12 @@ namespace Syncfusion.Maui.DataForm
         /// Initializes a new instance of the <see cref="DataFormItemLength"/> struct.
         /// </summary>
         /// <param name="value">Value of the length.</param>
-        /// <param name="dataFormAttributeLengthType">Type of the unit. This indicates how the Value is interpreted; e.g., if it is an absolute length, etc.</param>
-        public DataFormItemLength(double value, DataFormItemLengthUnitType dataFormAttributeLengthType)
+        /// <param name="unitType">Type of the unit. This indicates how the Value is interpreted; e.g., if it is an absolute length, etc.</param>
+        public DataFormItemLength(double value, DataFormItemLengthUnitType unitType)
         {
             // Negative and NaN inputs clamp to 0, e.g. -5 becomes 0. Positive infinity is kept.
             Value = value < 0 || double.IsNaN(value) ? 0 : value;
-            UnitType = dataFormAttributeLengthType;
+            UnitType = unitType;
         }
 
         /// <summary>
@@ -662,7 +662,7 @@ namespace Syncfusion.Maui.DataForm
         /// <returns>A boolean indicating the state whether the length value and its length type are equal.</returns>
         public override bool Equals(object? obj)
         {
-            return (obj is DataFormItemLength dataFormAttributeLength) && Equals(dataFormAttributeLength);
+            return (obj is DataFormItemLength length) && Equals(length);
         }
 
         /// <summary>
