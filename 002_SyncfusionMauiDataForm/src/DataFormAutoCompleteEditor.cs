@@ -23,82 +23,82 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for AutoCompleteItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormAutoCompleteEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormAutoCompleteEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView: the entry with its suggestions below it.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override View OnCreateEditorView(DataFormItem c)
+        internal override View OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new VerticalStackLayout { this.entry, this.suggestions };
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            this.OnUpdateEditorView(c, d);
-            this.OnUpdateSettings(c, d);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnUpdateSettings(dataFormItem, view);
             this.OnWireEvents();
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            object? value = this.OnGetEditorValue(c, d);
-            if (c.Converter != null && c.PropertyInfo != null)
+            object? value = this.OnGetEditorValue(dataFormItem, view);
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(this.entry.Text, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(this.entry.Text, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            return DataFormViewHelper.ValidateView(c, this.OnGetEditorValue(c, d), DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, this.OnGetEditorValue(dataFormItem, view), DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view: the item whose text was typed, else the typed text.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            return this.GetItems(c).OfType<object>().FirstOrDefault(i => i.ToString() == this.entry.Text) ?? this.entry.Text;
+            return this.GetItems(dataFormItem).OfType<object>().FirstOrDefault(i => i.ToString() == this.entry.Text) ?? this.entry.Text;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
             if (value != null && this.entry.Text == value.ToString())
@@ -106,50 +106,50 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, VerticalStackLayout d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, VerticalStackLayout view, object? value)
         {
-            this.entry.Text = e != null ? e.ToString() : string.Empty;
+            this.entry.Text = value != null ? value.ToString() : string.Empty;
             this.suggestions.Clear();
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            this.entry.IsReadOnly = DataFormViewHelper.GetItemReadOnly(c);
+            this.entry.IsReadOnly = DataFormViewHelper.GetItemReadOnly(dataFormItem);
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, VerticalStackLayout d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, VerticalStackLayout view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
                 this.entry.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
                 this.entry.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
                 this.entry.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
                 this.entry.FontAttributes = style.FontAttributes;
             }
-            else if (e == "PlaceholderColor")
+            else if (propertyName == "PlaceholderColor")
             {
-                this.entry.PlaceholderColor = c.PlaceholderColor;
+                this.entry.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
                 this.entry.TextColor = style.TextColor;
                 this.entry.FontSize = style.FontSize;
@@ -161,31 +161,31 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the Settings API is to update the entry.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, VerticalStackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, VerticalStackLayout view)
         {
-            if (DataFormViewHelper.GetLayoutType(c) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(c))
+            if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
             {
-                this.entry.Placeholder = c.PlaceholderText;
+                this.entry.Placeholder = dataFormItem.PlaceholderText;
             }
 
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
                 this.entry.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormAutoCompleteEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            this.OnUpdateEditorTextStyle(c, d, "Empty");
-            this.entry.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            this.OnUpdateEditorTextStyle(dataFormItem, view, "Empty");
+            this.entry.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
 
-            if (c.PlaceholderColor != null)
+            if (dataFormItem.PlaceholderColor != null)
             {
-                this.entry.PlaceholderColor = c.PlaceholderColor;
+                this.entry.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
 
-            DataFormViewHelper.SetSemanticProperties(this.entry, c, this.entry.Text);
+            DataFormViewHelper.SetSemanticProperties(this.entry, dataFormItem, this.entry.Text);
         }
 
         /// <summary>
@@ -201,11 +201,11 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Gets the items of the items source.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
+        /// <param name="dataFormItem">DataFormItem.</param>
         /// <returns>The items.</returns>
-        private IEnumerable GetItems(DataFormItem c)
+        private IEnumerable GetItems(DataFormItem dataFormItem)
         {
-            return (c as DataFormListItem)?.ItemsSource as IEnumerable ?? Array.Empty<object>();
+            return (dataFormItem as DataFormListItem)?.ItemsSource as IEnumerable ?? Array.Empty<object>();
         }
 
         /// <summary>

@@ -11,111 +11,111 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for CheckBoxItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormCheckBoxEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormCheckBoxEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override CheckBox OnCreateEditorView(DataFormItem c)
+        internal override CheckBox OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new CheckBox();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, CheckBox view)
         {
-            this.OnUpdateEditorView(c, d);
-            this.OnUpdateSettings(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, CheckBox view)
         {
             object? value;
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(d.IsChecked, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(view.IsChecked, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
             else
             {
-                value = d.IsChecked;
+                value = view.IsChecked;
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, CheckBox view)
         {
-            return DataFormViewHelper.ValidateView(c, d.IsChecked, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, view.IsChecked, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, CheckBox view)
         {
-            return d.IsChecked;
+            return view.IsChecked;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, CheckBox view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, CheckBox d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, CheckBox view, object? value)
         {
-            d.IsChecked = e is bool isChecked ? isChecked : e is string text && bool.TryParse(text, out isChecked) && isChecked;
+            view.IsChecked = value is bool isChecked ? isChecked : value is string text && bool.TryParse(text, out isChecked) && isChecked;
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, CheckBox d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, CheckBox view, string? propertyName)
         {
             // The check box shows no text, so there is no text style to apply.
         }
@@ -123,29 +123,29 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the Settings API is to update the CheckBox.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, CheckBox d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, CheckBox view)
         {
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormCheckBoxEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormCheckBoxEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
-            d.HorizontalOptions = LayoutOptions.Start;
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
+            view.HorizontalOptions = LayoutOptions.Start;
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
         /// Here, the events are wired for the CheckBox View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(CheckBox c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(CheckBox view)
         {
-            c.CheckedChanged += this.OnCheckedChanged;
+            view.CheckedChanged += this.OnCheckedChanged;
         }
 
         /// <summary>

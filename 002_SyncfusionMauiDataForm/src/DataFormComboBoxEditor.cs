@@ -13,179 +13,179 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for ComboBoxItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormComboBoxEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormComboBoxEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override Picker OnCreateEditorView(DataFormItem c)
+        internal override Picker OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new Picker();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, Picker view)
         {
-            this.OnUpdateSettings(c, d);
-            this.OnUpdateEditorView(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, Picker view)
         {
-            object? value = d.SelectedItem;
-            if (c.Converter != null && c.PropertyInfo != null)
+            object? value = view.SelectedItem;
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, Picker view)
         {
-            return DataFormViewHelper.ValidateView(c, d.SelectedItem, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, view.SelectedItem, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, Picker view)
         {
-            return d.SelectedItem;
+            return view.SelectedItem;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Picker view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Picker d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Picker view, object? value)
         {
             // The items are matched by value, or by text when the source holds display texts of the value.
-            var item = d.ItemsSource?.OfType<object>().FirstOrDefault(i => Equals(i, e) || (e != null && i.ToString() == e.ToString()));
-            if (!Equals(d.SelectedItem, item))
+            var item = view.ItemsSource?.OfType<object>().FirstOrDefault(i => Equals(i, value) || (value != null && i.ToString() == value.ToString()));
+            if (!Equals(view.SelectedItem, item))
             {
-                d.SelectedItem = item;
+                view.SelectedItem = item;
             }
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, Picker d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, Picker view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
-                d.TextColor = style.TextColor;
+                view.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
-                d.FontSize = style.FontSize;
+                view.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
-                d.FontFamily = style.FontFamily;
+                view.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
-                d.FontAttributes = style.FontAttributes;
+                view.FontAttributes = style.FontAttributes;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
-                d.TextColor = style.TextColor;
-                d.FontSize = style.FontSize;
-                d.FontFamily = style.FontFamily;
-                d.FontAttributes = style.FontAttributes;
+                view.TextColor = style.TextColor;
+                view.FontSize = style.FontSize;
+                view.FontFamily = style.FontFamily;
+                view.FontAttributes = style.FontAttributes;
             }
         }
 
         /// <summary>
         /// Here, the Settings API is to update the ComboBox.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, Picker view)
         {
-            if (DataFormViewHelper.GetLayoutType(c) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(c))
+            if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
             {
-                d.Title = c.PlaceholderText;
+                view.Title = dataFormItem.PlaceholderText;
             }
 
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormComboBoxEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormComboBoxEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            this.OnUpdateEditorTextStyle(c, d, "Empty");
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            this.OnUpdateEditorTextStyle(dataFormItem, view, "Empty");
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
 
             // The items are the enum's values or the source the ItemsSourceProvider gave for the field.
-            if (c is DataFormListItem dataListFormItem && dataListFormItem.ItemsSource is IEnumerable itemsSource)
+            if (dataFormItem is DataFormListItem dataListFormItem && dataListFormItem.ItemsSource is IEnumerable itemsSource)
             {
-                d.ItemsSource = itemsSource.OfType<object>().ToList();
+                view.ItemsSource = itemsSource.OfType<object>().ToList();
             }
 
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
         /// Here, the events are wired for the ComboBox View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(Picker c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(Picker view)
         {
-            c.SelectedIndexChanged += this.OnSelectedIndexChanged;
-            c.Focused += this.OnViewFocusChange;
-            c.Unfocused += this.OnViewFocusChange;
+            view.SelectedIndexChanged += this.OnSelectedIndexChanged;
+            view.Focused += this.OnViewFocusChange;
+            view.Unfocused += this.OnViewFocusChange;
         }
 
         /// <summary>

@@ -10,20 +10,20 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for MaskedTextItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormMaskedTextEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormMaskedTextEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <inheritdoc/>
-        internal override void OnInitializeView(DataFormItem c, Entry d)
+        internal override void OnInitializeView(DataFormItem dataFormItem, Entry view)
         {
-            base.OnInitializeView(c, d);
-            if (c is DataFormTextEditorItem dataTextFormItem && dataTextFormItem.Keyboard == Keyboard.Default)
+            base.OnInitializeView(dataFormItem, view);
+            if (dataFormItem is DataFormTextEditorItem dataTextFormItem && dataTextFormItem.Keyboard == Keyboard.Default)
             {
                 // Unless one is set, the keyboard suits the data type the text is masked for.
-                var dataType = c.PropertyInfo?.GetCustomAttributes(typeof(DataTypeAttribute), true).OfType<DataTypeAttribute>().FirstOrDefault()?.DataType;
-                d.Keyboard = dataType == DataType.PhoneNumber ? Keyboard.Telephone : dataType is DataType.CreditCard or DataType.Currency ? Keyboard.Numeric : Keyboard.Default;
+                var dataType = dataFormItem.PropertyInfo?.GetCustomAttributes(typeof(DataTypeAttribute), true).OfType<DataTypeAttribute>().FirstOrDefault()?.DataType;
+                view.Keyboard = dataType == DataType.PhoneNumber ? Keyboard.Telephone : dataType is DataType.CreditCard or DataType.Currency ? Keyboard.Numeric : Keyboard.Default;
             }
         }
     }

@@ -13,131 +13,131 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for RadioGroupItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormRadioGroupEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormRadioGroupEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView, a group of radio buttons.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override View OnCreateEditorView(DataFormItem c)
+        internal override View OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new StackLayout();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, StackLayout view)
         {
-            this.OnUpdateSettings(c, d);
-            this.OnUpdateEditorView(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, StackLayout view)
         {
-            object? value = this.OnGetEditorValue(c, d);
-            if (c.Converter != null && c.PropertyInfo != null)
+            object? value = this.OnGetEditorValue(dataFormItem, view);
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, StackLayout view)
         {
-            return DataFormViewHelper.ValidateView(c, this.OnGetEditorValue(c, d), DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, this.OnGetEditorValue(dataFormItem, view), DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view: the value of the checked radio button.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, StackLayout view)
         {
-            return d.Children.OfType<RadioButton>().FirstOrDefault(r => r.IsChecked)?.Value;
+            return view.Children.OfType<RadioButton>().FirstOrDefault(r => r.IsChecked)?.Value;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, StackLayout view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, StackLayout d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, StackLayout view, object? value)
         {
             // The items are matched by value, or by text when the source holds display texts of the value.
-            foreach (var radioButton in d.Children.OfType<RadioButton>())
+            foreach (var radioButton in view.Children.OfType<RadioButton>())
             {
-                radioButton.IsChecked = e != null && (Equals(radioButton.Value, e) || radioButton.Value?.ToString() == e.ToString());
+                radioButton.IsChecked = value != null && (Equals(radioButton.Value, value) || radioButton.Value?.ToString() == value.ToString());
             }
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, StackLayout d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, StackLayout view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            foreach (var radioButton in d.Children.OfType<RadioButton>())
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            foreach (var radioButton in view.Children.OfType<RadioButton>())
             {
-                if (e == "TextColor" || e == "Empty")
+                if (propertyName == "TextColor" || propertyName == "Empty")
                 {
                     radioButton.TextColor = style.TextColor;
                 }
 
-                if (e == "FontSize" || e == "Empty")
+                if (propertyName == "FontSize" || propertyName == "Empty")
                 {
                     radioButton.FontSize = style.FontSize;
                 }
 
-                if (e == "FontFamily" || e == "Empty")
+                if (propertyName == "FontFamily" || propertyName == "Empty")
                 {
                     radioButton.FontFamily = style.FontFamily;
                 }
 
-                if (e == "FontAttributes" || e == "Empty")
+                if (propertyName == "FontAttributes" || propertyName == "Empty")
                 {
                     radioButton.FontAttributes = style.FontAttributes;
                 }
@@ -147,39 +147,39 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the Settings API is to update the radio group: one radio button for each item of the items source.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, StackLayout d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, StackLayout view)
         {
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, this.GetType().Name);
+                view.SetDynamicResource(VisualElement.StyleProperty, this.GetType().Name);
             }
 
             // Each form gets its own group, so the radio buttons of another form are not unchecked.
-            var groupName = c.FieldName + "_" + Guid.NewGuid();
-            if (c is DataFormListItem dataListFormItem && dataListFormItem.ItemsSource is IEnumerable itemsSource)
+            var groupName = dataFormItem.FieldName + "_" + Guid.NewGuid();
+            if (dataFormItem is DataFormListItem dataListFormItem && dataListFormItem.ItemsSource is IEnumerable itemsSource)
             {
                 foreach (var item in itemsSource)
                 {
-                    d.Children.Add(new RadioButton { Content = item?.ToString(), Value = item, GroupName = groupName });
+                    view.Children.Add(new RadioButton { Content = item?.ToString(), Value = item, GroupName = groupName });
                 }
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            this.OnUpdateEditorTextStyle(c, d, "Empty");
-            d.MinimumHeightRequest = DataFormViewHelper.GetEditorHeight(c);
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            this.OnUpdateEditorTextStyle(dataFormItem, view, "Empty");
+            view.MinimumHeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
         /// Here, the events are wired for the radio buttons.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(StackLayout c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(StackLayout view)
         {
-            foreach (var radioButton in c.Children.OfType<RadioButton>())
+            foreach (var radioButton in view.Children.OfType<RadioButton>())
             {
                 radioButton.CheckedChanged += this.OnCheckedChanged;
             }

@@ -10,19 +10,19 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for SegmentItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormSegementEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormSegementEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView, a row of segments.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override View OnCreateEditorView(DataFormItem c)
+        internal override View OnCreateEditorView(DataFormItem dataFormItem)
         {
-            var view = (StackLayout)base.OnCreateEditorView(c);
+            var view = (StackLayout)base.OnCreateEditorView(dataFormItem);
             view.Orientation = StackOrientation.Horizontal;
             return view;
         }

@@ -11,111 +11,111 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for SwitchItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormSwitchEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormSwitchEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override Switch OnCreateEditorView(DataFormItem c)
+        internal override Switch OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new Switch();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, Switch view)
         {
-            this.OnUpdateEditorView(c, d);
-            this.OnUpdateSettings(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, Switch view)
         {
             object? value;
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(d.IsToggled, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(view.IsToggled, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
             else
             {
-                value = d.IsToggled;
+                value = view.IsToggled;
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, Switch view)
         {
-            return DataFormViewHelper.ValidateView(c, d.IsToggled, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, view.IsToggled, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, Switch view)
         {
-            return d.IsToggled;
+            return view.IsToggled;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Switch view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Switch d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Switch view, object? value)
         {
-            d.IsToggled = e is bool isToggled ? isToggled : e is string text && bool.TryParse(text, out isToggled) && isToggled;
+            view.IsToggled = value is bool isToggled ? isToggled : value is string text && bool.TryParse(text, out isToggled) && isToggled;
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, Switch d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, Switch view, string? propertyName)
         {
             // The switch shows no text, so there is no text style to apply.
         }
@@ -123,29 +123,29 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the Settings API is to update the Switch.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, Switch d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, Switch view)
         {
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormSwitchEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormSwitchEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
-            d.HorizontalOptions = LayoutOptions.Start;
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
+            view.HorizontalOptions = LayoutOptions.Start;
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
         /// Here, the events are wired for the Switch View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(Switch c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(Switch view)
         {
-            c.Toggled += this.OnToggled;
+            view.Toggled += this.OnToggled;
         }
 
         /// <summary>

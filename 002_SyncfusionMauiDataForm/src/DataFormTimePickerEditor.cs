@@ -11,82 +11,82 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for TimeItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormTimePickerEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormTimePickerEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override TimePicker OnCreateEditorView(DataFormItem c)
+        internal override TimePicker OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new TimePicker();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, TimePicker view)
         {
-            this.OnUpdateSettings(c, d);
-            this.OnUpdateEditorView(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, TimePicker view)
         {
             object? value;
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(d.Time, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(view.Time, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
             else
             {
-                value = this.OnGetEditorValue(c, d);
+                value = this.OnGetEditorValue(dataFormItem, view);
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, TimePicker view)
         {
-            return DataFormViewHelper.ValidateView(c, this.OnGetEditorValue(c, d), DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, this.OnGetEditorValue(dataFormItem, view), DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view, in the type of the property.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, TimePicker view)
         {
-            if (d.Time is not TimeSpan time || c.PropertyInfo == null)
+            if (view.Time is not TimeSpan time || dataFormItem.PropertyInfo == null)
             {
-                return d.Time;
+                return view.Time;
             }
 
-            var type = Nullable.GetUnderlyingType(c.PropertyInfo.PropertyType) ?? c.PropertyInfo.PropertyType;
+            var type = Nullable.GetUnderlyingType(dataFormItem.PropertyInfo.PropertyType) ?? dataFormItem.PropertyInfo.PropertyType;
             if (type == typeof(DateTime))
             {
                 // A date and time property keeps its date and takes the chosen time.
-                return (c.GetValue() is DateTime dateTime ? dateTime.Date : DateTime.Today).Add(time);
+                return (dataFormItem.GetValue() is DateTime dateTime ? dateTime.Date : DateTime.Today).Add(time);
             }
 
             return time;
@@ -95,28 +95,28 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, TimePicker view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            this.OnUpdateEditorView(c, d, value);
+            this.OnUpdateEditorView(dataFormItem, view, value);
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, TimePicker d, object? e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, TimePicker view, object? value)
         {
-            d.Time = e switch
+            view.Time = value switch
             {
                 TimeSpan timeSpan => timeSpan,
                 TimeOnly timeOnly => timeOnly.ToTimeSpan(),
@@ -126,71 +126,71 @@ namespace Syncfusion.Maui.DataForm
             };
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, TimePicker d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, TimePicker view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
-                d.TextColor = style.TextColor;
+                view.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
-                d.FontSize = style.FontSize;
+                view.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
-                d.FontFamily = style.FontFamily;
+                view.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
-                d.FontAttributes = style.FontAttributes;
+                view.FontAttributes = style.FontAttributes;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
-                d.TextColor = style.TextColor;
-                d.FontSize = style.FontSize;
-                d.FontFamily = style.FontFamily;
-                d.FontAttributes = style.FontAttributes;
+                view.TextColor = style.TextColor;
+                view.FontSize = style.FontSize;
+                view.FontFamily = style.FontFamily;
+                view.FontAttributes = style.FontAttributes;
             }
         }
 
         /// <summary>
         /// Here, the Settings API is to update the TimePicker.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, TimePicker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, TimePicker view)
         {
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormTimePickerEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormTimePickerEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
-            this.OnUpdateEditorTextStyle(c, d, "Empty");
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
+            this.OnUpdateEditorTextStyle(dataFormItem, view, "Empty");
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
 
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
         /// Here, the events are wired for the TimePicker View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(TimePicker c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(TimePicker view)
         {
-            c.TimeSelected += this.OnTimeSelected;
-            c.Focused += this.OnViewFocusChange;
-            c.Unfocused += this.OnViewFocusChange;
+            view.TimeSelected += this.OnTimeSelected;
+            view.Focused += this.OnViewFocusChange;
+            view.Unfocused += this.OnViewFocusChange;
         }
 
         /// <summary>
