@@ -12,19 +12,19 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for PasswordItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormPasswordEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormPasswordEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override Entry OnCreateEditorView(DataFormItem c)
+        internal override Entry OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             var view = new Entry();
             view.IsPassword = true;
             return view;
@@ -33,178 +33,178 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, Entry view)
         {
-            this.OnUpdateEditorView(c, d);
-            this.OnUpdateSettings(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, Entry view)
         {
             object? value;
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(d.Text, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(view.Text, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
             else
             {
-                value = d.Text;
+                value = view.Text;
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, Entry view)
         {
-            return DataFormViewHelper.ValidateView(c, d.Text, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, view.Text, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, Entry view)
         {
-            return d.Text;
+            return view.Text;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Entry view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            if (value != null && d.Text == value.ToString())
+            if (value != null && view.Text == value.ToString())
             {
                 return;
             }
 
-            d.Text = value != null ? value.ToString() : string.Empty;
+            view.Text = value != null ? value.ToString() : string.Empty;
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Entry d, object e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Entry view, object value)
         {
-            d.Text = e != null ? e.ToString() : string.Empty;
+            view.Text = value != null ? value.ToString() : string.Empty;
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null && c.DataFormEditorView is InputView dataFormEditorText)
+            if (dataFormItem.DataFormEditorView != null && dataFormItem.DataFormEditorView is InputView dataFormEditorText)
             {
-                dataFormEditorText.IsReadOnly = DataFormViewHelper.GetItemReadOnly(c);
+                dataFormEditorText.IsReadOnly = DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, Entry d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, Entry view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
-                d.TextColor = style.TextColor;
+                view.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
-                d.FontSize = style.FontSize;
+                view.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
-                d.FontFamily = style.FontFamily;
+                view.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
-                d.FontAttributes = style.FontAttributes;
+                view.FontAttributes = style.FontAttributes;
             }
-            else if (e == "PlaceholderColor")
+            else if (propertyName == "PlaceholderColor")
             {
-                d.PlaceholderColor = c.PlaceholderColor;
+                view.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
-                d.TextColor = style.TextColor;
-                d.FontSize = style.FontSize;
-                d.FontFamily = style.FontFamily;
-                d.FontAttributes = style.FontAttributes;
+                view.TextColor = style.TextColor;
+                view.FontSize = style.FontSize;
+                view.FontFamily = style.FontFamily;
+                view.FontAttributes = style.FontAttributes;
             }
         }
 
         /// <summary>
         /// Here, the Settings API is to update the TextInput.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, Entry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, Entry view)
         {
-            if (DataFormViewHelper.GetLayoutType(c) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(c))
+            if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
             {
-                d.Placeholder = c.PlaceholderText;
+                view.Placeholder = dataFormItem.PlaceholderText;
             }
 
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormPasswordEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormPasswordEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
 
-            var style = DataFormViewHelper.GetEditorTextStyle(c);
-            d.TextColor = style.TextColor;
-            d.FontSize = style.FontSize;
-            d.FontFamily = style.FontFamily;
-            d.FontAttributes = style.FontAttributes;
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+            var style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            view.TextColor = style.TextColor;
+            view.FontSize = style.FontSize;
+            view.FontFamily = style.FontFamily;
+            view.FontAttributes = style.FontAttributes;
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
 
-            if (c.PlaceholderColor != null)
+            if (dataFormItem.PlaceholderColor != null)
             {
-                d.PlaceholderColor = c.PlaceholderColor;
+                view.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
 
-            if (c is DataFormPasswordItem dataPasswordFormItem)
+            if (dataFormItem is DataFormPasswordItem dataPasswordFormItem)
             {
-                d.Keyboard = dataPasswordFormItem.Keyboard;
-                d.MaxLength = dataPasswordFormItem.MaxLength;
+                view.Keyboard = dataPasswordFormItem.Keyboard;
+                view.MaxLength = dataPasswordFormItem.MaxLength;
             }
 
-            DataFormViewHelper.SetSemanticProperties(d, c, d.Text);
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, view.Text);
         }
 
         /// <summary>
         /// Here, the events are wired for the  View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(Entry c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(Entry view)
         {
-            c.Unfocused += this.OnViewUnFocused;
-            c.TextChanged += this.OnViewTextChanged;
-            c.Focused += this.OnViewFocusChange;
+            view.Unfocused += this.OnViewUnFocused;
+            view.TextChanged += this.OnViewTextChanged;
+            view.Focused += this.OnViewFocusChange;
         }
 
         /// <summary>
