@@ -12,8 +12,8 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for NumericItem.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormNumericEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormNumericEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
@@ -134,12 +134,12 @@ namespace Syncfusion.Maui.DataForm
                 else if (e is int)
                 {
                     var v = (int)e;
-                    d.Value = (double)v;
+                    d.Value = v;
                 }
                 else if (e is float)
                 {
                     var v = (float)e;
-                    d.Value = (float)v;
+                    d.Value = v;
                 }
                 else if (e is decimal)
                 {
@@ -264,11 +264,11 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the events are wired for the  View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(SfNumericEntry c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(SfNumericEntry view)
         {
-            c.Unfocused += this.OnViewUnFocused;
-            c.ValueChanged += this.OnValueChanged;
+            view.Unfocused += this.OnViewUnFocused;
+            view.ValueChanged += this.OnValueChanged;
         }
 
         /// <summary>
