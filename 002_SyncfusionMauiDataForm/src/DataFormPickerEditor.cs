@@ -17,8 +17,8 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This class is used to add default implementation for picker item.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        internal DataFormPickerEditor(IDataFormItemInfo c) : base(c)
+        /// <param name="dataFormInfo">DataFormItem</param>
+        internal DataFormPickerEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
@@ -59,7 +59,7 @@ namespace Syncfusion.Maui.DataForm
                 return;
             }
 
-            object? value = this.GetViewvalue(d, dataFormPickerItem);
+            object? value = this.GetViewValue(d, dataFormPickerItem);
 
             if (c.Converter != null && c.PropertyInfo != null)
             {
@@ -82,7 +82,7 @@ namespace Syncfusion.Maui.DataForm
                 return false;
             }
 
-            object? value = this.GetViewvalue(d, dataFormPickerItem);
+            object? value = this.GetViewValue(d, dataFormPickerItem);
 
             return DataFormViewHelper.ValidateView(c, value, DataFormInfo);
         }
@@ -96,7 +96,7 @@ namespace Syncfusion.Maui.DataForm
         {
             if (c is DataFormPickerItem dataFormPicker)
             {
-                var value = this.GetViewvalue(d, dataFormPicker);
+                var value = this.GetViewValue(d, dataFormPicker);
                 return value;
             }
 
@@ -223,28 +223,28 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This method is used to Refresh the view based on underlying data model.
         /// </summary>
-        /// <param name="c">Picker View.</param>
-        /// <param name="d">Items Source.</param>
-        /// <param name="e">DataFormItem.</param>
-        internal void RefreshItemSource(View c, IEnumerable? d, DataFormItem e)
+        /// <param name="view">Picker View.</param>
+        /// <param name="itemsSource">Items Source.</param>
+        /// <param name="dataFormItem">DataFormItem.</param>
+        internal void RefreshItemSource(View view, IEnumerable? itemsSource, DataFormItem dataFormItem)
         {
-            if (c is Picker picker)
+            if (view is Picker picker)
             {
-                if (d != null)
+                if (itemsSource != null)
                 {
-                    if (e is DataFormPickerItem dataFormPicker)
+                    if (dataFormItem is DataFormPickerItem dataFormPicker)
                     {
                         if (!string.IsNullOrEmpty(dataFormPicker.DisplayMemberPath) || !string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
                         {
-                            displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataFormPicker, d.OfType<object>().ToList());
+                            displayValuePair = DataFormViewHelper.GetPickerDisplayValuePair(dataFormPicker, itemsSource.OfType<object>().ToList());
                             if (displayValuePair != null)
                             {
-                                d = displayValuePair.Keys.ToList();
+                                itemsSource = displayValuePair.Keys.ToList();
                             }
                         }
                     }
 
-                    picker.ItemsSource = d.OfType<object>().ToList();
+                    picker.ItemsSource = itemsSource.OfType<object>().ToList();
                 }
                 else
                 {
@@ -307,20 +307,20 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the events are wired for the DataFormEditorText View.
         /// </summary>
-        /// <param name="c">DataFormView.</param>
-        private void OnWireEvents(Picker c)
+        /// <param name="view">DataFormView.</param>
+        private void OnWireEvents(Picker view)
         {
-            c.SelectedIndexChanged += this.OnSelectedIndexChanged;
-            c.Focused += this.OnViewFocusChange;
-            c.Unfocused += this.OnViewUnFocused;
+            view.SelectedIndexChanged += this.OnSelectedIndexChanged;
+            view.Focused += this.OnViewFocusChange;
+            view.Unfocused += this.OnViewUnFocused;
         }
 
-        private object? GetViewvalue(Picker c, DataFormPickerItem d)
+        private object? GetViewValue(Picker picker, DataFormPickerItem pickerItem)
         {
             object? value = null;
-            if (!string.IsNullOrEmpty(d.SelectedValuePath) && displayValuePair != null && c.SelectedItem != null)
+            if (!string.IsNullOrEmpty(pickerItem.SelectedValuePath) && displayValuePair != null && picker.SelectedItem != null)
             {
-                var displayText = c.SelectedItem.ToString();
+                var displayText = picker.SelectedItem.ToString();
 
                 if (!string.IsNullOrEmpty(displayText))
                 {
@@ -329,7 +329,7 @@ namespace Syncfusion.Maui.DataForm
             }
             else
             {
-                value = c.SelectedItem;
+                value = picker.SelectedItem;
             }
 
             return value;
