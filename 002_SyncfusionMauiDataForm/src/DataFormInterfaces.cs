@@ -55,7 +55,7 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Gets the text color of the hint label.
         /// </summary>
-        Color HintlabelTextColor { get; }
+        Color HintLabelTextColor { get; }
 
         /// <summary>
         /// Lays out the item views again.

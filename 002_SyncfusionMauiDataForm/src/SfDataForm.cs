@@ -254,10 +254,10 @@ namespace Syncfusion.Maui.DataForm
             propertyChanged: OnEditorFocusedBorderStrokeChanged);
 
         /// <summary>
-        /// Identifies the <see cref="HintlabelTextColor"/> property.
+        /// Identifies the <see cref="HintLabelTextColor"/> property.
         /// </summary>
-        internal static readonly BindableProperty HintlabelTextColorProperty = BindableProperty.Create(
-            nameof(HintlabelTextColor),
+        internal static readonly BindableProperty HintLabelTextColorProperty = BindableProperty.Create(
+            nameof(HintLabelTextColor),
             typeof(Color),
             typeof(SfDataForm),
             defaultBindingMode: BindingMode.TwoWay,
@@ -570,9 +570,9 @@ namespace Syncfusion.Maui.DataForm
             get { return (Color)GetValue(FocusedBorderColorProperty); }
         }
 
-        internal Color HintlabelTextColor
+        internal Color HintLabelTextColor
         {
-            get { return (Color)GetValue(HintlabelTextColorProperty); }
+            get { return (Color)GetValue(HintLabelTextColorProperty); }
         }
 
         internal bool IsAppliedTheme { get; set; } = false;
@@ -1019,7 +1019,7 @@ namespace Syncfusion.Maui.DataForm
             SetDynamicResource(EditorBorderColorProperty, "SfDataFormNormalEditorStroke");
             SetDynamicResource(DisabledEditorBorderColorProperty, "SfDataFormDisabledEditorStroke");
             SetDynamicResource(FocusedBorderColorProperty, "SfDataFormFocusedEditorStroke");
-            SetDynamicResource(HintlabelTextColorProperty, "SfDataFormNormalLabelTextColor");
+            SetDynamicResource(HintLabelTextColorProperty, "SfDataFormNormalLabelTextColor");
             scrollView = new ScrollViewExt();
             scrollView.SafeAreaEdges = SafeAreaEdges.None;
             scrollView.VerticalOptions = LayoutOptions.Start;
@@ -1041,7 +1041,7 @@ namespace Syncfusion.Maui.DataForm
 
         Color IDataFormInfo.FocusedBorderColor { get => FocusedBorderColor; }
 
-        Color IDataFormInfo.HintlabelTextColor { get => HintlabelTextColor; }
+        Color IDataFormInfo.HintLabelTextColor { get => HintLabelTextColor; }
 
         GenerateDataFormItemEventArgs IDataFormItemInfo.RaiseGenerateDataFormItemEvent(GenerateDataFormItemEventArgs args)
         {
