@@ -929,7 +929,7 @@ namespace Syncfusion.Maui.DataForm
         /// <param name="textInputLayout">The value of textInputLayout.</param>
         internal static void UpdateTextInputLayoutHintStyle(DataFormItem dataFormItem, DataFormItemTextInputLayout textInputLayout)
         {
-            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLabelStyle(dataFormItem);
         }
 
         /// <summary>
@@ -962,7 +962,7 @@ namespace Syncfusion.Maui.DataForm
             textInputLayout.ShowHint = dataFormItem.ShowLabel;
             textInputLayout.Hint = dataFormItem.LabelText;
             textInputLayout.IsEnabled = !DataFormViewHelper.GetTextInputIsEnabled(dataFormItem);
-            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLableStyle(dataFormItem);
+            textInputLayout.HintLabelStyle = DataFormViewHelper.GetLabelStyle(dataFormItem);
 
             if (dataFormItem.TextInputLayoutSettings == null && dataFormItem.DataFormInfo?.TextInputLayoutSettings == null)
             {
@@ -1023,8 +1023,8 @@ namespace Syncfusion.Maui.DataForm
             }
 
             textInputLayout.InputViewPadding = DataFormViewHelper.GetFloatingLayoutInputViewPadding(dataFormItem, textInputLayout);
-            textInputLayout.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFousedStrokeThickness(dataFormItem);
-            textInputLayout.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfousedStrokeThickness(dataFormItem);
+            textInputLayout.FocusedStrokeThickness = DataFormViewHelper.GetTextInputFocusedStrokeThickness(dataFormItem);
+            textInputLayout.UnfocusedStrokeThickness = DataFormViewHelper.GetTextInputUnfocusedStrokeThickness(dataFormItem);
             textInputLayout.Stroke = DataFormViewHelper.GetStrokeColor(dataFormItem);
             textInputLayout.OutlineCornerRadius = DataFormViewHelper.GetTextInputOutlineCornerRadius(dataFormItem);
             if (dataFormItem.EditorType == DataFormEditorType.Date || dataFormItem.EditorType == DataFormEditorType.Time)

@@ -135,7 +135,7 @@ namespace Syncfusion.Maui.DataForm
 
                 if (this.validationLabel != null)
                 {
-                    var style = DataFormViewHelper.GetValidationLableStyle(item);
+                    var style = DataFormViewHelper.GetValidationLabelStyle(item);
                     this.validationLabel.Text = message;
                     this.validationLabel.IsVisible = !string.IsNullOrEmpty(message);
                     this.validationLabel.TextColor = style.TextColor;

@@ -398,11 +398,11 @@ namespace Syncfusion.Maui.DataForm
                     {
                         if (!string.IsNullOrEmpty(item.ValidMessage))
                         {
-                            textInputLayout.HelperLabelStyle = DataFormViewHelper.GetValidationLableStyle(item);
+                            textInputLayout.HelperLabelStyle = DataFormViewHelper.GetValidationLabelStyle(item);
                         }
                         else if (!string.IsNullOrEmpty(item.ErrorMessage))
                         {
-                            textInputLayout.ErrorLabelStyle = DataFormViewHelper.GetValidationLableStyle(item);
+                            textInputLayout.ErrorLabelStyle = DataFormViewHelper.GetValidationLabelStyle(item);
                         }
                     }
                 }

@@ -92,7 +92,7 @@ namespace Syncfusion.Maui.DataForm
                     textInputLayout.ShowHelperText = true;
                 }
 
-                textInputLayout.ErrorLabelStyle = GetValidationLableStyle(dataFormItem);
+                textInputLayout.ErrorLabelStyle = GetValidationLabelStyle(dataFormItem);
             }
 
             return isValid;
@@ -103,7 +103,7 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="dataFormItem">The item.</param>
         /// <returns>The text style.</returns>
-        internal static DataFormTextStyle GetLableStyle(DataFormItem dataFormItem)
+        internal static DataFormTextStyle GetLabelStyle(DataFormItem dataFormItem)
         {
             return GetDataForm(dataFormItem)?.LabelTextStyle ?? new DataFormTextStyle();
         }
@@ -115,7 +115,7 @@ namespace Syncfusion.Maui.DataForm
         /// <returns>The text style.</returns>
         internal static DataFormTextStyle GetHelperTextStyle(DataFormItem dataFormItem)
         {
-            return GetTextInputLayoutSettings(dataFormItem)?.HelperTextStyle ?? GetLableStyle(dataFormItem);
+            return GetTextInputLayoutSettings(dataFormItem)?.HelperTextStyle ?? GetLabelStyle(dataFormItem);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="dataFormItem">The item.</param>
         /// <returns>The text style.</returns>
-        internal static DataFormTextStyle GetValidationLableStyle(DataFormItem dataFormItem)
+        internal static DataFormTextStyle GetValidationLabelStyle(DataFormItem dataFormItem)
         {
             var dataForm = GetDataForm(dataFormItem);
             return (dataFormItem.IsValid ? dataForm?.ValidMessageLabelTextStyle : dataForm?.ErrorLabelTextStyle) ?? new DataFormTextStyle();
@@ -147,7 +147,7 @@ namespace Syncfusion.Maui.DataForm
         /// <returns>The text style.</returns>
         internal static DataFormTextStyle GetLabelTextStyle(DataFormItem dataFormItem, DataFormLabelPosition position)
         {
-            return GetLableStyle(dataFormItem);
+            return GetLabelStyle(dataFormItem);
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="dataFormItem">The item.</param>
         /// <returns>The stroke thickness.</returns>
-        internal static double GetTextInputFousedStrokeThickness(DataFormItem dataFormItem)
+        internal static double GetTextInputFocusedStrokeThickness(DataFormItem dataFormItem)
         {
             return 2;
         }
@@ -247,7 +247,7 @@ namespace Syncfusion.Maui.DataForm
         /// </summary>
         /// <param name="dataFormItem">The item.</param>
         /// <returns>The stroke thickness.</returns>
-        internal static double GetTextInputUnfousedStrokeThickness(DataFormItem dataFormItem)
+        internal static double GetTextInputUnfocusedStrokeThickness(DataFormItem dataFormItem)
         {
             return 1;
         }
