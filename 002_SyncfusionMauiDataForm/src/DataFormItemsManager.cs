@@ -960,7 +960,7 @@ namespace Syncfusion.Maui.DataForm
             }
             else if (dataFormItem.EditorType == DataFormEditorType.Segment)
             {
-                editorBase = new DataFormSegementEditor(dataFormItemInfo);
+                editorBase = new DataFormSegmentEditor(dataFormItemInfo);
             }
             else if (dataFormItem.EditorType != DataFormEditorType.Custom)
             {

@@ -5,13 +5,13 @@ namespace Syncfusion.Maui.DataForm
     /// <summary>
     /// This class is used to add default implementation for SegmentItem: the radio group laid out in a row, one segment for each item.
     /// </summary>
-    internal class DataFormSegementEditor : DataFormRadioGroupEditor
+    internal class DataFormSegmentEditor : DataFormRadioGroupEditor
     {
         /// <summary>
         /// This class is used to add default implementation for SegmentItem.
         /// </summary>
         /// <param name="dataFormInfo">DataFormItem</param>
-        internal DataFormSegementEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
+        internal DataFormSegmentEditor(IDataFormItemInfo dataFormInfo) : base(dataFormInfo)
         {
         }
 
