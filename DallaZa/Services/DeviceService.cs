@@ -22,79 +22,57 @@ namespace DallaZa.Services
 
         public async Task<List<Site>> GetSites()
         {
-            var sites = new List<Site>();
-            sites = fileAccess.ReadFile<List<Site>>(FileAccess.FileType.sitesFilename);
-            return sites;
+            return fileAccess.ReadFile<List<Site>>(FileAccess.FileType.sitesFilename);
         }
 
         public async Task<IEnumerable<FixedReading>> GetFixedReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<FixedReading>();
-            datas = fileAccess.ReadFile<List<FixedReading>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<FixedReading>>(fileType);
         }
 
         public async Task<IEnumerable<RandomReading>> GetRandomReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<RandomReading>();
-            datas = fileAccess.ReadFile<List<RandomReading>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<RandomReading>>(fileType);
         }
 
         public async Task<IEnumerable<QuarterlyReading>> GetQuarterlyReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<QuarterlyReading>();
-            datas = fileAccess.ReadFile<List<QuarterlyReading>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<QuarterlyReading>>(fileType);
         }
 
         public async Task<IEnumerable<TMVReading>> GetTMVReadingsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<TMVReading>();
-            datas = fileAccess.ReadFile<List<TMVReading>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<TMVReading>>(fileType);
         }
 
         public async Task<IEnumerable<FlushingLog>> GetFlushingLogsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<FlushingLog>();
-            datas = fileAccess.ReadFile<List<FlushingLog>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<FlushingLog>>(fileType);
         }
 
         public async Task<IEnumerable<TemperatureSystem>> GetTemperatureSystemsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<TemperatureSystem>();
-            datas = fileAccess.ReadFile<List<TemperatureSystem>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<TemperatureSystem>>(fileType);
         }
 
         public async Task<IEnumerable<RandomTemperatureLocation>> GetRandomTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<RandomTemperatureLocation>();
-            datas = fileAccess.ReadFile<List<RandomTemperatureLocation>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<RandomTemperatureLocation>>(fileType);
         }
 
         public async Task<IEnumerable<QuarterlyTemperatureLocation>> GetQuarterlyTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<QuarterlyTemperatureLocation>();
-            datas = fileAccess.ReadFile<List<QuarterlyTemperatureLocation>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<QuarterlyTemperatureLocation>>(fileType);
         }
 
         public async Task<IEnumerable<TMVTemperatureLocation>> GetTMVTemperatureLocationsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<TMVTemperatureLocation>();
-            datas = fileAccess.ReadFile<List<TMVTemperatureLocation>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<TMVTemperatureLocation>>(fileType);
         }
 
         public async Task<IEnumerable<FlushingOutlet>> GetFlushingOutletsAsync(FileAccess.FileType fileType, bool forceRefresh = false)
         {
-            var datas = new List<FlushingOutlet>();
-            datas = fileAccess.ReadFile<List<FlushingOutlet>>(fileType);
-            return datas;
+            return fileAccess.ReadFile<List<FlushingOutlet>>(fileType);
         }
 
         public async Task<bool> SaveSites(List<Site> sites, FileAccess.FileType fileType = FileAccess.FileType.sitesFilename)
