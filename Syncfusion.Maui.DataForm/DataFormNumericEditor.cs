@@ -20,70 +20,70 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override View OnCreateEditorView(DataFormItem c)
+        internal override View OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new SfNumericEntry();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, SfNumericEntry view)
         {
-            this.OnUpdateEditorView(c, d);
-            this.OnUpdateSettings(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, SfNumericEntry d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, SfNumericEntry view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
-                d.TextColor = style.TextColor;
+                view.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
-                d.FontSize = style.FontSize;
+                view.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
-                d.FontFamily = style.FontFamily;
+                view.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
-                d.FontAttributes = style.FontAttributes;
+                view.FontAttributes = style.FontAttributes;
             }
-            else if (e == "PlaceholderColor")
+            else if (propertyName == "PlaceholderColor")
             {
-                d.PlaceholderColor = c.PlaceholderColor;
+                view.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
-                d.TextColor = style.TextColor;
-                d.FontSize = style.FontSize;
-                d.FontFamily = style.FontFamily;
-                d.FontAttributes = style.FontAttributes;
+                view.TextColor = style.TextColor;
+                view.FontSize = style.FontSize;
+                view.FontFamily = style.FontFamily;
+                view.FontAttributes = style.FontAttributes;
             }
         }
 
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, SfNumericEntry view)
         {
-            var value = c.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            var value = dataFormItem.GetValue();
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
             if (value != null)
@@ -91,27 +91,27 @@ namespace Syncfusion.Maui.DataForm
                 if (value is double)
                 {
                     var v = (double)value;
-                    d.Value = v;
+                    view.Value = v;
                 }
                 else if (value is int)
                 {
                     var v = (int)value;
-                    d.Value = v;
+                    view.Value = v;
                 }
                 else if (value is float)
                 {
                     var v = (float)value;
-                    d.Value = v;
+                    view.Value = v;
                 }
                 else if (value is decimal)
                 {
                     var v = (decimal)value;
-                    d.Value = (double)v;
+                    view.Value = (double)v;
                 }
                 else if (value is string)
                 {
                     var v = (string)value;
-                    d.Value = double.Parse(v, CultureInfo.CurrentUICulture);
+                    view.Value = double.Parse(v, CultureInfo.CurrentUICulture);
                 }
             }
         }
@@ -119,145 +119,145 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, SfNumericEntry d, object e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, SfNumericEntry view, object value)
         {
-            if (e != null)
+            if (value != null)
             {
-                if (e is double)
+                if (value is double)
                 {
-                    var v = (double)e;
-                    d.Value = v;
+                    var v = (double)value;
+                    view.Value = v;
                 }
-                else if (e is int)
+                else if (value is int)
                 {
-                    var v = (int)e;
-                    d.Value = v;
+                    var v = (int)value;
+                    view.Value = v;
                 }
-                else if (e is float)
+                else if (value is float)
                 {
-                    var v = (float)e;
-                    d.Value = v;
+                    var v = (float)value;
+                    view.Value = v;
                 }
-                else if (e is decimal)
+                else if (value is decimal)
                 {
-                    var v = (decimal)e;
-                    d.Value = (double)v;
+                    var v = (decimal)value;
+                    view.Value = (double)v;
                 }
-                else if (e is string)
+                else if (value is string)
                 {
-                    var v = (string)e;
-                    d.Value = double.Parse(v, CultureInfo.CurrentUICulture);
+                    var v = (string)value;
+                    view.Value = double.Parse(v, CultureInfo.CurrentUICulture);
                 }
             }
             else
             {
-                d.Value = null;
+                view.Value = null;
             }
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null && c.DataFormEditorView is SfNumericEntry dataFormEditorText)
+            if (dataFormItem.DataFormEditorView != null && dataFormItem.DataFormEditorView is SfNumericEntry dataFormEditorText)
             {
-                dataFormEditorText.IsEditable = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormEditorText.IsEditable = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, SfNumericEntry view)
         {
             object? value;
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(d.Value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
-                c.SetValue(value);
+                value = dataFormItem.Converter.ConvertBack(view.Value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                dataFormItem.SetValue(value);
             }
             else
             {
-                value = d.Value;
+                value = view.Value;
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, SfNumericEntry view)
         {
-            return DataFormViewHelper.ValidateView(c, d.Value, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, view.Value, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, SfNumericEntry view)
         {
-            return d.Value;
+            return view.Value;
         }
 
         /// <summary>
         /// Here, the Settings API is to update the TextInput.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, SfNumericEntry d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, SfNumericEntry view)
         {
-            if (DataFormViewHelper.GetLayoutType(c) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(c))
+            if (DataFormViewHelper.GetLayoutType(dataFormItem) == DataFormLayoutType.Default || !DataFormViewHelper.GetShowHelperText(dataFormItem))
             {
-                d.Placeholder = c.PlaceholderText;
+                view.Placeholder = dataFormItem.PlaceholderText;
             }
 
-            this.OnUpdateEditorReadyOnly(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
 
-            var style = DataFormViewHelper.GetEditorTextStyle(c);
-            d.TextColor = style.TextColor;
-            d.FontSize = style.FontSize;
-            d.FontFamily = style.FontFamily;
-            d.FontAttributes = style.FontAttributes;
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
-            d.ValueChangeMode = ValueChangeMode.OnLostFocus;
+            var style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            view.TextColor = style.TextColor;
+            view.FontSize = style.FontSize;
+            view.FontFamily = style.FontFamily;
+            view.FontAttributes = style.FontAttributes;
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
+            view.ValueChangeMode = ValueChangeMode.OnLostFocus;
 
-            if (c.PlaceholderColor != null)
+            if (dataFormItem.PlaceholderColor != null)
             {
-                d.PlaceholderColor = c.PlaceholderColor;
+                view.PlaceholderColor = dataFormItem.PlaceholderColor;
             }
 
-            if (c is DataFormNumericItem dataNumericFormItem)
+            if (dataFormItem is DataFormNumericItem dataNumericFormItem)
             {
-                d.AllowNull = dataNumericFormItem.AllowNull;
-                d.SmallChange = dataNumericFormItem.SmallChange;
-                d.LargeChange = dataNumericFormItem.LargeChange;
-                d.Background = dataNumericFormItem.Background;
-                d.Culture = dataNumericFormItem.Culture;
-                d.Maximum = dataNumericFormItem.Maximum;
-                d.Minimum = dataNumericFormItem.Minimum;
-                d.UpDownPlacementMode = dataNumericFormItem.UpDownPlacementMode;
-                d.ShowClearButton = dataNumericFormItem.ShowClearButton;
+                view.AllowNull = dataNumericFormItem.AllowNull;
+                view.SmallChange = dataNumericFormItem.SmallChange;
+                view.LargeChange = dataNumericFormItem.LargeChange;
+                view.Background = dataNumericFormItem.Background;
+                view.Culture = dataNumericFormItem.Culture;
+                view.Maximum = dataNumericFormItem.Maximum;
+                view.Minimum = dataNumericFormItem.Minimum;
+                view.UpDownPlacementMode = dataNumericFormItem.UpDownPlacementMode;
+                view.ShowClearButton = dataNumericFormItem.ShowClearButton;
 
                 // set float precision based on the property type
-                if (c.PropertyInfo == null)
+                if (dataFormItem.PropertyInfo == null)
                 {
                     return;
                 }
 
-                if (c.PropertyInfo.PropertyType.IsAssignableFrom(typeof(int)))
+                if (dataFormItem.PropertyInfo.PropertyType.IsAssignableFrom(typeof(int)))
                 {
                     dataNumericFormItem.CustomFormat = $"#0";
                 }
 
-                d.CustomFormat = dataNumericFormItem.CustomFormat;
+                view.CustomFormat = dataNumericFormItem.CustomFormat;
             }
         }
 

@@ -25,78 +25,78 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This is method where implement to create DataFormView.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
+        /// <param name="dataFormItem">DataFormItem</param>
         /// <returns>DataFormView.</returns>
-        internal override Picker OnCreateEditorView(DataFormItem c)
+        internal override Picker OnCreateEditorView(DataFormItem dataFormItem)
         {
-            this.dataFormItem = c;
+            this.dataFormItem = dataFormItem;
             return new Picker();
         }
 
         /// <summary>
         /// This is method to Initialize the view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnInitializeView(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnInitializeView(DataFormItem dataFormItem, Picker view)
         {
-            this.OnUpdateSettings(c, d);
-            this.OnUpdateEditorView(c, d);
-            this.OnWireEvents(d);
-            DataFormViewHelper.OnInitializeDataEditor(c, d);
+            this.OnUpdateSettings(dataFormItem, view);
+            this.OnUpdateEditorView(dataFormItem, view);
+            this.OnWireEvents(view);
+            DataFormViewHelper.OnInitializeDataEditor(dataFormItem, view);
         }
 
         /// <summary>
         /// This method is used to commit the value to the underlyinig data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        internal override void OnCommitValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        internal override void OnCommitValue(DataFormItem dataFormItem, Picker view)
         {
-            var dataFormPickerItem = c as DataFormPickerItem;
+            var dataFormPickerItem = dataFormItem as DataFormPickerItem;
             if (dataFormPickerItem == null)
             {
                 return;
             }
 
-            object? value = this.GetViewValue(d, dataFormPickerItem);
+            object? value = this.GetViewValue(view, dataFormPickerItem);
 
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.ConvertBack(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.ConvertBack(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
-            c.SetValue(value);
+            dataFormItem.SetValue(value);
         }
 
         /// <summary>
         /// This method is used to validate the current value of a view.
         /// </summary>
-        /// <param name="c">DataFormItem</param>
-        /// <param name="d">DataFormView.</param>
-        internal override bool OnValidateValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem</param>
+        /// <param name="view">DataFormView.</param>
+        internal override bool OnValidateValue(DataFormItem dataFormItem, Picker view)
         {
-            var dataFormPickerItem = c as DataFormPickerItem;
+            var dataFormPickerItem = dataFormItem as DataFormPickerItem;
             if (dataFormPickerItem == null)
             {
                 return false;
             }
 
-            object? value = this.GetViewValue(d, dataFormPickerItem);
+            object? value = this.GetViewValue(view, dataFormPickerItem);
 
-            return DataFormViewHelper.ValidateView(c, value, DataFormInfo);
+            return DataFormViewHelper.ValidateView(dataFormItem, value, DataFormInfo);
         }
 
         /// <summary>
         /// This method is used for to get the updated value from editor view.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override object? OnGetEditorValue(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override object? OnGetEditorValue(DataFormItem dataFormItem, Picker view)
         {
-            if (c is DataFormPickerItem dataFormPicker)
+            if (dataFormItem is DataFormPickerItem dataFormPicker)
             {
-                var value = this.GetViewValue(d, dataFormPicker);
+                var value = this.GetViewValue(view, dataFormPicker);
                 return value;
             }
 
@@ -106,31 +106,31 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Picker view)
         {
-            if (c is not DataFormPickerItem dataFormPicker)
+            if (dataFormItem is not DataFormPickerItem dataFormPicker)
             {
                 return;
             }
 
             var value = dataFormPicker.GetValue();
-            if (c.Converter != null && c.PropertyInfo != null)
+            if (dataFormItem.Converter != null && dataFormItem.PropertyInfo != null)
             {
-                value = c.Converter.Convert(value, c.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
+                value = dataFormItem.Converter.Convert(value, dataFormItem.PropertyInfo.PropertyType, null, CultureInfo.CurrentUICulture);
             }
 
             if (value != null)
             {
                 if (string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
                 {
-                    if (d.SelectedItem == value)
+                    if (view.SelectedItem == value)
                     {
                         return;
                     }
 
-                    d.SelectedItem = value;
+                    view.SelectedItem = value;
                 }
                 else
                 {
@@ -141,12 +141,12 @@ namespace Syncfusion.Maui.DataForm
                         pair = displayValuePair.FirstOrDefault(v => v.Value?.ToString() == cellValue);
                     }
 
-                    if (pair == null || d.SelectedItem == pair.Value.Key)
+                    if (pair == null || view.SelectedItem == pair.Value.Key)
                     {
                         return;
                     }
 
-                    d.SelectedItem = pair.Value.Key;
+                    view.SelectedItem = pair.Value.Key;
                 }
             }
         }
@@ -154,69 +154,69 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// This method is used to update the view based on underlying data model.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView</param>
-        /// <param name="e">Edit Value</param>
-        internal override void OnUpdateEditorView(DataFormItem c, Picker d, object e)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView</param>
+        /// <param name="value">Edit Value</param>
+        internal override void OnUpdateEditorView(DataFormItem dataFormItem, Picker view, object value)
         {
-            if (c is DataFormPickerItem dataFormPicker)
+            if (dataFormItem is DataFormPickerItem dataFormPicker)
             {
                 if (string.IsNullOrEmpty(dataFormPicker.SelectedValuePath))
                 {
-                    d.SelectedItem = e;
+                    view.SelectedItem = value;
                 }
                 else
                 {
                     KeyValuePair<string, object?>? pair = null;
-                    var cellValue = e != null ? e.ToString() : null;
+                    var cellValue = value != null ? value.ToString() : null;
                     if (!string.IsNullOrEmpty(cellValue) && displayValuePair != null && displayValuePair.Any(v => v.Value != null && v.Value.ToString() == cellValue))
                     {
                         pair = displayValuePair.FirstOrDefault(v => v.Value?.ToString() == cellValue);
                     }
 
-                    if (pair == null || d.SelectedItem == pair.Value.Key)
+                    if (pair == null || view.SelectedItem == pair.Value.Key)
                     {
                         return;
                     }
 
-                    d.SelectedItem = pair.Value.Key;
+                    view.SelectedItem = pair.Value.Key;
                 }
             }
         }
 
-        internal override void OnUpdateEditorReadyOnly(DataFormItem c)
+        internal override void OnUpdateEditorReadyOnly(DataFormItem dataFormItem)
         {
-            if (c.DataFormEditorView != null)
+            if (dataFormItem.DataFormEditorView != null)
             {
-                c.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(c);
+                dataFormItem.DataFormEditorView.IsEnabled = !DataFormViewHelper.GetItemReadOnly(dataFormItem);
             }
         }
 
-        internal override void OnUpdateEditorTextStyle(DataFormItem c, Picker d, string? e)
+        internal override void OnUpdateEditorTextStyle(DataFormItem dataFormItem, Picker view, string? propertyName)
         {
-            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(c);
-            if (e == "TextColor")
+            DataFormTextStyle? style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            if (propertyName == "TextColor")
             {
-                d.TextColor = style.TextColor;
+                view.TextColor = style.TextColor;
             }
-            else if (e == "FontSize")
+            else if (propertyName == "FontSize")
             {
-                d.FontSize = style.FontSize;
+                view.FontSize = style.FontSize;
             }
-            else if (e == "FontFamily")
+            else if (propertyName == "FontFamily")
             {
-                d.FontFamily = style.FontFamily;
+                view.FontFamily = style.FontFamily;
             }
-            else if (e == "FontAttributes")
+            else if (propertyName == "FontAttributes")
             {
-                d.FontAttributes = style.FontAttributes;
+                view.FontAttributes = style.FontAttributes;
             }
-            else if (e == "Empty")
+            else if (propertyName == "Empty")
             {
-                d.TextColor = style.TextColor;
-                d.FontSize = style.FontSize;
-                d.FontFamily = style.FontFamily;
-                d.FontAttributes = style.FontAttributes;
+                view.TextColor = style.TextColor;
+                view.FontSize = style.FontSize;
+                view.FontFamily = style.FontFamily;
+                view.FontAttributes = style.FontAttributes;
             }
         }
 
@@ -258,26 +258,26 @@ namespace Syncfusion.Maui.DataForm
         /// <summary>
         /// Here, the Settings API is to update the TextInput.
         /// </summary>
-        /// <param name="c">DataFormItem.</param>
-        /// <param name="d">DataFormView.</param>
-        private void OnUpdateSettings(DataFormItem c, Picker d)
+        /// <param name="dataFormItem">DataFormItem.</param>
+        /// <param name="view">DataFormView.</param>
+        private void OnUpdateSettings(DataFormItem dataFormItem, Picker view)
         {
             // Apply Theme for DataFormView.
-            if (c.DataFormInfo != null && c.DataFormInfo.IsAppliedTheme)
+            if (dataFormItem.DataFormInfo != null && dataFormItem.DataFormInfo.IsAppliedTheme)
             {
-                d.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormPickerEditor));
+                view.SetDynamicResource(VisualElement.StyleProperty, nameof(DataFormPickerEditor));
             }
 
-            this.OnUpdateEditorReadyOnly(c);
+            this.OnUpdateEditorReadyOnly(dataFormItem);
 
-            var style = DataFormViewHelper.GetEditorTextStyle(c);
-            d.TextColor = style.TextColor;
-            d.FontSize = style.FontSize;
-            d.FontFamily = style.FontFamily;
-            d.FontAttributes = style.FontAttributes;
-            d.HeightRequest = DataFormViewHelper.GetEditorHeight(c);
+            var style = DataFormViewHelper.GetEditorTextStyle(dataFormItem);
+            view.TextColor = style.TextColor;
+            view.FontSize = style.FontSize;
+            view.FontFamily = style.FontFamily;
+            view.FontAttributes = style.FontAttributes;
+            view.HeightRequest = DataFormViewHelper.GetEditorHeight(dataFormItem);
 
-            if (c is DataFormPickerItem dataPickerFormItem)
+            if (dataFormItem is DataFormPickerItem dataPickerFormItem)
             {
                 var itemsSource = dataPickerFormItem.ItemsSource as IList;
                 if (itemsSource == null)
@@ -287,7 +287,7 @@ namespace Syncfusion.Maui.DataForm
 
                 if (string.IsNullOrEmpty(dataPickerFormItem.DisplayMemberPath) && string.IsNullOrEmpty(dataPickerFormItem.SelectedValuePath))
                 {
-                    d.ItemsSource = itemsSource;
+                    view.ItemsSource = itemsSource;
                 }
                 else
                 {
@@ -297,11 +297,11 @@ namespace Syncfusion.Maui.DataForm
                         return;
                     }
 
-                    d.ItemsSource = this.displayValuePair.Keys.ToList();
+                    view.ItemsSource = this.displayValuePair.Keys.ToList();
                 }
             }
 
-            DataFormViewHelper.SetSemanticProperties(d, c, "");
+            DataFormViewHelper.SetSemanticProperties(view, dataFormItem, "");
         }
 
         /// <summary>
