@@ -129,7 +129,7 @@ public partial class RandomReadingPage : ContentPage
 
         viewModel.RandomReading.SiteID = selectedSite.SiteID;
         viewModel.RandomReading.SiteName = selectedSite.SiteName;
-        await LoadTemperatureLocations(this.viewModel.randomReading.SiteID);
+        await LoadTemperatureLocations(this.viewModel.RandomReading.SiteID);
         pkrTemperatureLocation.IsEnabled = true;
     
         // Saving is only possible once a site is chosen with Go, so SiteID and SiteName are set
